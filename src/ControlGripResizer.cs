@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using ObteDex.Enums;
+using static ObteDex.Enums;
 
 namespace ObteDex
 {

@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Drawing;
 
-using ObteDex.Enums;
+using static ObteDex.Enums;
 
 namespace ObteDex
 {

@@ -19,13 +19,13 @@ namespace ObteDex
         {
             Kontrola = transControl;
             // Fixes the element kind to GeometryShape, whatever control is passed in.
-            TipKontrole = ObteDex.Sticker.Enums.LabelElement.GeometryShape;
+            TipKontrole = Enums.LabelElement.GeometryShape;
 
         }
 
         [DataMember(Order = 1)]
         [Browsable(false)]
-        public ObteDex.Sticker.Enums.GeometryShape GeometryShapeType
+        public Enums.GeometryShape GeometryShapeType
         {
             get { return Kontrola.GeometryShapeType; }
             set

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 
-using ObteDex.Enums;
+using static ObteDex.Enums;
 
 namespace ObteDex
 {

@@ -3,10 +3,6 @@ using System.Drawing;
 
 using ObteDex.Sticker.Barcode;
 using ObteDex.Sticker;
-using ObteDex.Sticker.BarcodeOption;
-using ObteDex.Sticker.Base;
-using ObteDex.Sticker.Symbology;
-using ObteDex.Configuration;
 
 namespace ObteDex
 {
@@ -160,15 +156,15 @@ namespace ObteDex
             // Any unit other than Inch is treated as millimetres.
             if (pMeasurementUnit == Enums.MeasurementUnit.Inch)
             {
-                // Uses the shared VelmeRixDesigner.mGraphich, so it must be set before this is
+                // Uses the shared ForLabDesigner.mGraphich, so it must be set before this is
                 // called. At 96 DPI, x = 100 gives 1.04166… inches, which rounds to 1.042.
-                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Inch(xpos, VelmeRixDesigner.mGraphich), ConversionLib.RoundDecParam));
-                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Inch(ypos, VelmeRixDesigner.mGraphich), ConversionLib.RoundDecParam));
+                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Inch(xpos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
+                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Inch(ypos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
             }
             else
             {
-                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Millimeter(xpos, VelmeRixDesigner.mGraphich), ConversionLib.RoundDecParam));
-                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Millimeter(ypos, VelmeRixDesigner.mGraphich), ConversionLib.RoundDecParam));
+                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Millimeter(xpos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
+                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Millimeter(ypos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
             }
 
             return retVal;

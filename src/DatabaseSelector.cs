@@ -170,7 +170,7 @@ namespace ObteDex
 
                 // With nothing chosen yet, the dialog opens on the welcome tab with Excel
                 // preselected.
-                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.Undefined)
+                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.NoDatabaseSelected)
                 {
                     tabControl.TabPages[0].Select();
                     tabControl.SelectedIndex = 0;

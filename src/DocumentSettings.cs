@@ -183,7 +183,7 @@ namespace ObteDex
             double conversionRate = MeasurementUnit == Enums.MeasurementUnit.Inch ? 25.4 : 0.03937007874015748;
             // The unit flips before the multiplications so each setter rounds with the new unit's
             // digits. Each trip rounds again: 1.2345 in becomes 31.36 mm and then 1.2346 in.
-            MeasurementUnit = MeasurementUnit == Enums.MeasurementUnit.Inch ? Enums.MeasurementUnit.MM : Enums.MeasurementUnit.Inch;
+            MeasurementUnit = MeasurementUnit == Enums.MeasurementUnit.Inch ? Enums.MeasurementUnit.Milimeter : Enums.MeasurementUnit.Inch;
 
             PageWidth = PageWidth * conversionRate;
             PageHeight = PageHeight * conversionRate;

@@ -131,7 +131,7 @@ namespace ObteDex
 				// CUSTOM groups open on their first entry. Other groups search for
 				// DEFAULT_ID_STANDARD_PAGE, and if it is missing the search only logs and leaves
 				// nothing selected.
-				if (generalType==DocumentSettingsListItem.ItemType.CUSTOM)
+				if (generalType==DocumentSettingsListItem.ItemType.PREDIFINED_STANDARD)
 				{
 					predefinedPagesListBox.SelectedIndex = 0;
 				}
@@ -726,7 +726,7 @@ namespace ObteDex
 			int specificId =
 				selItemSpecific.GetResult<DocumentSettingsListItem, int>(p=>p.Id);
 
-			if (generalType==DocumentSettingsListItem.ItemType.CUSTOM)
+			if (generalType==DocumentSettingsListItem.ItemType.PREDIFINED_STANDARD)
 			{
 				aktivirajInteligentaActivation = true;
 				spustiLiSamoPredeftiniranuListu = true;

@@ -34,7 +34,7 @@ namespace ObteDex
             // gives false.
             Selectable = (pSelectable.ToLower() == "true") ? true : false;
             // Unit code 1 means Inch. Every other number, not only 2, falls back to Centimeter.
-            MeasurmentUnit = (Convert.ToInt32(pMeasurmentUnit) == 1) ? Enums.MeasurementUnit.Inch : Enums.MeasurementUnit.Centimeter;
+            MeasurmentUnit = (Convert.ToInt32(pMeasurmentUnit) == 1) ? Enums.MeasurementUnit.Inch : Enums.MeasurementUnit.Milimeter;
             PageWidth = Convert.ToDouble(pPageWidth);
             PageHeight = Convert.ToDouble(pPageHeight);
             TopMargin = Convert.ToDouble(pTopMargin);

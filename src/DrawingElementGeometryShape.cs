@@ -8,12 +8,8 @@ using System.ComponentModel.Design;
 using System.Drawing.Design;
 using ZXing.Datamatrix.Encoder;
 using ZXing.QrCode.Internal;
-using ObteDex.Database;
 using System.Runtime.Serialization;
 
-using Enums = ObteDex.Sticker.Enums;
-using Serialization = ObteDex.Sticker.Serialization;
-using ObteDex.Sticker.Serialization;
 
 namespace ObteDex
 {

@@ -11,7 +11,7 @@ namespace ObteDex
 
         public enum WorkingArea
         {
-            Designer,
+            FromDesigner,
             Previewer,
         }
 

@@ -16,7 +16,7 @@ using ObteDex.Properties;
 using ObteDex.Sticker;
 using ObteDex.Sticker.Barcode;
 using ObteDex.Utility;
-using Enums = ObteDex.Utility.Enums;
+using Enums = ObteDex.Enums;
 
 namespace ObteDex.Printing
 {
@@ -398,7 +398,7 @@ namespace ObteDex.Printing
             // The unit is toggled on the clone, so SelectedDocumentSettings itself is left
             // untouched.
             DocumentSettings tmpDocumentSettings = ObjectCopier.Clone(SelectedDocumentSettings);
-            if (SelectedDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Centimeter)
+            if (SelectedDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter)
                 tmpDocumentSettings.ToggleMeasurmentUnit();
             // Page size in inches after the centimetre conversion, which is made on the clone.
             var rawPaperSize = new SizeF((float)tmpDocumentSettings.PageWidth, (float)tmpDocumentSettings.PageHeight);
@@ -933,7 +933,7 @@ namespace ObteDex.Printing
             // Centimetres are converted on the clone, so SelectedDocumentSettings itself is left
             // untouched by the toggle.
             DocumentSettings tmpDocumentSettings = ObjectCopier.Clone(SelectedDocumentSettings);
-            if (SelectedDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Centimeter)
+            if (SelectedDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter)
                 tmpDocumentSettings.ToggleMeasurmentUnit();
 
             //which label on page
@@ -1577,7 +1577,7 @@ namespace ObteDex.Printing
         {
             Matrix transform = pG.Transform;
 
-            bool fl1 = ObteDex.Utility.DocumentSettings.ActiveMeasurementUnit ==
+            bool fl1 = ObteDex.DocumentSettings.ActiveMeasurementUnit ==
                       Enums.MeasurementUnit.Inch;
             float faktorKonverzije = fl1 ? 1.0F : 0.03937008F;
 

@@ -196,8 +196,8 @@ namespace ObteDex.Printing
         /// element's area instead and returns. In the designer, an element bound to a database
         /// column shows the symbology's default data instead of barData.
         /// </summary>
-        public static void DrawBarcodeElementZ(ObteDex.Printing.ControlOsnova ctrl, System.Drawing.Graphics g,
-                                               Rectangle pRectSart, Rectangle pRectFit, string barData, ObteDex.Printing.Enums.WorkingArea pWorkingArea)
+        public static void DrawBarcodeElementZ(ControlOsnova ctrl, System.Drawing.Graphics g,
+                                               Rectangle pRectSart, Rectangle pRectFit, string barData, Enums.WorkingArea pWorkingArea)
         {
             // low quality - no antialiasing, highest performance
             // high quality - with antialiasing, lower performance due to computation
@@ -226,7 +226,7 @@ namespace ObteDex.Printing
             string stringBarValue = barData;
             // The column value is not available in the designer, so sample data valid for the
             // symbology is shown instead.
-            if ((proxyBarcode.DatabaseColumnName != null) && (proxyBarcode.DatabaseColumnName.Length > 0) && (pWorkingArea == ObteDex.Printing.Enums.WorkingArea.FromDesigner))
+            if ((proxyBarcode.DatabaseColumnName != null) && (proxyBarcode.DatabaseColumnName.Length > 0) && (pWorkingArea == Enums.WorkingArea.FromDesigner))
             {
                 stringBarValue = b2.DefaultData;
             }
@@ -259,7 +259,7 @@ namespace ObteDex.Printing
                 // The transform is saved and put back so that the designer scaling applied for the
                 // message does not carry over to later drawing on g.
                 Matrix matr = g.Transform;
-                if (pWorkingArea == ObteDex.Printing.Enums.WorkingArea.FromDesigner)
+                if (pWorkingArea == Enums.WorkingArea.FromDesigner)
                     ScaleGraphics(g, ctrl, pRectSart, ref destRect);
 
                 Painter.DrawTextMessage(g, destRectSrt, destRect, Text2Write, false, System.Drawing.Color.Red);
@@ -298,7 +298,7 @@ namespace ObteDex.Printing
                 destRect1.Width = destRect.Height;
                 destRect1.Height = destRect.Width;
                 destRect = Rectangle.Round(destRect1);
-                if (pWorkingArea != ObteDex.Printing.Enums.WorkingArea.FromDesigner)
+                if (pWorkingArea != Enums.WorkingArea.FromDesigner)
                     barcodeRotation = proxyBarcode.Rotation;
 
             }
@@ -309,7 +309,7 @@ namespace ObteDex.Printing
             // Same scaling as ScaleGraphics(g, ctrl, ...). It turns the barcode by
             // ctrl.RotationAngle here because PaintAll applies no outer rotation to barcodes at 90
             // or 270 degrees.
-            if (pWorkingArea == ObteDex.Printing.Enums.WorkingArea.FromDesigner)
+            if (pWorkingArea == Enums.WorkingArea.FromDesigner)
             {
                 float ctrl_DpiX = g.DpiX;
                 float ctrl_DpiY = g.DpiX;
@@ -344,7 +344,7 @@ namespace ObteDex.Printing
                                   barcodeRotation,
                                   BarCode.Position.CENTER, proxyBarcode.AdjustBarcodeSize, out b2Drawn, out message, out printfParameters);
 
-            if ((pWorkingArea == ObteDex.Printing.Enums.WorkingArea.FromDesigner) && (ctrl.DatabaseColumnName != null) && (ctrl.DatabaseColumnName.Length > 0))
+            if ((pWorkingArea == Enums.WorkingArea.FromDesigner) && (ctrl.DatabaseColumnName != null) && (ctrl.DatabaseColumnName.Length > 0))
             {
                 Painter.DrawDBMark(g, pRectFit, 16);
             }
@@ -374,8 +374,8 @@ namespace ObteDex.Printing
         /// Draws a geometric shape inside pRectFit shrunk by the line width on every side. Any
         /// exception is swallowed, and the shape is then simply missing.
         /// </summary>
-        public static void DrawGeometricElementZ(ObteDex.Printing.ControlOsnova ctrl, Graphics g,
-                                                 Rectangle pRectSart, Rectangle pRectFit, ObteDex.Printing.Enums.WorkingArea pWorkingArea)
+        public static void DrawGeometricElementZ(ControlOsnova ctrl, Graphics g,
+                                                 Rectangle pRectSart, Rectangle pRectFit, Enums.WorkingArea pWorkingArea)
         {
             try
             {
@@ -533,8 +533,8 @@ namespace ObteDex.Printing
         /// empty) draws an error. A column-bound path is prefixed with ImageLocationFolder.
         /// Example: folder "img" and value "a.png" give "img\a.png", and so does "\a.png".
         /// </summary>
-        public static void DrawImageElementZ(ObteDex.Printing.ControlOsnova ctrl, System.Drawing.Graphics g,
-                                             Rectangle pRectSart, Rectangle pRectFit, string imgPath, ObteDex.Printing.Enums.WorkingArea pWorkingArea)
+        public static void DrawImageElementZ(ControlOsnova ctrl, System.Drawing.Graphics g,
+                                             Rectangle pRectSart, Rectangle pRectFit, string imgPath, Enums.WorkingArea pWorkingArea)
         {
             try
             {
@@ -552,7 +552,7 @@ namespace ObteDex.Printing
 
                 string pathImage = imgPath.Trim();
 
-                if ((pWorkingArea == ObteDex.Printing.Enums.WorkingArea.FromDesigner))
+                if ((pWorkingArea == Enums.WorkingArea.FromDesigner))
                 {
                     if ((ctrl.DatabaseColumnName != null) && (ctrl.DatabaseColumnName.Length > 0))
                     {
@@ -608,7 +608,7 @@ namespace ObteDex.Printing
                     g.DrawImage(b, destRect, srcRect.X, srcRect.Y, srcRect.Width, srcRect.Height, GraphicsUnit.Pixel);
 
 
-                    if (pWorkingArea == ObteDex.Printing.Enums.WorkingArea.FromDesigner)
+                    if (pWorkingArea == Enums.WorkingArea.FromDesigner)
                     {
                         if ((ctrl.DatabaseColumnName != null) && (ctrl.DatabaseColumnName.Length > 0))
                         {
@@ -631,9 +631,9 @@ namespace ObteDex.Printing
         #endregion
 
         #region DrawTextElementZ
-        public static void DrawTextElementZ_original_zaldalor(ObteDex.Printing.ControlOsnova ctrl, System.Drawing.Graphics g,
+        public static void DrawTextElementZ_original_zaldalor(ControlOsnova ctrl, System.Drawing.Graphics g,
                                      Rectangle pRectSart, Rectangle pRectFit,
-                                     string pText2Display, ObteDex.Printing.Enums.WorkingArea pWorkingArea)
+                                     string pText2Display, Enums.WorkingArea pWorkingArea)
         {
             // Uredjuje anti-aliasing za izlaz na ekran ili štampač 
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -683,15 +683,15 @@ namespace ObteDex.Printing
                     {
                         pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Left)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Left)
                     {
                         pRectFit.X = 0;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Center)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                     {
                         pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Right)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                     {
                         pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width);
                     }
@@ -702,15 +702,15 @@ namespace ObteDex.Printing
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Top)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Top)
                     {
                         pRectFit.Y = 0;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Center)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Bottom)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height));
                     }
@@ -741,9 +741,9 @@ namespace ObteDex.Printing
 
         }
 
-        public static void DrawTextElementZ_sone2_dupli_size_fonta(ObteDex.Printing.ControlOsnova ctrl, System.Drawing.Graphics g,
+        public static void DrawTextElementZ_sone2_dupli_size_fonta(ControlOsnova ctrl, System.Drawing.Graphics g,
                    Rectangle pRectSart, Rectangle pRectFit,
-                   string pText2Display, ObteDex.Printing.Enums.WorkingArea pWorkingArea)
+                   string pText2Display, Enums.WorkingArea pWorkingArea)
         {
             // Uredjuje anti-aliasing za izlaz na ekran ili štampač 
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -797,15 +797,15 @@ namespace ObteDex.Printing
                     {
                         pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Left)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Left)
                     {
                         pRectFit.X = 0;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Center)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                     {
                         pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Right)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                     {
                         pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width);
                     }
@@ -816,15 +816,15 @@ namespace ObteDex.Printing
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Top)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Top)
                     {
                         pRectFit.Y = 0;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Center)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Bottom)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height));
                     }
@@ -862,9 +862,9 @@ namespace ObteDex.Printing
         /// zoom 200: a 400-pixel-wide pRectFit becomes 200 units, and each unit is drawn at 1.92
         /// pixels.
         /// </summary>
-        public static void DrawTextElementZ(ObteDex.Printing.ControlOsnova ctrl, System.Drawing.Graphics g,
+        public static void DrawTextElementZ(ControlOsnova ctrl, System.Drawing.Graphics g,
                                     Rectangle pRectSart, Rectangle pRectFit,
-                                    string pText2Display, ObteDex.Printing.Enums.WorkingArea pWorkingArea)
+                                    string pText2Display, Enums.WorkingArea pWorkingArea)
         {
             Matrix mxImage = g.Transform;
             // The background is filled before the designer transform is set, so it covers pRectFit
@@ -958,24 +958,24 @@ namespace ObteDex.Printing
                     // rectangle PaintAll passed in, and Right mirrors that offset.
                     if (ctrl.RotationAngle != 0F)
                     {
-                        if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Center)
+                        if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                         {
                             pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
                         }
-                        else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Right)
+                        else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                         {
                             pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width) - pRectFit.X;
                         }
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Left)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Left)
                     {
                         pRectFit.X = 0;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Center)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                     {
                         pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
-                    else if (ctrl.HorizontalAlignment == ObteDex.Printing.Enums.TextHorizontalAlignment.Right)
+                    else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                     {
                         pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width);
                     }
@@ -987,24 +987,24 @@ namespace ObteDex.Printing
                 {
                     if (ctrl.RotationAngle != 0F)
                     {
-                        if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Center)
+                        if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                         {
                             pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
                         }
-                        else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Bottom)
+                        else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                         {
                             pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) - pRectFit.Y;
                         }
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Top)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Top)
                     {
                         pRectFit.Y = 0;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Center)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
-                    else if (ctrl.VerticalAlignment == ObteDex.Printing.Enums.TextVerticalAlignment.Bottom)
+                    else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                     {
                         pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height));
                     }
@@ -1125,7 +1125,7 @@ namespace ObteDex.Printing
         /// <param name="clientRect">Rectangle for the client area of the control.</param>
         /// <param name="rotateAtX">Point at which to move image before tranformation.</param>
         /// <param name="rotateAtY">Point at which to move image before tranformation.</param>
-        public static void PaintAll(Graphics g, ControlOsnova ctrl, Rectangle clientRect, float rotateAtX, float rotateAtY, string zaPrikaz, ObteDex.Printing.Enums.WorkingArea destination)
+        public static void PaintAll(Graphics g, ControlOsnova ctrl, Rectangle clientRect, float rotateAtX, float rotateAtY, string zaPrikaz, Enums.WorkingArea destination)
         {
             // Paints one element. If its angle is nonzero it rotates g, calls the drawing routine
             // for the element's type, and then restores the state and transform.

@@ -10,7 +10,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using log4net;
 using ObteDex.Properties;
-using ObteDex.Sticker.BarcodeTypes;
 
 
 namespace ObteDex.Sticker

@@ -3,7 +3,6 @@ using System.Drawing;
 using ZXing;
 using ZXing.Common;
 using ZXing.PDF417.Internal;
-using ZXing.IMB.Internal;
 using ZXing.Aztec.Internal;
 using ZXing.PDF417;
 using ZXing.IMB;
@@ -11,7 +10,6 @@ using ZXing.Aztec;
 using ZXing.OneD;
 using ZXing.Datamatrix;
 using ZXing.QrCode;
-using Zen.Barcode;
 
 
 namespace ObteDex.Sticker.Barcode

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Drawing;
 
-using ObteDex.Sticker.BarcodeOption;
-using ObteDex.Sticker.Base;
 
 namespace ObteDex.Sticker.Barcode 
 {

@@ -1,0 +1,8 @@
+using System;
+
+namespace ObteDex
+{
+    public class UserSelectionEventArgs : EventArgs
+    {
+    }
+}
