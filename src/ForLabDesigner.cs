@@ -26,22 +26,4 @@ namespace ObteDex
         public void CutDeleteControl(bool cut) { }
         public void DesignElementSelectionChanged(bool selected) { }
     }
-
-    // SKELETON: filled by issue 4.
-    public class SplashLogon : Form
-    {
-        public SplashLogon(Microsoft.Win32.RegistryKey pKey) { }
-    }
-
-    // SKELETON: filled by issue 6.
-    public class DatabaseTableSelector : Form
-    {
-        public DatabaseTableSelector(DatabaseWorker pWorker) { }
-    }
-
-    // SKELETON: filled by issue 6.
-    public class DatabaseLogon : Form
-    {
-        public DatabaseLogon(DatabaseWorker pWorker) { }
-    }
 }
