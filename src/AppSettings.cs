@@ -5,7 +5,8 @@ namespace ObteDex
     public class AppSettings
     {
         public bool FileLogOn = false;
-        public bool ConsoleLogOn = true;
+        // log4net's ColoredConsoleAppender calls Windows' console API, which Mono lacks.
+        public bool ConsoleLogOn = false;
         public Level FileLogLevel = Level.Info;
         public Level ConsoleLogLevel = Level.Info;
         public Enums.MeasurementUnit DefaultMeasurementUnit = Enums.MeasurementUnit.Milimeter;
