@@ -1,0 +1,146 @@
+using System;
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using ObteDex;
+using Xunit;
+
+namespace ObteDex.Tests
+{
+    public class ControlOsnovaTests
+    {
+        // A design on a 500x400 surface in millimetres, at 96 DPI and zoom 100, joined as the main
+        // window joins it.
+        static BdocLabelDesign NewDesign()
+        {
+            ForLabDesigner.mGraphich = Graphics.FromImage(new Bitmap(1, 1));
+            if (ForLabDesigner.frm == null) { ForLabDesigner.frm = new ForLabDesigner(); }
+            ForLabDesigner.ZoomFactor = 100;
+            DocumentSettings.ActiveMeasurementUnit = Enums.MeasurementUnit.Milimeter;
+            GUIDesigner area = new GUIDesigner { Size = new Size(500, 400) };
+            ForLabDesigner.frm.LabelDesignerArea = area;
+            BdocLabelDesign doc = new BdocLabelDesign();
+            doc.documentSettings = new DocumentSettings(0, 0, Enums.MeasurementUnit.Milimeter, 210, 297, 0, 0, 0, 0, 100, 50, 1, 1, Enums.Orientation.Portrait);
+            // Init keeps a DatabaseWorker that a loaded design brings (made without its constructor);
+            // a new one asks for OLE DB, which Mono lacks.
+            doc.databaseLink = (DatabaseWorker)FormatterServices.GetUninitializedObject(typeof(DatabaseWorker));
+            doc.Init(ForLabDesigner.frm, area);
+            area.labDes = doc;
+            doc.AddGripHandles();
+            return doc;
+        }
+
+        static Bitmap Render(Control c)
+        {
+            Bitmap b = new Bitmap(c.Width, c.Height);
+            c.DrawToBitmap(b, new Rectangle(0, 0, c.Width, c.Height));
+            return b;
+        }
+
+        // Bounds of the dark pixels (text, bars, outlines).
+        static Rectangle Ink(Bitmap b)
+        {
+            int x0 = b.Width, y0 = b.Height, x1 = -1, y1 = -1;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                {
+                    Color p = b.GetPixel(x, y);
+                    if (p.A > 64 && p.R + p.G + p.B < 400)
+                    {
+                        x0 = Math.Min(x0, x); y0 = Math.Min(y0, y); x1 = Math.Max(x1, x); y1 = Math.Max(y1, y);
+                    }
+                }
+            return x1 < 0 ? Rectangle.Empty : Rectangle.FromLTRB(x0, y0, x1 + 1, y1 + 1);
+        }
+
+        [Fact]
+        public void EachElementKindPaintsItself()
+        {
+            BdocLabelDesign doc = NewDesign();
+            Assert.False(Ink(Render(doc.AddElement(Enums.LabelElement.Text))).IsEmpty);
+            ControlOsnova barcode = doc.AddElement(Enums.LabelElement.Barcode);
+            Assert.Equal(Enums.BarcodeStyle.EAN13, barcode.barcodestyle);
+            Assert.True(Ink(Render(barcode)).Width > barcode.Width / 2);
+            foreach (Enums.GeometryShape shape in Enum.GetValues(typeof(Enums.GeometryShape)))
+            {
+                ControlOsnova c = doc.AddElement(Enums.LabelElement.GeometryShape);
+                c.GeometryShapeType = shape;
+                Assert.False(Ink(Render(c)).IsEmpty, shape.ToString());
+            }
+        }
+
+        [Fact]
+        public void PixelMovesAndResizesFollowIntoTheUnitWhileProxyValuesStayAsTyped()
+        {
+            ControlOsnova c = NewDesign().AddElement(Enums.LabelElement.GeometryShape);
+            float left = c.LeftPosition, top = c.TopPosition;
+            c.Location = new Point(c.Left + 96, c.Top + 48);
+            Assert.Equal(left + 25.4, c.LeftPosition, 2);
+            Assert.Equal(top + 12.7, c.TopPosition, 2);
+
+            ControlProxyGeometryShapeEx proxy = new ControlProxyGeometryShapeEx(c);
+            proxy.ElementSize = new SizeF(50.8f, 10f);
+            proxy.LeftPosition = 10f;
+            Assert.Equal(new Rectangle(38, c.Top, 192, 38), c.Bounds);
+            // 38 pixels read back would be 10.054 mm.
+            Assert.Equal(new SizeF(50.8f, 10f), c.SizeInUnit);
+            Assert.Equal(10f, c.LeftPosition);
+
+            ForLabDesigner.ZoomFactor = 200;
+            proxy.ElementSize = new SizeF(50.8f, 10f);
+            Assert.Equal(new Size(384, 76), c.Size);
+            c.Width = 192;
+            Assert.Equal(new SizeF(25.4f, 10f), c.SizeInUnit);
+        }
+
+        [Fact]
+        public void Rotation90PaintsTheElementTurned()
+        {
+            ControlOsnova line = NewDesign().AddElement(Enums.LabelElement.GeometryShape);
+            line.GeometryShapeType = Enums.GeometryShape.GeometryShapeLine;
+            Rectangle flat = Ink(Render(line));
+            new ControlProxyGeometryShape(line).Rotation = 90;
+            Rectangle turned = Ink(Render(line));
+            Assert.True(flat.Width > 90 && flat.Height <= 3, flat.ToString());
+            Assert.True(turned.Height > 90 && turned.Width <= 3, turned.ToString());
+        }
+
+        [Fact]
+        public void RenderingIsCachedUntilAProxyDropsItAndItsFontWriteBackRaisesNothing()
+        {
+            BdocLabelDesign doc = NewDesign();
+            ControlOsnova shape = doc.AddElement(Enums.LabelElement.GeometryShape);
+            Color before = Render(shape).GetPixel(50, 50);
+            shape.FillColor = Color.Red;
+            Assert.Equal(before, Render(shape).GetPixel(50, 50));
+            new ControlProxyGeometryShapeEx(shape).FillColor = Color.Red;
+            Assert.Equal(Color.Red.ToArgb(), Render(shape).GetPixel(50, 50).ToArgb());
+
+            ControlOsnova text = doc.AddElement(Enums.LabelElement.Text);
+            text.Width = 300;
+            text.StretchText = true;
+            float size = text.Font.Size;
+            int raised = 0;
+            text.FontChanged += (s, e) => raised++;
+            Render(text);
+            Assert.True(text.Font.Size > size);
+            Assert.Equal(0, raised);
+        }
+
+        [Fact]
+        public void PreviewHelpersTurnAnImageAndDrawATextElement()
+        {
+            Bitmap src = new Bitmap(20, 10);
+            using (Graphics g = Graphics.FromImage(src)) { g.FillRectangle(Brushes.Black, 0, 0, 10, 10); }
+            Assert.Equal(new Rectangle(10, 0, 10, 10), Ink(ControlOsnova.RotateImage(src, 10, 5, 180, true)));
+
+            ControlOsnova text = NewDesign().AddElement(Enums.LabelElement.Text);
+            Bitmap b = new Bitmap(200, 100);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                ControlOsnova.DrawTextElement_unused(text, g, 100, 50, Enums.WorkingArea.Previewer);
+            }
+            Assert.False(Ink(b).IsEmpty);
+        }
+    }
+}
