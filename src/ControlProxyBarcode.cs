@@ -89,6 +89,8 @@ namespace ObteDex
             set
             {
                 Kontrola.barcodestyle = value;
+                Kontrola.ResetCacheImage();
+                Kontrola.Refresh();
             }
         }
 

@@ -41,8 +41,7 @@ namespace ObteDex
 		[Category("Visuals")]
 		public Color FillColor
         {
-            // Unlike the other setters, FillColor does not reset the cached image, and it repaints
-            // only when the control has a parent.
+            // Unlike the other setters, FillColor repaints only when the control has a parent.
             get {return Kontrola.FillColor;}
             set 
             {
@@ -50,6 +49,7 @@ namespace ObteDex
 
                 if (Kontrola.Parent != null)
                 {
+                    Kontrola.ResetCacheImage();
                     Kontrola.Refresh();
                     // The parent is refreshed as well, so the area behind the control is redrawn.
                     Kontrola.Parent.Refresh();

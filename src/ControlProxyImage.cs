@@ -127,7 +127,7 @@ namespace ObteDex
             set            
             {
                 this.Kontrola.DatabaseColumnName=value;
-                // The cached image is not cleared here, unlike the other image properties.
+                this.Kontrola.ResetCacheImage();
                 this.Kontrola.Refresh();
             }
         }

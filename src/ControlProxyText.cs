@@ -49,6 +49,7 @@ namespace ObteDex
                     // the value is stored without repainting.
                     if (Kontrola.Parent != null)
                     {
+                        Kontrola.ResetCacheImage();
                         Kontrola.Refresh();
                         Kontrola.Parent.Refresh();
                     }
@@ -263,9 +264,9 @@ namespace ObteDex
             }
             set
             {
-                // Only the control is refreshed here. The cached image and the parent are left
-                // alone.
+                // Only the control is redrawn here. The parent is left alone.
                 Kontrola.DatabaseColumnName = value;
+                Kontrola.ResetCacheImage();
                 Kontrola.Refresh();
             }
         }
