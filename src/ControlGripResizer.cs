@@ -256,9 +256,8 @@ namespace ObteDex
       startt = m_control.Top;
       startw = m_control.Width;
       starth = m_control.Height;
-      // Handles are hidden during resizing because their positions would go stale; lbl_MouseUp
-      // repositions and shows them again.
-      HideHandles();
+      // Handles stay visible while resizing (Mono drops the mouse capture of a hidden grip);
+      // lbl_MouseUp repositions them.
     }
 
     private void lbl_MouseMove(object sender, MouseEventArgs e)
