@@ -23,6 +23,8 @@ namespace ObteDex
             // This handler sees only exceptions thrown on the Windows Forms UI thread. It must be
             // attached before Application.Run to cover the first form.
             Application.ThreadException += new ThreadExceptionEventHandler(OnUncaughtException);
+            // Off Windows the OLE DB factory is the stand-in of stubs/OleDbStandIn; on Windows that assembly is absent.
+            Type.GetType("ObteDex.Stubs.OleDbStandInFactory, OleDbStandIn")?.GetMethod("Register").Invoke(null, null);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
