@@ -505,7 +505,7 @@ namespace ObteDex
                 {
                     dbprefix = "Connect String ";
                     dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
-                    dibcina.ProviderString = comboBoxDSNSelector.GetItemText(comboBoxDSNSelector.SelectedValue);
+                    dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
                     // The connect string is stored exactly as typed, including any
                     // #USERNAME#/#PASSWORD# markers. User name and password are stored separately
                     // above.
@@ -516,7 +516,7 @@ namespace ObteDex
                 {
                     dbprefix = "OLEDB/ODBC ";
                     dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
-                    dibcina.ProviderString = comboBoxDSNSelector.GetItemText(comboBoxDSNSelector.SelectedValue);
+                    dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
                     dibcina.ConnString = this.textBoxDSNConnString.Text;
                     radioButtonManualConnString.Checked = true;
                 }
