@@ -60,11 +60,6 @@ namespace ObteDex.Tests
             return worker;
         }
 
-        static Control Find(Form pForm, string pName)
-        {
-            return pForm.Controls.Find(pName, true)[0];
-        }
-
         [Fact]
         public void TablePickerReadsTheColumnsOfATypedTableOfTheRegisteredDsn()
         {
@@ -75,8 +70,8 @@ namespace ObteDex.Tests
             {
                 picker.Shown += (s, e) =>
                 {
-                    Find(picker, "comboBoxObjects").Text = "items";
-                    ((Button)Find(picker, "buttonOK")).PerformClick();
+                    picker.comboBoxObjects.Text = "items";
+                    picker.buttonOK.PerformClick();
                 };
                 Assert.Equal(DialogResult.OK, picker.ShowDialog());
             }
@@ -123,9 +118,9 @@ namespace ObteDex.Tests
             {
                 logon.Shown += (s, e) =>
                 {
-                    Find(logon, "txtUserID").Text = "bob";
-                    Find(logon, "txtPassword").Text = "secret";
-                    ((Button)Find(logon, "buttonOK")).PerformClick();
+                    logon.txtUserID.Text = "bob";
+                    logon.txtPassword.Text = "secret";
+                    logon.buttonOK.PerformClick();
                 };
                 Assert.Equal(DialogResult.OK, logon.ShowDialog());
             }
