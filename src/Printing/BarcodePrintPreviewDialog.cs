@@ -1241,8 +1241,10 @@ namespace ObteDex.Printing
         /// </summary>
         private void BarcodePrintPreviewDialog_Resize(object sender, EventArgs e)
         {
-            // Re-centres the paper panel for the new form width.
-            this.AdjustDisplayedPaperSize();
+            // Re-centres the paper panel for the new form width. Mono's autoscale resizes the form
+            // inside InitializeComponent, before any design is assigned.
+            if (SelectedDocumentSettings != null)
+                this.AdjustDisplayedPaperSize();
         }
 
         /// <summary>
