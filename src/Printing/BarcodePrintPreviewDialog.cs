@@ -341,7 +341,8 @@ namespace ObteDex.Printing
             this.pageNumberUpDown.Name = "pageNumberUpDown";
             this.pageNumberUpDown.Size = new System.Drawing.Size(46, 20);
             this.pageNumberUpDown.TabIndex = 3;
-            this.pageNumberUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            // Left: Mono draws no text in a right-aligned NumericUpDown.
+            this.pageNumberUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.pageNumberUpDown.Value = new decimal(new int[] {
             1,
             0,
