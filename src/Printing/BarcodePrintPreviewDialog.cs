@@ -341,7 +341,8 @@ namespace ObteDex.Printing
             this.pageNumberUpDown.Name = "pageNumberUpDown";
             this.pageNumberUpDown.Size = new System.Drawing.Size(46, 20);
             this.pageNumberUpDown.TabIndex = 3;
-            this.pageNumberUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            // Left: Mono draws no text in a right-aligned NumericUpDown.
+            this.pageNumberUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.pageNumberUpDown.Value = new decimal(new int[] {
             1,
             0,
@@ -1241,8 +1242,10 @@ namespace ObteDex.Printing
         /// </summary>
         private void BarcodePrintPreviewDialog_Resize(object sender, EventArgs e)
         {
-            // Re-centres the paper panel for the new form width.
-            this.AdjustDisplayedPaperSize();
+            // Re-centres the paper panel for the new form width. Mono's autoscale resizes the form
+            // inside InitializeComponent, before any design is assigned.
+            if (SelectedDocumentSettings != null)
+                this.AdjustDisplayedPaperSize();
         }
 
         /// <summary>
