@@ -202,7 +202,8 @@ namespace ObteDex
                     // type, so toggling it on one barcode affects how the others appear in the
                     // grid.
                     ReadOnlyAttribute attrib = (ReadOnlyAttribute)descriptor.Attributes[typeof(ReadOnlyAttribute)];
-                    FieldInfo fld =  attrib.GetType().GetField("isReadOnly",BindingFlags.NonPublic | BindingFlags.Instance);
+                    // Mono's ReadOnlyAttribute keeps the flag in an auto-property's backing field.
+                    FieldInfo fld =  attrib.GetType().GetField("isReadOnly",BindingFlags.NonPublic | BindingFlags.Instance) ?? attrib.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
                     fld.SetValue(attrib, Kontrola.AdjustBarcodeSize);
                     
                     descriptor =
@@ -210,7 +211,7 @@ namespace ObteDex
                     attrib = (ReadOnlyAttribute)descriptor.Attributes[typeof(ReadOnlyAttribute)];
                    
                     
-                    fld = attrib.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+                    fld = attrib.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance) ?? attrib.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
                     fld.SetValue(attrib, Kontrola.AdjustBarcodeSize);
                     
 
