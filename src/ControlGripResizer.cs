@@ -386,6 +386,9 @@ namespace ObteDex
     private void ctl_MouseUp(object sender, MouseEventArgs e)
     {
       dragging = false;
+      // Mono delivers the MouseUp of a right click after the context menu's command, which may
+      // have taken the element off the surface: its grips then stay hidden.
+      if (m_control == null || m_control.Parent == null) return;
 
       MoveHandles();
       ShowHandles();
