@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using log4net;
@@ -38,9 +39,11 @@ namespace ObteDex
         public AppSettings mAppSettings = new AppSettings();
         private LogConfigurator mLogConfigurator;
         /// <summary>
-        /// The element that Copy or Cut took; Paste makes a new element from it.
+        /// The element that Copy or Cut took, written as its data contract; Paste reads a new
+        /// element from it each time.
         /// </summary>
-        private ControlProxyBase mCopiedElement;
+        private byte[] mCopiedElement;
+        private static DataContractSerializer mElementSerializer = new DataContractSerializer(typeof(ControlProxyBase));
 
         public ForLabDesigner()
         {
@@ -287,10 +290,19 @@ namespace ObteDex
             ControlProxyBase proxy = propertyGrid.SelectedObject as ControlProxyBase;
             if (proxy != null)
             {
-                mCopiedElement = proxy;
-                pasteToolStripButton.Enabled = true;
-                pasteToolStripMenuItem.Enabled = true;
+                CopyElement(proxy);
             }
+        }
+
+        private void CopyElement(ControlProxyBase pProxy)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                mElementSerializer.WriteObject(stream, pProxy);
+                mCopiedElement = stream.ToArray();
+            }
+            pasteToolStripButton.Enabled = true;
+            pasteToolStripMenuItem.Enabled = true;
         }
 
         public void cutToolStripButton_Click(object sender, EventArgs e)
@@ -317,9 +329,7 @@ namespace ObteDex
             }
             if (cut)
             {
-                mCopiedElement = proxy;
-                pasteToolStripButton.Enabled = true;
-                pasteToolStripMenuItem.Enabled = true;
+                CopyElement(proxy);
             }
             LabelDesignerArea.labDes.pb.Remove();
             LabelDesignerArea.Controls.Remove(proxy.Kontrola);
@@ -327,16 +337,27 @@ namespace ObteDex
             LabelDesignerArea.labDes.Changed = true;
         }
 
+        /// <summary>
+        /// RestoreElement's copy branch builds a bare control that keeps only text, font and shape
+        /// type, so a pasted barcode, image or star came out empty. The copy is restored like an
+        /// opened element instead, from the data contract Copy wrote, and then shifted off the
+        /// original as that branch does.
+        /// </summary>
         public void pasteToolStripButton_Click(object sender, EventArgs e)
         {
-            ControlOsnova element = (ControlOsnova)LabelDesignerArea.labDes.RestoreElement(mCopiedElement, true);
-            // RestoreElement places the copy at 1:1; its size is taken from the copied unit values
-            // so that it fits the zoom too.
-            element.SizeInUnit = mCopiedElement.ElementSize;
+            ControlProxyBase proxy;
+            using (MemoryStream stream = new MemoryStream(mCopiedElement))
+            {
+                proxy = (ControlProxyBase)mElementSerializer.ReadObject(stream);
+            }
+            // RestoreElement places the element at 1:1: its unit values are kept and laid out at
+            // the zoom afterwards.
             SizeSetPropertyBox = true;
+            ControlOsnova element = (ControlOsnova)LabelDesignerArea.labDes.RestoreElement(proxy);
             element.Size = Size.Round(ControlOsnova.GetControlDPISize(element));
             SizeSetPropertyBox = false;
-            LabelDesignerArea.labDes.pb.MoveHandles(element);
+            BdocLabelDesign.FixControlPosition(ref element);
+            LabelDesignerArea.labDes.pb.SelectControl(element, EventArgs.Empty);
             LabelDesignerArea.labDes.Changed = true;
         }
 

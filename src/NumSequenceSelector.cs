@@ -29,11 +29,22 @@ namespace ObteDex
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            mProxyElement.Start = (float)numericUpDownStart.Value;
-            mProxyElement.Stop = (float)numericUpDownStop.Value;
+            mProxyElement.Start = (float)ShownValue(numericUpDownStart);
+            mProxyElement.Stop = (float)ShownValue(numericUpDownStop);
             mProxyElement.SequenceIncrisingDirection = radioButtonIncreasing.Checked;
-            mLabelDesign.SequenceHighValue = (float)numericUpDownLabels.Value;
+            mLabelDesign.SequenceHighValue = (float)ShownValue(numericUpDownLabels);
             mLabelDesign.Changed = true;
+        }
+
+        /// <summary>
+        /// Mono's NumericUpDown drops the first edit of its text (a write of an unchanged text
+        /// leaves its ChangingText flag set), so Value can lag behind the number shown: the shown
+        /// number is taken when it reads as one.
+        /// </summary>
+        private static decimal ShownValue(NumericUpDown pUpDown)
+        {
+            decimal value;
+            return decimal.TryParse(pUpDown.Text, out value) ? value : pUpDown.Value;
         }
 
         #region Windows Form Designer generated code
