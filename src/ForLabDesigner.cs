@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -44,6 +46,11 @@ namespace ObteDex
         /// </summary>
         private byte[] mCopiedElement;
         private static DataContractSerializer mElementSerializer = new DataContractSerializer(typeof(ControlProxyBase));
+        /// <summary>
+        /// The file of the open design; null until it is saved or when it was made by New.
+        /// </summary>
+        private string mFileName;
+        private const string DESIGN_FILE_FILTER = "Label designs (*.bdoc)|*.bdoc|All files (*.*)|*.*";
 
         public ForLabDesigner()
         {
@@ -100,7 +107,53 @@ namespace ObteDex
         {
             BdocLabelDesign labDes = new BdocLabelDesign();
             labDes.documentSettings = pDocumentSettings;
+            mFileName = null;
             SetUpDesignSurface(labDes);
+        }
+
+        /// <summary>
+        /// Writes the open design with its elements, data source and page settings.
+        /// </summary>
+        public void SaveDesign(string pFileName)
+        {
+            using (FileStream stream = File.Create(pFileName))
+            {
+                new DataContractSerializer(typeof(BdocLabelDesign)).WriteObject(stream, LabelDesignerArea.labDes);
+            }
+            mFileName = pFileName;
+            LabelDesignerArea.labDes.Changed = false;
+        }
+
+        /// <summary>
+        /// Reads a design and restores its elements onto a fresh surface, back to front.
+        /// </summary>
+        public void OpenDesign(string pFileName)
+        {
+            BdocLabelDesign labDes;
+            using (FileStream stream = File.OpenRead(pFileName))
+            {
+                labDes = (BdocLabelDesign)new DataContractSerializer(typeof(BdocLabelDesign)).ReadObject(stream);
+            }
+            // The ProxyElements getter rebuilds its list from the surface: the list that was read is
+            // taken before anything reads it.
+            List<ControlProxyBase> elements = labDes.GetElements;
+            mFileName = pFileName;
+            SetUpDesignSurface(labDes);
+
+            // RestoreElement places the elements at 1:1; their unit values are kept and laid out
+            // at the zoom afterwards. Each restored element goes to the front, so the one that was
+            // furthest back (highest index) comes first.
+            SizeSetPropertyBox = true;
+            foreach (ControlProxyBase proxy in elements.OrderByDescending(p => p.ControlIndex))
+            {
+                labDes.RestoreElement(proxy);
+            }
+            SizeSetPropertyBox = false;
+            LayOutDesign();
+
+            labDes.pb.Remove();
+            propertyGrid.SelectedObject = new ControlProxyGUIDesigner(LabelDesignerArea);
+            labDes.Changed = false;
         }
 
         /// <summary>
@@ -121,6 +174,7 @@ namespace ObteDex
             LabelDesignerArea.Name = "LabelDesignerArea";
             LabelDesignerArea.labDes = pLabDes;
             LabelDesignerArea.MouseDown += new MouseEventHandler(this.LabelDesignerArea_MouseDown);
+            pLabDes.DocumentChangedEvent += new EventHandler(this.labDes_DocumentChangedEvent);
             panelDesignHost.Controls.Add(LabelDesignerArea);
 
             pLabDes.Init(this, LabelDesignerArea);
@@ -130,6 +184,16 @@ namespace ObteDex
             propertyGrid.SelectedObject = new ControlProxyGUIDesigner(LabelDesignerArea);
             DesignElementSelectionChanged(false);
             EnableDesignCommands(true);
+            labDes_DocumentChangedEvent(pLabDes, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The title names the design's file and marks unsaved changes with a star.
+        /// </summary>
+        private void labDes_DocumentChangedEvent(object sender, EventArgs e)
+        {
+            Text = "ObteDex - " + (mFileName == null ? "Untitled" : Path.GetFileName(mFileName))
+                + (((BdocLabelDesign)sender).Changed ? " *" : "");
         }
 
         /// <summary>
@@ -186,6 +250,9 @@ namespace ObteDex
         /// </summary>
         private void EnableDesignCommands(bool pEnabled)
         {
+            saveToolStripMenuItem.Enabled = pEnabled;
+            saveAsToolStripMenuItem.Enabled = pEnabled;
+            saveToolStripButton.Enabled = pEnabled;
             pageSetupToolStripMenuItem.Enabled = pEnabled;
             insertToolStripMenuItem.Enabled = pEnabled;
             textToolStripButton.Enabled = pEnabled;
@@ -222,6 +289,43 @@ namespace ObteDex
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
                     NewDesign(dlg.SelectedDocumentSettings);
+                }
+            }
+        }
+
+        private void openToolStripButton_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.Filter = DESIGN_FILE_FILTER;
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    OpenDesign(dlg.FileName);
+                }
+            }
+        }
+
+        private void saveToolStripButton_Click(object sender, EventArgs e)
+        {
+            if (mFileName == null)
+            {
+                saveAsToolStripMenuItem_Click(sender, e);
+            }
+            else
+            {
+                SaveDesign(mFileName);
+            }
+        }
+
+        private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dlg = new SaveFileDialog())
+            {
+                dlg.Filter = DESIGN_FILE_FILTER;
+                dlg.DefaultExt = "bdoc";
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    SaveDesign(dlg.FileName);
                 }
             }
         }
@@ -436,6 +540,9 @@ namespace ObteDex
         private System.Windows.Forms.MenuStrip menuStripMain;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveAsToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator fileToolStripSeparator1;
         private System.Windows.Forms.ToolStripMenuItem pageSetupToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem printPreviewToolStripMenuItem;
@@ -456,6 +563,8 @@ namespace ObteDex
         private System.Windows.Forms.ToolStripMenuItem helpIndexToolStripMenuItem;
         private System.Windows.Forms.ToolStrip toolStripMain;
         private System.Windows.Forms.ToolStripButton newToolStripButton;
+        private System.Windows.Forms.ToolStripButton openToolStripButton;
+        private System.Windows.Forms.ToolStripButton saveToolStripButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripButton copyToolStripButton;
         private System.Windows.Forms.ToolStripButton cutToolStripButton;
@@ -491,6 +600,9 @@ namespace ObteDex
             this.menuStripMain = new System.Windows.Forms.MenuStrip();
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveAsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fileToolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.pageSetupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.printPreviewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -511,6 +623,8 @@ namespace ObteDex
             this.helpIndexToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMain = new System.Windows.Forms.ToolStrip();
             this.newToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.openToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.saveToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.copyToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.cutToolStripButton = new System.Windows.Forms.ToolStripButton();
@@ -555,6 +669,9 @@ namespace ObteDex
             // 
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.newToolStripMenuItem,
+            this.openToolStripMenuItem,
+            this.saveToolStripMenuItem,
+            this.saveAsToolStripMenuItem,
             this.fileToolStripSeparator1,
             this.pageSetupToolStripMenuItem,
             this.printPreviewToolStripMenuItem,
@@ -567,6 +684,24 @@ namespace ObteDex
             this.newToolStripMenuItem.Name = "newToolStripMenuItem";
             this.newToolStripMenuItem.Text = "&New...";
             this.newToolStripMenuItem.Click += new System.EventHandler(this.newToolStripButton_Click);
+            // 
+            // openToolStripMenuItem
+            // 
+            this.openToolStripMenuItem.Name = "openToolStripMenuItem";
+            this.openToolStripMenuItem.Text = "&Open...";
+            this.openToolStripMenuItem.Click += new System.EventHandler(this.openToolStripButton_Click);
+            // 
+            // saveToolStripMenuItem
+            // 
+            this.saveToolStripMenuItem.Name = "saveToolStripMenuItem";
+            this.saveToolStripMenuItem.Text = "&Save";
+            this.saveToolStripMenuItem.Click += new System.EventHandler(this.saveToolStripButton_Click);
+            // 
+            // saveAsToolStripMenuItem
+            // 
+            this.saveAsToolStripMenuItem.Name = "saveAsToolStripMenuItem";
+            this.saveAsToolStripMenuItem.Text = "Save &As...";
+            this.saveAsToolStripMenuItem.Click += new System.EventHandler(this.saveAsToolStripMenuItem_Click);
             // 
             // pageSetupToolStripMenuItem
             // 
@@ -686,6 +821,8 @@ namespace ObteDex
             // 
             this.toolStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.newToolStripButton,
+            this.openToolStripButton,
+            this.saveToolStripButton,
             this.toolStripSeparator1,
             this.copyToolStripButton,
             this.cutToolStripButton,
@@ -714,6 +851,20 @@ namespace ObteDex
             this.newToolStripButton.Name = "newToolStripButton";
             this.newToolStripButton.Text = "New";
             this.newToolStripButton.Click += new System.EventHandler(this.newToolStripButton_Click);
+            // 
+            // openToolStripButton
+            // 
+            this.openToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.openToolStripButton.Name = "openToolStripButton";
+            this.openToolStripButton.Text = "Open";
+            this.openToolStripButton.Click += new System.EventHandler(this.openToolStripButton_Click);
+            // 
+            // saveToolStripButton
+            // 
+            this.saveToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.saveToolStripButton.Name = "saveToolStripButton";
+            this.saveToolStripButton.Text = "Save";
+            this.saveToolStripButton.Click += new System.EventHandler(this.saveToolStripButton_Click);
             // 
             // copyToolStripButton
             // 
