@@ -286,7 +286,8 @@ namespace ObteDex
         {
             using (DocumentSettingsDialog dlg = new DocumentSettingsDialog(mAppSettings))
             {
-                if (dlg.ShowDialog(this) == DialogResult.OK)
+                // OK before any stock or page was chosen hands back no settings.
+                if (dlg.ShowDialog(this) == DialogResult.OK && dlg.SelectedDocumentSettings != null)
                 {
                     NewDesign(dlg.SelectedDocumentSettings);
                 }
