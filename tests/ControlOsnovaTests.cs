@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using ObteDex;
 using Xunit;
@@ -19,11 +18,10 @@ namespace ObteDex.Tests
             DocumentSettings.ActiveMeasurementUnit = Enums.MeasurementUnit.Milimeter;
             GUIDesigner area = new GUIDesigner { Size = new Size(500, 400) };
             ForLabDesigner.frm.LabelDesignerArea = area;
+            // Off Windows a new design's DatabaseWorker asks for the OLE DB stand-in, as Program.Main registers it.
+            Type.GetType("ObteDex.Stubs.OleDbStandInFactory, OleDbStandIn")?.GetMethod("Register").Invoke(null, null);
             BdocLabelDesign doc = new BdocLabelDesign();
             doc.documentSettings = new DocumentSettings(0, 0, Enums.MeasurementUnit.Milimeter, 210, 297, 0, 0, 0, 0, 100, 50, 1, 1, Enums.Orientation.Portrait);
-            // Init keeps a DatabaseWorker that a loaded design brings (made without its constructor);
-            // a new one asks for OLE DB, which Mono lacks.
-            doc.databaseLink = (DatabaseWorker)FormatterServices.GetUninitializedObject(typeof(DatabaseWorker));
             doc.Init(ForLabDesigner.frm, area);
             area.labDes = doc;
             doc.AddGripHandles();
