@@ -16,11 +16,16 @@ namespace ObteDex
         }
 
         /// <summary>
-        /// Opens a page of the help folder that ships beside the program.
+        /// Opens a page of the help folder that ships beside the program in the desktop's browser.
+        /// Mono does not hand a document to the desktop, so there xdg-open is asked for it.
         /// </summary>
         public static void PokreniLocalHelp(string pPage)
         {
-            Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help", pPage));
+            string page = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help", pPage);
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + page + "\"");
+            else
+                Process.Start(page);
         }
     }
 }
