@@ -874,13 +874,14 @@ namespace ObteDex{
                     }
                 }
                 if (!HasDatabaseLink){
-                    // This is the last, partial page of a generated run. Example with
-                    // SequenceHighValue 99, page size 24 and mCurrentIndex 96: 120 > 100, so
+                    // This is the last, partial page of a generated run. SequenceHighValue is the
+                    // number of labels, as for the page count of the preview. Example with
+                    // SequenceHighValue 100, page size 24 and mCurrentIndex 96: 120 > 100, so
                     // endLimiter = 20 and lDatabaseColumnsCount = 4, and only 4 rows are produced.
-                    if (mCurrentIndex + mPageSize > ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue + 1){
-                        int endLimiter = Convert.ToInt32(mCurrentIndex + mPageSize - ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue - 1);
-                        lDatabaseColumnsCount = Convert.ToInt32(ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue - mCurrentIndex) + 1;
-                        // endLimiter reaches mPageSize only when mCurrentIndex is past
+                    if (mCurrentIndex + mPageSize > ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue){
+                        int endLimiter = Convert.ToInt32(mCurrentIndex + mPageSize - ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue);
+                        lDatabaseColumnsCount = Convert.ToInt32(ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue - mCurrentIndex);
+                        // endLimiter reaches mPageSize only when mCurrentIndex has reached
                         // SequenceHighValue. With the numbers above, mCurrentIndex 100 gives 24.
                         // Every value has then been produced, and null ends the run.
                         if (endLimiter >= mPageSize){

@@ -139,7 +139,7 @@ namespace ObteDex.Tests
             bar.Start = 1;
             bar.Stop = 30;
             bar.SequenceIncrisingDirection = true;
-            design.SequenceHighValue = 29;
+            design.SequenceHighValue = 30;
 
             using (BarcodePrintPreviewDialog dialog = Open(design))
             {
