@@ -1,5 +1,7 @@
 using System.Data.Odbc;
+using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -183,6 +185,29 @@ namespace ObteDex.Tests
                 Assert.False(dialog.DoesPageExists(2));
             }
             File.Delete(file);
+        }
+
+        [Fact]
+        public void CurrentDateTimeIsDrawnInTheFullPatternOfTheCulture()
+        {
+            BdocLabelDesign design = NewDesign();
+            // One label across the page, so that the long date makes a readable Code 128.
+            design.documentSettings = new DocumentSettings(0, 0, Enums.MeasurementUnit.Inch, 8.5, 11, 0.5, 0.5, 0.25, 0.25,
+                                                           8, 1, 1, 1, Enums.Orientation.Portrait);
+            ControlProxyBarcode bar = AddCode39(design, ">Current DateTime<");
+            bar.BarcodeSimbology = Enums.BarcodeStyle.CODE128;
+            bar.ElementSize = new SizeF(7.8f, 0.6f);
+
+            using (BarcodePrintPreviewDialog dialog = Open(design))
+            using (Bitmap page = DrawPage(dialog, 1))
+            {
+                var reader = new ZXing.BarcodeReader();
+                reader.Options.PossibleFormats = new[] { ZXing.BarcodeFormat.CODE_128 };
+                reader.Options.TryHarder = true;
+                DateTimeFormatInfo format = CultureInfo.CurrentCulture.DateTimeFormat;
+                DateTime drawn = DateTime.ParseExact(reader.Decode(page).Text, format.FullDateTimePattern, format);
+                Assert.InRange((DateTime.Now - drawn).TotalMinutes, 0, 1);
+            }
         }
 
         [Fact]
