@@ -269,10 +269,12 @@ namespace ObteDex
         }
 
         /// <summary>
-        /// Copy, Cut and Delete act on the selected element, so they follow the selection.
+        /// Copy, Cut and Delete act on the selected element, so they follow the selection; Number
+        /// Sequence acts on a selected text or barcode.
         /// </summary>
         public void DesignElementSelectionChanged(bool selected)
         {
+            numberSequenceToolStripMenuItem.Enabled = selected && (propertyGrid.SelectedObject is ControlProxyText || propertyGrid.SelectedObject is ControlProxyBarcode);
             copyToolStripButton.Enabled = selected;
             copyToolStripMenuItem.Enabled = selected;
             cutToolStripButton.Enabled = selected;
@@ -349,6 +351,7 @@ namespace ObteDex
                     }
                     LabelDesignerArea.labDes.documentSettings = ds;
                     LayOutDesign();
+                    propertyGrid.Refresh();
                     LabelDesignerArea.labDes.Changed = true;
                 }
             }
@@ -451,10 +454,14 @@ namespace ObteDex
         public void pasteToolStripButton_Click(object sender, EventArgs e)
         {
             ControlProxyBase proxy;
+            // Reading runs the proxy's position setters, which hand the new control to the
+            // resizer; it keeps the selected element, so that SelectControl unhooks that one.
+            ControlOsnova selected = LabelDesignerArea.labDes.pb.Control;
             using (MemoryStream stream = new MemoryStream(mCopiedElement))
             {
                 proxy = (ControlProxyBase)mElementSerializer.ReadObject(stream);
             }
+            LabelDesignerArea.labDes.pb.Control = selected;
             // RestoreElement places the element at 1:1: its unit values are kept and laid out at
             // the zoom afterwards.
             SizeSetPropertyBox = true;
@@ -513,6 +520,11 @@ namespace ObteDex
             }
         }
 
+        private void numberSequenceToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowNumSequenceSelector(this);
+        }
+
         private void helpToolStripButton_Click(object sender, EventArgs e)
         {
             Tools.PokreniLocalHelp("index.html");
@@ -560,6 +572,7 @@ namespace ObteDex
         private System.Windows.Forms.ToolStripMenuItem shapeToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem dataToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem dataSourceToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem numberSequenceToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpIndexToolStripMenuItem;
         private System.Windows.Forms.ToolStrip toolStripMain;
@@ -620,6 +633,7 @@ namespace ObteDex
             this.shapeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.dataToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.dataSourceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.numberSequenceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpIndexToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMain = new System.Windows.Forms.ToolStrip();
@@ -795,7 +809,8 @@ namespace ObteDex
             // dataToolStripMenuItem
             // 
             this.dataToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.dataSourceToolStripMenuItem});
+            this.dataSourceToolStripMenuItem,
+            this.numberSequenceToolStripMenuItem});
             this.dataToolStripMenuItem.Name = "dataToolStripMenuItem";
             this.dataToolStripMenuItem.Text = "&Data";
             // 
@@ -804,6 +819,12 @@ namespace ObteDex
             this.dataSourceToolStripMenuItem.Name = "dataSourceToolStripMenuItem";
             this.dataSourceToolStripMenuItem.Text = "Data &Source...";
             this.dataSourceToolStripMenuItem.Click += new System.EventHandler(this.dataSourceToolStripButton_Click);
+            // 
+            // numberSequenceToolStripMenuItem
+            // 
+            this.numberSequenceToolStripMenuItem.Name = "numberSequenceToolStripMenuItem";
+            this.numberSequenceToolStripMenuItem.Text = "&Number Sequence...";
+            this.numberSequenceToolStripMenuItem.Click += new System.EventHandler(this.numberSequenceToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem
             // 

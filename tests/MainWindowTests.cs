@@ -65,10 +65,15 @@ namespace ObteDex.Tests
             Assert.Equal(barcode.SizeInUnit, copy.SizeInUnit);
             Assert.NotEqual(barcode.Location, copy.Location);
 
-            // From an element's context menu the sender is a MenuItem; the pasted copy is selected.
-            barcode.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Delete").PerformClick();
-            Assert.Same(barcode, Elements(w).Single());
+            // Only the selected copy answers the mouse: a drag on the original moves neither.
+            Point original = barcode.Location, pasted = copy.Location;
+            Mouse(barcode, "OnMouseDown", 5);
+            Mouse(barcode, "OnMouseMove", 25);
+            Assert.Equal(original, barcode.Location);
+            Assert.Equal(pasted, copy.Location);
 
+            w.deleteToolStripMenuItem_Click(w, EventArgs.Empty);
+            Assert.Same(barcode, Elements(w).Single());
             w.LabelDesignerArea.labDes.SelectControl(barcode);
             w.cutToolStripButton_Click(w, EventArgs.Empty);
             Assert.Empty(Elements(w));
@@ -80,6 +85,12 @@ namespace ObteDex.Tests
             ((ToolStripDropDownItem)Command(w, "shapeToolStripDropDownButton")).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Star").PerformClick();
             Assert.Equal(Enums.GeometryShape.GeometryShapeStar, Elements(w).OfType<DrawingElementGeometryShape>().Single().GeometryShapeType);
             Assert.IsType<ControlProxyGeometryShapeStar>(w.propertyGrid.SelectedObject);
+        }
+
+        static void Mouse(Control pControl, string pEvent, int pX)
+        {
+            typeof(Control).GetMethod(pEvent, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(pControl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pX, 5, 0) });
         }
 
         [Fact]
@@ -109,12 +120,14 @@ namespace ObteDex.Tests
         }
 
         [Fact]
-        public void NumberSequenceSelectorResultReachesGetSequenceArray()
+        public void NumberSequenceCommandSetsTheSequenceOfTheSelectedBarcode()
         {
             ForLabDesigner w = NewWindow();
-            Command(w, "textToolStripButton").PerformClick();
-            ControlProxyText proxy = (ControlProxyText)w.propertyGrid.SelectedObject;
-            proxy.DataSourceColumnName = ">Number Sequence<";
+            ToolStripItem command = ((ToolStripMenuItem)Command(w, "dataToolStripMenuItem")).DropDownItems["numberSequenceToolStripMenuItem"];
+            Assert.False(command.Enabled);
+            Command(w, "barcodeToolStripButton").PerformClick();
+            ControlProxyBarcode proxy = (ControlProxyBarcode)w.propertyGrid.SelectedObject;
+            proxy.DatabaseColumnName = ">Number Sequence<";
 
             // The dialog is modal: a timer fills it in and presses OK as a user would.
             Timer timer = new Timer { Interval = 50 };
@@ -130,7 +143,8 @@ namespace ObteDex.Tests
                 ((Button)dlg.Controls.Find("buttonOK", true)[0]).PerformClick();
             };
             timer.Start();
-            ForLabDesigner.ShowNumSequenceSelector(w);
+            Assert.True(command.Enabled);
+            command.PerformClick();
 
             Assert.Equal(10, w.LabelDesignerArea.labDes.SequenceHighValue);
             Assert.True(w.LabelDesignerArea.labDes.Changed);
