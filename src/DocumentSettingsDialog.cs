@@ -141,9 +141,11 @@ namespace ObteDex
 				}
 
 				bool preferredMeasurmentUnitIsMM = mAppSettings.DefaultMeasurementUnit== Enums.MeasurementUnit.Milimeter;
+				// Only a user's choice in the list switches to the preferred unit; a selection the
+				// dialog makes itself (mDontPopulateControls set) keeps the unit of its settings.
 				// Changing the radio button raises its CheckedChanged handler. That handler
 				// converts mTempDocSettings to the other unit unless mStopTextChangedEvent is set.
-				if ((!mmMeasurementUnitRadioButton.Checked && preferredMeasurmentUnitIsMM) || (mmMeasurementUnitRadioButton.Checked &&  !preferredMeasurmentUnitIsMM))
+				if (!mDontPopulateControls && ((!mmMeasurementUnitRadioButton.Checked && preferredMeasurmentUnitIsMM) || (mmMeasurementUnitRadioButton.Checked &&  !preferredMeasurmentUnitIsMM)))
 				{
 					mmMeasurementUnitRadioButton.Checked = preferredMeasurmentUnitIsMM;
 				}

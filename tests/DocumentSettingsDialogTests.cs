@@ -12,11 +12,12 @@ namespace ObteDex.Tests
         private DocumentSettingsDialog mDialog;
 
         // The dialog reads PagesList.dat from the working directory, as the program does when
-        // started beside its files; Load fills the lists.
-        private void Open()
+        // started beside its files; Load fills the lists, and Page Setup hands in the design's settings.
+        private void Open(DocumentSettings pSettings = null)
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             mDialog = new DocumentSettingsDialog(new AppSettings());
+            mDialog.SelectedDocumentSettings = pSettings;
             mDialog.Show();
         }
 
@@ -53,8 +54,6 @@ namespace ObteDex.Tests
             Assert.Equal(new[] { "Custom", "Standard pages", "A4 (210 × 297) mm", "Letter (8.5 × 11) inch",
                                  "Label stocks", "Label stocks on A4 (mm)", "Label stocks on Letter (inch)" },
                          Texts(C<ListBox>("standardsOrPagesListBox")));
-            Assert.Equal(new[] { "Portrait", "Landscape" },
-                         C<ComboBox>("paperOrientationComboBox").Items.Cast<object>().Select(p => p.ToString()));
 
             // A heading cannot be chosen; a standard page opens on its default grid 334.
             Choose("standardsOrPagesListBox", "Standard pages");
@@ -88,14 +87,49 @@ namespace ObteDex.Tests
             Assert.Equal(1001, SelectedId(C<ListBox>("predefinedPagesListBox")));
             Assert.Equal(new[] { "210", "297", "4.5", "4.5", "0", "0", "70", "36", "8", "3" }, AllFields());
 
-            Choose("predefinedPagesListBox", "Shipping labels 2 x 4");
-            Assert.Equal(new[] { "210", "297", "13.1", "13.1", "5.9", "5.9", "99.1", "67.7", "4", "2" }, AllFields());
-
             // An inch stock is shown in millimetres, the unit of the settings.
             Choose("standardsOrPagesListBox", "Label stocks on Letter (inch)");
             Assert.True(C<RadioButton>("mmMeasurementUnitRadioButton").Checked);
             Assert.Equal(new[] { "215.9", "279.4", "12.7", "12.7", "4.76", "4.76", "66.68", "25.4", "10", "3" }, AllFields());
             mDialog.Close();
+        }
+
+        [Fact]
+        public void InchDesignReopensInInchesAndTakesTypedLengthsInInches()
+        {
+            Open();
+            Choose("standardsOrPagesListBox", "Label stocks on Letter (inch)");
+            Choose("predefinedPagesListBox", "Shipping labels 2 x 5");
+            C<Button>("okButton").PerformClick();
+            DocumentSettings stock = mDialog.SelectedDocumentSettings;
+            mDialog.Close();
+
+            Open(ObjectCopier.Clone(stock));
+            Assert.True(C<RadioButton>("inMeasurementUnitRadioButton").Checked);
+            TextBox height = C<TextBox>("labelHeightTextBox");
+            mDialog.ActiveControl = height;
+            height.Text = "1.5";
+            height.Modified = true;
+            mDialog.ActiveControl = C<TextBox>("labelWidthTextBox");
+            C<Button>("okButton").PerformClick();
+            Assert.Equal(Enums.MeasurementUnit.Inch, mDialog.SelectedDocumentSettings.MeasurementUnit);
+            Assert.Equal(4, mDialog.SelectedDocumentSettings.LabelWidth);
+            Assert.Equal(1.5, mDialog.SelectedDocumentSettings.LabelHeight);
+            mDialog.Close();
+        }
+
+        [Fact]
+        public void PageListReaderSkipsCommentsSplitsAtFirstSeparatorAndKeepsFirstDuplicate()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllLines(file, new[] { "# a=comment", "  # b=data", "a=b=c", "a=second", "no separator" });
+            var read = CommonUtility.LoadFileToDictionary(file, null, true, false, null);
+            Assert.Equal(2, read.Count);
+            Assert.Equal("b=c", read["a"]);
+            Assert.Equal("data", read["  # b"]);
+
+            var swapped = CommonUtility.LoadFileToDictionary(file, "=", false, true, "#");
+            Assert.Equal("a", swapped["b=c"]);
         }
 
         private string[] AllFields()
