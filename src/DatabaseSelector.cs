@@ -500,24 +500,25 @@ namespace ObteDex
                 string dbprefix = "";
                 // The list mode is read back from the button caption set in SetupDSNProviders.
                 // These tests, the one in comboBoxDSNSelector_SelectedIndexChanged and the
-                // captions must change together.
-                if(buttonDataProviders.Text.Contains("Show Data"))
+                // captions must change together. "Show Data" is the caption of the DSN view.
+                // The type's setter picks the factory from the string, so the string comes first.
+                if(!buttonDataProviders.Text.Contains("Show Data"))
                 {
                     dbprefix = "Connect String ";
-                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
                     dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
                     // The connect string is stored exactly as typed, including any
                     // #USERNAME#/#PASSWORD# markers. User name and password are stored separately
                     // above.
                     dibcina.ConnString = this.textBoxDSNConnString.Text;
+                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
                     radioButtonManualConnString.Checked = true;
                 }
                 else
                 {
                     dbprefix = "OLEDB/ODBC ";
-                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
                     dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
                     dibcina.ConnString = this.textBoxDSNConnString.Text;
+                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
                     radioButtonManualConnString.Checked = true;
                 }
                 

@@ -244,11 +244,10 @@ namespace ObteDex{
                     factory = DbProviderFactories.GetFactory("System.Data.Odbc");
                 }
                 else {
-                    // ConnStringLocal can be null here during deserialization, because field
-                    // initializers do not run then.
-                    if (this.ConnStringLocal == null || this.ConnStringLocal.Length == 0){
-                        this.PrepareConnectionString();
-                    }
+                    // ConnStringLocal is built from the string set before the type, so the factory
+                    // follows that string rather than one tested before (or null during
+                    // deserialization, because field initializers do not run then).
+                    this.PrepareConnectionString();
                     // For any other type, a string that starts with "Provider=" is treated as OLE
                     // DB and anything else as ODBC.
                     if (ConnStringLocal.StartsWith("Provider=")){

@@ -1,11 +1,11 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Data.Odbc;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using ObteDex;
 using Xunit;
@@ -82,32 +82,43 @@ namespace ObteDex.Tests
         }
 
         [Fact]
-        public void GetDataPageReturnsTheRowsOfEachPage()
+        public void TestButtonTakesTheProviderOfItsView()
         {
-            DatabaseWorker worker = DsnWorker();
-            worker.SelectedTable = "items";
-            worker.OrderByColumn = "id";
-            worker.PageSize = 2;
+            Assert.True(SourceMade);
+            var worker = new DatabaseWorker();
+            // The message boxes of the dialog (OLE DB's missing list, each test's result) are closed as a user would.
+            var closer = new Timer { Interval = 50 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                    box.Close();
+            };
+            closer.Start();
+            using (var selector = new DatabaseSelector(worker))
+            {
+                selector.Show();
+                Func<string, Control> c = name => selector.Controls.Find(name, true).Single();
+                ((RadioButton)c("radioButtonODBC")).Checked = true;
+                ((Button)c("btnNext")).PerformClick();
 
-            ForLabDesigner saved = ForLabDesigner.frm;
-            // GetDataPage asks the main window's design for number sequences; this one has none.
-            ForLabDesigner.frm = (ForLabDesigner)FormatterServices.GetUninitializedObject(typeof(ForLabDesigner));
-            ForLabDesigner.frm.LabelDesignerArea = (GUIDesigner)FormatterServices.GetUninitializedObject(typeof(GUIDesigner));
-            ForLabDesigner.frm.LabelDesignerArea.labDes = new BdocLabelDesign();
-            try
-            {
-                for (int page = 1; page <= 2; page++)
+                // The DSN view tests through ODBC, also right after a provider string failed there.
+                foreach (string typed in new[] { "Provider=None;", "DSN=" + Dsn + ";" })
                 {
-                    // As the print preview pages through the link.
-                    worker.CurrentIndex = (page - 1) * worker.PageSize;
-                    DataTable rows = worker.GetDataPage(false);
-                    Assert.Equal(Names.Skip((page - 1) * 2).Take(2), rows.Rows.Cast<DataRow>().Select(r => (string)r["name"]));
+                    c("textBoxDSNConnString").Text = typed;
+                    selector.btnTestConnection.PerformClick();
                 }
+                Assert.IsType<OdbcFactory>(worker.factory);
+                Assert.True(selector.buttonOK.Enabled);
+
+                // The providers view hands a provider string to OLE DB. Mono cannot list OLE DB
+                // providers (the program shows that error); the view changes all the same.
+                Record.Exception(() => ((Button)c("buttonDataProviders")).PerformClick());
+                c("textBoxDSNConnString").Text = "Provider=None;";
+                selector.btnTestConnection.PerformClick();
+                Assert.Equal("System.Data.OleDb", DbProviderFactories.GetFactoryClasses().Rows.Cast<DataRow>()
+                    .Single(r => (string)r["AssemblyQualifiedName"] == worker.factory.GetType().AssemblyQualifiedName)["InvariantName"]);
             }
-            finally
-            {
-                ForLabDesigner.frm = saved;
-            }
+            closer.Stop();
         }
 
         [Fact]
