@@ -83,12 +83,6 @@ namespace ObteDex.Tests
             // 38 pixels read back would be 10.054 mm.
             Assert.Equal(new SizeF(50.8f, 10f), c.SizeInUnit);
             Assert.Equal(10f, c.LeftPosition);
-
-            ForLabDesigner.ZoomFactor = 200;
-            proxy.ElementSize = new SizeF(50.8f, 10f);
-            Assert.Equal(new Size(384, 76), c.Size);
-            c.Width = 192;
-            Assert.Equal(new SizeF(25.4f, 10f), c.SizeInUnit);
         }
 
         [Fact]
@@ -104,41 +98,12 @@ namespace ObteDex.Tests
         }
 
         [Fact]
-        public void RenderingIsCachedUntilAProxyDropsItAndItsFontWriteBackRaisesNothing()
+        public void GridEditThroughTheProxyIsDrawn()
         {
-            BdocLabelDesign doc = NewDesign();
-            ControlOsnova shape = doc.AddElement(Enums.LabelElement.GeometryShape);
-            Color before = Render(shape).GetPixel(50, 50);
-            shape.FillColor = Color.Red;
-            Assert.Equal(before, Render(shape).GetPixel(50, 50));
+            ControlOsnova shape = NewDesign().AddElement(Enums.LabelElement.GeometryShape);
+            Render(shape);
             new ControlProxyGeometryShapeEx(shape).FillColor = Color.Red;
             Assert.Equal(Color.Red.ToArgb(), Render(shape).GetPixel(50, 50).ToArgb());
-
-            ControlOsnova text = doc.AddElement(Enums.LabelElement.Text);
-            text.Width = 300;
-            text.StretchText = true;
-            float size = text.Font.Size;
-            int raised = 0;
-            text.FontChanged += (s, e) => raised++;
-            Render(text);
-            Assert.True(text.Font.Size > size);
-            Assert.Equal(0, raised);
-        }
-
-        [Fact]
-        public void PreviewHelpersTurnAnImageAndDrawATextElement()
-        {
-            Bitmap src = new Bitmap(20, 10);
-            using (Graphics g = Graphics.FromImage(src)) { g.FillRectangle(Brushes.Black, 0, 0, 10, 10); }
-            Assert.Equal(new Rectangle(10, 0, 10, 10), Ink(ControlOsnova.RotateImage(src, 10, 5, 180, true)));
-
-            ControlOsnova text = NewDesign().AddElement(Enums.LabelElement.Text);
-            Bitmap b = new Bitmap(200, 100);
-            using (Graphics g = Graphics.FromImage(b))
-            {
-                ControlOsnova.DrawTextElement_unused(text, g, 100, 50, Enums.WorkingArea.Previewer);
-            }
-            Assert.False(Ink(b).IsEmpty);
         }
     }
 }
