@@ -21,6 +21,11 @@ namespace ObteDex.Utility
                     && (object.Equals(Value, ((DisplayItem)obj).Value)));
         }
 
+        public override int GetHashCode()
+        {
+            return (Description == null ? 0 : Description.GetHashCode()) ^ (Value == null ? 0 : Value.GetHashCode());
+        }
+
         public override string ToString()
         {
             return Description;
