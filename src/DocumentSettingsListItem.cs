@@ -33,7 +33,7 @@ namespace ObteDex
             // Only "true", in any case, gives true. Every other value, including "1" or "yes",
             // gives false.
             Selectable = (pSelectable.ToLower() == "true") ? true : false;
-            // Unit code 1 means Inch. Every other number, not only 2, falls back to Centimeter.
+            // Unit code 1 means Inch. Every other number, not only 2, falls back to Milimeter.
             MeasurmentUnit = (Convert.ToInt32(pMeasurmentUnit) == 1) ? Enums.MeasurementUnit.Inch : Enums.MeasurementUnit.Milimeter;
             PageWidth = Convert.ToDouble(pPageWidth);
             PageHeight = Convert.ToDouble(pPageHeight);
