@@ -122,7 +122,7 @@ namespace ObteDex.Tests
         public void PageListReaderSkipsCommentsSplitsAtFirstSeparatorAndKeepsFirstDuplicate()
         {
             string file = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllLines(file, new[] { "# a=comment", "  # b=data", "a=b=c", "a=second", "no separator" });
+            System.IO.File.WriteAllLines(file, new[] { "# a=comment", "  # b=data", "a=b=c", "a=second", "no separator", "c::d" });
             var read = CommonUtility.LoadFileToDictionary(file, null, true, false, null);
             Assert.Equal(2, read.Count);
             Assert.Equal("b=c", read["a"]);
@@ -130,6 +130,8 @@ namespace ObteDex.Tests
 
             var swapped = CommonUtility.LoadFileToDictionary(file, "=", false, true, "#");
             Assert.Equal("a", swapped["b=c"]);
+
+            Assert.Equal("d", CommonUtility.LoadFileToDictionary(file, "::", true, false, null)["c"]);
         }
 
         private string[] AllFields()

@@ -35,9 +35,10 @@ namespace ObteDex.Utility
 
             String tSeparator = (pSeparator == null ? "=" : pSeparator);
             string tCommentIndicator = (pCommentIndicator == null ? "#" : pCommentIndicator);
+            System.IO.StreamReader file = null;
             try
             {
-                System.IO.StreamReader file = new System.IO.StreamReader(pFilename);
+                file = new System.IO.StreamReader(pFilename);
                 string[] split = new string[2];
                 int key = (pFirstElementKey ? 0 : 1);
                 // The value index is the other of 0 and 1: Math.Abs(0 - 1) = 1 and Math.Abs(1 - 1)
@@ -55,7 +56,7 @@ namespace ObteDex.Utility
                         if (indexSeparator != -1)
                         {
                             split[0] = line.Substring(0, indexSeparator);
-                            split[1] = line.Substring(indexSeparator + 1);
+                            split[1] = line.Substring(indexSeparator + tSeparator.Length);
                             if (split != null && split.Length >= 2)
                             {
                                 try
@@ -78,6 +79,10 @@ namespace ObteDex.Utility
             catch (System.IO.IOException IOEx)
             {
                 log.Error(IOEx.Message);
+                if (file != null)
+                {
+                    file.Close();
+                }
             }
 
             return IDictionary;
