@@ -99,8 +99,8 @@ namespace ObteDex
 
 			if (standardsOrPagesListBox.SelectedItem==null)
 			{
-				standardsOrPagesListBox.SelectedIndex = mLastSelectedIndexStandardsOrPages;
 				mSuccessfulSelection = false;
+				standardsOrPagesListBox.SelectedIndex = mLastSelectedIndexStandardsOrPages;
 				return;
 			}
 
@@ -1066,6 +1066,8 @@ namespace ObteDex
 						matrix.Rotate(90);
 						g.Transform = matrix;
 						g.DrawString(velicinaDesno, f1, System.Drawing.Brushes.Blue, new Point(0,0));
+						matrix.Dispose();
+						widget.Dispose();
 					}
 				}
 			}
