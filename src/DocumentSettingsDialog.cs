@@ -588,14 +588,14 @@ namespace ObteDex
 		private DocumentSettings CreateDocumentSettingsFromControls()
 		{
 			DisplayItem selItemGeneral= (DisplayItem)standardsOrPagesListBox.SelectedItem;
-            if (selItemGeneral == null)
+			DisplayItem selItemSpecific= (DisplayItem)predefinedPagesListBox.SelectedItem;
+            if (selItemGeneral == null || selItemSpecific == null)
             {
                 return null;
             }
 			DocumentSettingsListItem selItemGeneralValue= (DocumentSettingsListItem)selItemGeneral.Value;
 			int generalId = selItemGeneral.GetResult<DocumentSettingsListItem, int>(p=>p.Id);
 
-			DisplayItem selItemSpecific= (DisplayItem)predefinedPagesListBox.SelectedItem;
 			DocumentSettingsListItem selItemSpecificValue= (DocumentSettingsListItem)selItemSpecific.Value;
 
 
@@ -626,7 +626,7 @@ namespace ObteDex
 			}
 
 			Fields whoHasChanged = GetFieldEnum((Control)sender);
-			// The settings are built once to leave early when the first list has no selection.
+			// The settings are built once to leave early when either list has no selection.
 			// They are built again after CheckAndChangeSelectedItem, because that call may move
 			// the selections and so change IdList1 and IdList2. The field values are unaffected,
 			// since mDontPopulateControls keeps the list handlers from rewriting them.

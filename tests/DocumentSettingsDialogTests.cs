@@ -13,9 +13,9 @@ namespace ObteDex.Tests
 
         // The dialog reads PagesList.dat from the working directory, as the program does when
         // started beside its files; Load fills the lists, and Page Setup hands in the design's settings.
-        private void Open(DocumentSettings pSettings = null)
+        private void Open(DocumentSettings pSettings = null, string pDir = null)
         {
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Environment.CurrentDirectory = pDir ?? AppDomain.CurrentDomain.BaseDirectory;
             mDialog = new DocumentSettingsDialog(new AppSettings());
             mDialog.SelectedDocumentSettings = pSettings;
             mDialog.Show();
@@ -45,6 +45,15 @@ namespace ObteDex.Tests
         private string Field(string pName)
         {
             return C<Control>(pName).Text;
+        }
+
+        private void Type(string pName, string pText)
+        {
+            TextBox box = C<TextBox>(pName);
+            mDialog.ActiveControl = box;
+            box.Text = pText;
+            box.Modified = true;
+            mDialog.ActiveControl = C<Button>("okButton");
         }
 
         [Fact]
@@ -132,6 +141,21 @@ namespace ObteDex.Tests
             Assert.Equal("a", swapped["b=c"]);
 
             Assert.Equal("d", CommonUtility.LoadFileToDictionary(file, "::", true, false, null)["c"]);
+        }
+
+        [Fact]
+        public void EditInGroupWithoutDefaultEntryIsIgnored()
+        {
+            // A list whose Letter page lacks the default grid 334 leaves the second list unselected.
+            string dir = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName())).FullName;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "PagesList.dat"),
+                System.IO.File.ReadAllText(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PagesList.dat")).Replace("Id.221=334", "Id.221=336"));
+            Open(null, dir);
+            Choose("standardsOrPagesListBox", "Letter (8.5 × 11) inch");
+            Assert.Null(C<ListBox>("predefinedPagesListBox").SelectedItem);
+            Type("pageWidthTextBox", "8");
+            Assert.Equal("8", Field("pageWidthTextBox"));
+            mDialog.Close();
         }
 
         private string[] AllFields()
