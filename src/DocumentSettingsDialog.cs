@@ -1095,9 +1095,11 @@ namespace ObteDex
 		private void DocumentSettingsDialog_Load(object sender, EventArgs e)
 		{
 			CultureInfo originalCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			CultureInfo originalUICulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
 			string separator = originalCulture.NumberFormat.NumberDecimalSeparator;
-			// While the controls are first filled, the decimal separator is forced to "." so the
-			// formatted field text uses it. The original culture is put back at the end of Load.
+			// While PagesList.dat is read, the decimal separator is forced to "." so its numbers
+			// parse. The original cultures are put back before the controls are filled, so the
+			// fields use the separator with which the edit handlers parse them.
 			if (separator!=".")
 			{
 				string name = originalCulture.Name;
@@ -1109,9 +1111,18 @@ namespace ObteDex
 
 
 			MyInitializeComponent();
+
+			if (separator != ".")
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = originalCulture;
+				System.Threading.Thread.CurrentThread.CurrentUICulture = originalUICulture;
+			}
+
 			if (SelectedDocumentSettings!=null)
 			{
-				mTempDocSettings = SelectedDocumentSettings;
+				// A copy is edited, so Cancel leaves the caller's settings as they were; OK hands
+				// the copy back.
+				mTempDocSettings = ObjectCopier.Clone(SelectedDocumentSettings);
 				// Both flags are set so that selecting the stored ids in the lists neither refills
 				// the fields from the list entries nor triggers a recalculation.
 				mStopTextChangedEvent = true;
@@ -1120,12 +1131,6 @@ namespace ObteDex
 				mStopTextChangedEvent = false;
 				mDontPopulateControls = false;
 				DrawPaperSizeArrows();		
-			}
-
-			if (separator != ".")
-			{
-				System.Threading.Thread.CurrentThread.CurrentCulture = originalCulture;
-				System.Threading.Thread.CurrentThread.CurrentUICulture = originalCulture;
 			}
 		}
 

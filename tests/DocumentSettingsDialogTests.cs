@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using ObteDex;
@@ -113,6 +114,15 @@ namespace ObteDex.Tests
             DocumentSettings stock = mDialog.SelectedDocumentSettings;
             mDialog.Close();
 
+            // Cancel leaves the settings handed in as they were.
+            Open(stock);
+            C<RadioButton>("mmMeasurementUnitRadioButton").Checked = true;
+            C<ComboBox>("paperOrientationComboBox").SelectedIndex = 1;
+            C<Button>("cancelButton").PerformClick();
+            mDialog.Close();
+            Assert.Equal(Enums.MeasurementUnit.Inch, stock.MeasurementUnit);
+            Assert.Equal(Enums.Orientation.Portrait, stock.Orientation);
+
             Open(ObjectCopier.Clone(stock));
             Assert.True(C<RadioButton>("inMeasurementUnitRadioButton").Checked);
             TextBox height = C<TextBox>("labelHeightTextBox");
@@ -141,6 +151,32 @@ namespace ObteDex.Tests
             Assert.Equal("a", swapped["b=c"]);
 
             Assert.Equal("d", CommonUtility.LoadFileToDictionary(file, "::", true, false, null)["c"]);
+        }
+
+        [Fact]
+        public void PageSetupInCommaCultureReadsItsFieldsBackAsFilled()
+        {
+            Open();
+            Choose("standardsOrPagesListBox", "Label stocks on A4 (mm)");
+            C<Button>("okButton").PerformClick();
+            DocumentSettings stock = mDialog.SelectedDocumentSettings;
+            mDialog.Close();
+            var culture = CultureInfo.CurrentCulture;
+            var uiCulture = CultureInfo.CurrentUICulture;
+            try
+            {
+                CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+                Open(stock);
+                Type("pageWidthTextBox", "200");
+                C<Button>("okButton").PerformClick();
+                Assert.Equal(4.5, mDialog.SelectedDocumentSettings.TopMargin);
+                mDialog.Close();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                CultureInfo.CurrentUICulture = uiCulture;
+            }
         }
 
         [Fact]
