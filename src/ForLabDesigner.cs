@@ -337,9 +337,7 @@ namespace ObteDex
         {
             using (DocumentSettingsDialog dlg = new DocumentSettingsDialog(mAppSettings))
             {
-                // The dialog edits the settings it is given, so it gets a copy; Cancel then
-                // leaves the design alone.
-                dlg.SelectedDocumentSettings = ObjectCopier.Clone(LabelDesignerArea.labDes.documentSettings);
+                dlg.SelectedDocumentSettings = LabelDesignerArea.labDes.documentSettings;
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
                     DocumentSettings ds = dlg.SelectedDocumentSettings;
