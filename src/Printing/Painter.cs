@@ -408,6 +408,7 @@ namespace ObteDex.Printing
 
                 if (pen == null || pen.Color == Color.Empty)
                 {
+                    pen?.Dispose();
                     pen = new Pen(Color.Black, 1f);
                 }
                 //The outset position is defined by starting at the center of a wide line, going 
@@ -519,6 +520,7 @@ namespace ObteDex.Printing
                 }
                 #endregion
 
+                pen.Dispose();
             }
             catch (Exception)
             {
@@ -869,8 +871,10 @@ namespace ObteDex.Printing
             Matrix mxImage = g.Transform;
             // The background is filled before the designer transform is set, so it covers pRectFit
             // in the caller's coordinates, unscaled and unrotated.
-            Brush brBackroundColorText = new SolidBrush(ctrl.FillColor);
-            g.FillRectangle(brBackroundColorText, pRectFit);
+            using (Brush brBackroundColorText = new SolidBrush(ctrl.FillColor))
+            {
+                g.FillRectangle(brBackroundColorText, pRectFit);
+            }
 
             // Uredjuje anti-aliasing za izlaz na ekran ili štampač 
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -1025,17 +1029,20 @@ namespace ObteDex.Printing
 
                 // With NoWrap and no trimming the text stays on one line. Whatever passes the
                 // rectangle edge is clipped rather than wrapped or shortened with an ellipsis.
-                StringFormat driver = new StringFormat();
-                driver.FormatFlags = StringFormatFlags.NoWrap;
-                driver.Trimming = StringTrimming.None;
-                g.DrawString(Text2Display, ctrl.Font,
-                             new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.ForeColor)), (RectangleF)pRectFit, driver);
+                using (StringFormat driver = new StringFormat())
+                using (Brush brText = new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.ForeColor)))
+                {
+                    driver.FormatFlags = StringFormatFlags.NoWrap;
+                    driver.Trimming = StringTrimming.None;
+                    g.DrawString(Text2Display, ctrl.Font, brText, (RectangleF)pRectFit, driver);
+                }
 
                 g.Transform = mxImage;
             }
             catch (Exception exc)
             {
                 Painter.DrawTextMessage(g, pRectSart, pRectFit, exc.Message, true, Color.Red);
+                g.Transform = mxImage;
             }
 
         }
@@ -1086,8 +1093,10 @@ namespace ObteDex.Printing
 
             if (fillRect)
             {
-                Brush brBackroundColorText = new SolidBrush(Color.White);
-                g.FillRectangle(brBackroundColorText, pRectFit);
+                using (Brush brBackroundColorText = new SolidBrush(Color.White))
+                {
+                    g.FillRectangle(brBackroundColorText, pRectFit);
+                }
             }
 
             Font font = new Font("Microsoft Sans Serif", 8.0f, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -1105,13 +1114,18 @@ namespace ObteDex.Printing
             // A dark-gray copy is drawn first and the coloured copy 1 pixel up and left, which
             // gives a drop shadow. pRectFit is a struct copy, so the caller's rectangle does not
             // change.
-            g.DrawString(Text2Display, font,
-                          new SolidBrush(Color.DarkGray), (RectangleF)pRectFit);
+            using (Brush brShadow = new SolidBrush(Color.DarkGray))
+            {
+                g.DrawString(Text2Display, font, brShadow, (RectangleF)pRectFit);
+            }
 
             pRectFit.X = pRectFit.X - 1;
             pRectFit.Y = pRectFit.Y - 1;
-            g.DrawString(Text2Display, font,
-                          new SolidBrush(boja), (RectangleF)pRectFit);
+            using (Brush brText = new SolidBrush(boja))
+            {
+                g.DrawString(Text2Display, font, brText, (RectangleF)pRectFit);
+            }
+            font.Dispose();
         }
 
         #endregion
