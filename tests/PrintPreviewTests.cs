@@ -163,11 +163,12 @@ namespace ObteDex.Tests
             using (var c = new OdbcConnection(connection))
             {
                 c.Open();
-                new OdbcCommand("CREATE TABLE items (code TEXT)", c).ExecuteNonQuery();
+                new OdbcCommand("CREATE TABLE items (code TEXT, price REAL)", c).ExecuteNonQuery();
                 foreach (string code in new[] { "A1", "B2", "C3", "D4", "E5" })
                 {
-                    var insert = new OdbcCommand("INSERT INTO items (code) VALUES (?)", c);
+                    var insert = new OdbcCommand("INSERT INTO items (code, price) VALUES (?, ?)", c);
                     insert.Parameters.AddWithValue("code", code);
+                    insert.Parameters.AddWithValue("price", code[1] - '0' + 0.5);
                     insert.ExecuteNonQuery();
                 }
             }
@@ -176,13 +177,23 @@ namespace ObteDex.Tests
             design.databaseLink.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
             design.databaseLink.SelectedTable = "items";
             design.databaseLink.HasDatabaseLink = true;
-            AddCode39(design, "code");
+            ControlProxyBarcode bar = AddCode39(design, "code");
 
             using (BarcodePrintPreviewDialog dialog = Open(design))
-            using (Bitmap page = DrawPage(dialog, 1))
             {
-                Assert.Equal(Expected("A1", "B2", "C3", "D4", "E5"), ScanLabels(dialog, page));
+                using (Bitmap page = DrawPage(dialog, 1))
+                    Assert.Equal(Expected("A1", "B2", "C3", "D4", "E5"), ScanLabels(dialog, page));
                 Assert.False(dialog.DoesPageExists(2));
+
+                // Numbers take the separator the user has set, and the user's settings stay.
+                AppSettings settings = ForLabDesigner.frm.mAppSettings;
+                settings.NumberFormat = "0.000";
+                settings.NumberDecimalSeparator = "-";
+                bar.DatabaseColumnName = "price";
+                using (Bitmap page = DrawPage(dialog, 1))
+                    Assert.Equal(Expected("1-5", "2-5", "3-5", "4-5", "5-5"), ScanLabels(dialog, page));
+                Assert.Equal("0.000", settings.NumberFormat);
+                ForLabDesigner.frm.mAppSettings = new AppSettings();
             }
             File.Delete(file);
         }

@@ -1301,9 +1301,9 @@ namespace ObteDex.Printing
                     }
                     else
                     {
-                        // Whenever NumberFormat is set, the shared settings are overwritten from
-                        // the current culture and "#,##0.00" on every bound draw.
-                        if (ForLabDesigner.frm.mAppSettings.NumberFormat != null)
+                        // Settings without a NumberFormat are filled from the current culture and
+                        // "#,##0.00"; settings the user has made are kept.
+                        if (ForLabDesigner.frm.mAppSettings.NumberFormat == null)
                         {
                             CultureInfo culture = CultureInfo.CurrentCulture;
                             ForLabDesigner.frm.mAppSettings.NumberGroupSeparator = culture.NumberFormat.NumberGroupSeparator;
