@@ -751,9 +751,12 @@ namespace ObteDex.Printing
             catch (Exception exc)
             {
                 string message = "Error: " + exc.Message;
-                // Drawing errors are logged and shown instead of escaping the Paint handler.
+                // Drawing errors are logged and drawn on the paper instead of escaping the Paint
+                // handler. A message box would repaint the panel on closing, and fail again.
                 log.Fatal("Unsuccessful print. Error >" + exc.Message);
-                System.Windows.Forms.MessageBox.Show(message, "Error");
+                e.Graphics.ResetTransform();
+                e.Graphics.ResetClip();
+                Painter.DrawTextMessage(e.Graphics, paperPanel.ClientRectangle, paperPanel.ClientRectangle, message, true, Color.Red);
             }
         }
 
@@ -1355,10 +1358,10 @@ namespace ObteDex.Printing
                 {
                     string message = "Error: " + exc.Message +
                                      " It seems that data source structure has been changed since label design.";
-                    MessageBox.Show(message, "Error");
-                    // Rethrown after the message. In the preview, paperPanel_Paint catches it and
-                    // shows a second message.
-                    throw;
+                    // Drawn in place of the element, as a missing row is.
+                    pG.Transform = transform;
+                    DrawError(pG, pProxyElement, pDestination, message);
+                    return;
                 }
             }
             else if (columnName.Contains(">Current DateTime<"))
