@@ -847,6 +847,13 @@ namespace ObteDex.Printing
             {
                 // Without a data source every position is drawn with a null row. Elements tied to
                 // a column then show error.1201 instead of data.
+                // A sequence counted per label starts at the first value of this page, so that
+                // every draw of the page shows the same values.
+                foreach (ControlProxyBase element in LabelDesign.GetDesignElementsZSorted)
+                    if (element.Kontrola.DatabaseColumnName.Contains(">Number Sequence<"))
+                        element.CurrentSequenceValue = LabelDesign.databaseLink.GetPageStart(
+                            SelectedDocumentSettings.LabelRows * SelectedDocumentSettings.LabelColumns, Convert.ToInt32(element.Start),
+                            Convert.ToInt32(Math.Abs(element.Stop - element.Start) + 1), element.SequenceIncrisingDirection ? 1 : -1, pPrintingPage);
                 for (int r = 0; r < SelectedDocumentSettings.LabelRows; r++)
                 {
                     for (int c = 0; c < SelectedDocumentSettings.LabelColumns; c++)
@@ -1376,8 +1383,8 @@ namespace ObteDex.Printing
             }
             else if (columnName.Contains(">Number Sequence<"))
             {
-                // The counter is stored on the control, so it advances once per drawn label. Each
-                // repaint of the preview continues from where the last draw stopped.
+                // The counter is stored on the control, so it advances once per drawn label.
+                // DrawPage sets it to the first value of the page before the page's labels.
                 text = columnName.Replace(">Number Sequence<",
                                           string.Format("{0}", Convert.ToInt32(kontrola.CurrentSequenceValue)));
                 if (kontrola.SequenceIncreasingDirection)
