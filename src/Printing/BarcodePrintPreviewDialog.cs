@@ -300,6 +300,7 @@ namespace ObteDex.Printing
             // printDocument1
             // 
             this.printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
+            this.printDocument1.EndPrint += new System.Drawing.Printing.PrintEventHandler(this.printDocument1_EndPrint);
             // 
             // printDialog1
             // 
@@ -615,6 +616,15 @@ namespace ObteDex.Printing
             // Printing stops after mMaxPage, or earlier at the first page with no data. For
             // example, a range of 2..4 prints pages 2, 3 and 4 unless page 4 has no rows.
             e.HasMorePages = mPrintingPage <= mMaxPage && DoesPageExists(mPrintingPage);
+        }
+
+        /// <summary>
+        ///     DESCRIPTION: EndPrint event; the preview and the current page go back to the
+        ///     page shown in pageNumberUpDown
+        /// </summary>
+        private void printDocument1_EndPrint(object sender, PrintEventArgs e)
+        {
+            mPrintingPage = (int)pageNumberUpDown.Value;
         }
 
         /// <summary>
