@@ -820,6 +820,8 @@ namespace ObteDex.Printing
             }
 
             ScaleGraphics(pG, pDestination);
+            // A page that stopped at an error left mLabelNum where it stopped.
+            mLabelNum = 0;
 
             DataRow tmpDataRow = null;
             if (DatabaseBound)
@@ -909,8 +911,9 @@ namespace ObteDex.Printing
 
             // Clips to the label so that elements reaching past its edge do not paint over
             // neighbouring labels.
-            pG.Clip = new Region(rect);
+            using (Region clip = new Region(rect))
             {
+                pG.Clip = clip;
                 Matrix transLabel = new Matrix();
                 transLabel = transform.Clone();
                 // Moves the origin to the label's top-left corner, so element positions are
@@ -2195,7 +2198,8 @@ namespace ObteDex.Printing
         private void DrawError(Graphics pG, ControlProxyBase pProxyElement, string pDestination, string pErrorMessage)
         {
             //make text component
-            ControlProxyText text = new ControlProxyText(new ControlOsnova() { Parent = new Button() });
+            Button parent = new Button();
+            ControlProxyText text = new ControlProxyText(new ControlOsnova() { Parent = parent });
             text.CurrentFont = new Font("Arial", 8);
             text.FontColor = Color.Black;
             text.TopPosition = pProxyElement.TopPosition;
@@ -2217,9 +2221,15 @@ namespace ObteDex.Printing
                 pG.DrawRectangle(p, rect);
                 // NoClip lets a long message run past the element's frame instead of being cut
                 // off.
-                StringFormat stringAlignment = new StringFormat(StringFormatFlags.NoClip);
-                pG.DrawString(pErrorMessage, text.CurrentFont, Brushes.Black, rect, stringAlignment);
+                using (StringFormat stringAlignment = new StringFormat(StringFormatFlags.NoClip))
+                {
+                    pG.DrawString(pErrorMessage, text.CurrentFont, Brushes.Black, rect, stringAlignment);
+                }
             }
+            // The element, its parent and its font serve this one message only.
+            Font font = text.CurrentFont;
+            parent.Dispose();
+            font.Dispose();
         }
 
         /// <summary>
