@@ -300,6 +300,7 @@ namespace ObteDex.Printing
             // printDocument1
             // 
             this.printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
+            this.printDocument1.EndPrint += new System.Drawing.Printing.PrintEventHandler(this.printDocument1_EndPrint);
             // 
             // printDialog1
             // 
@@ -618,6 +619,15 @@ namespace ObteDex.Printing
         }
 
         /// <summary>
+        ///     DESCRIPTION: EndPrint event; the preview and the current page go back to the
+        ///     page shown in pageNumberUpDown
+        /// </summary>
+        private void printDocument1_EndPrint(object sender, PrintEventArgs e)
+        {
+            mPrintingPage = (int)pageNumberUpDown.Value;
+        }
+
+        /// <summary>
         ///     DESCRIPTION: printToolStripButton Click event, prints document
         /// </summary>
         public void printToolStripButton_Click(object sender, System.EventArgs e)
@@ -751,9 +761,12 @@ namespace ObteDex.Printing
             catch (Exception exc)
             {
                 string message = "Error: " + exc.Message;
-                // Drawing errors are logged and shown instead of escaping the Paint handler.
+                // Drawing errors are logged and drawn on the paper instead of escaping the Paint
+                // handler. A message box would repaint the panel on closing, and fail again.
                 log.Fatal("Unsuccessful print. Error >" + exc.Message);
-                System.Windows.Forms.MessageBox.Show(message, "Error");
+                e.Graphics.ResetTransform();
+                e.Graphics.ResetClip();
+                Painter.DrawTextMessage(e.Graphics, paperPanel.ClientRectangle, paperPanel.ClientRectangle, message, true, Color.Red);
             }
         }
 
@@ -807,6 +820,8 @@ namespace ObteDex.Printing
             }
 
             ScaleGraphics(pG, pDestination);
+            // A page that stopped at an error left mLabelNum where it stopped.
+            mLabelNum = 0;
 
             DataRow tmpDataRow = null;
             if (DatabaseBound)
@@ -844,6 +859,13 @@ namespace ObteDex.Printing
             {
                 // Without a data source every position is drawn with a null row. Elements tied to
                 // a column then show error.1201 instead of data.
+                // A sequence counted per label starts at the first value of this page, so that
+                // every draw of the page shows the same values.
+                foreach (ControlProxyBase element in LabelDesign.GetDesignElementsZSorted)
+                    if (element.Kontrola.DatabaseColumnName.Contains(">Number Sequence<"))
+                        element.CurrentSequenceValue = LabelDesign.databaseLink.GetPageStart(
+                            SelectedDocumentSettings.LabelRows * SelectedDocumentSettings.LabelColumns, Convert.ToInt32(element.Start),
+                            Convert.ToInt32(Math.Abs(element.Stop - element.Start) + 1), element.SequenceIncrisingDirection ? 1 : -1, pPrintingPage);
                 for (int r = 0; r < SelectedDocumentSettings.LabelRows; r++)
                 {
                     for (int c = 0; c < SelectedDocumentSettings.LabelColumns; c++)
@@ -889,8 +911,9 @@ namespace ObteDex.Printing
 
             // Clips to the label so that elements reaching past its edge do not paint over
             // neighbouring labels.
-            pG.Clip = new Region(rect);
+            using (Region clip = new Region(rect))
             {
+                pG.Clip = clip;
                 Matrix transLabel = new Matrix();
                 transLabel = transform.Clone();
                 // Moves the origin to the label's top-left corner, so element positions are
@@ -1301,9 +1324,9 @@ namespace ObteDex.Printing
                     }
                     else
                     {
-                        // Whenever NumberFormat is set, the shared settings are overwritten from
-                        // the current culture and "#,##0.00" on every bound draw.
-                        if (ForLabDesigner.frm.mAppSettings.NumberFormat != null)
+                        // Settings without a NumberFormat are filled from the current culture and
+                        // "#,##0.00"; settings the user has made are kept.
+                        if (ForLabDesigner.frm.mAppSettings.NumberFormat == null)
                         {
                             CultureInfo culture = CultureInfo.CurrentCulture;
                             ForLabDesigner.frm.mAppSettings.NumberGroupSeparator = culture.NumberFormat.NumberGroupSeparator;
@@ -1355,10 +1378,10 @@ namespace ObteDex.Printing
                 {
                     string message = "Error: " + exc.Message +
                                      " It seems that data source structure has been changed since label design.";
-                    MessageBox.Show(message, "Error");
-                    // Rethrown after the message. In the preview, paperPanel_Paint catches it and
-                    // shows a second message.
-                    throw;
+                    // Drawn in place of the element, as a missing row is.
+                    pG.Transform = transform;
+                    DrawError(pG, pProxyElement, pDestination, message);
+                    return;
                 }
             }
             else if (columnName.Contains(">Current DateTime<"))
@@ -1373,8 +1396,8 @@ namespace ObteDex.Printing
             }
             else if (columnName.Contains(">Number Sequence<"))
             {
-                // The counter is stored on the control, so it advances once per drawn label. Each
-                // repaint of the preview continues from where the last draw stopped.
+                // The counter is stored on the control, so it advances once per drawn label.
+                // DrawPage sets it to the first value of the page before the page's labels.
                 text = columnName.Replace(">Number Sequence<",
                                           string.Format("{0}", Convert.ToInt32(kontrola.CurrentSequenceValue)));
                 if (kontrola.SequenceIncreasingDirection)
@@ -2175,7 +2198,8 @@ namespace ObteDex.Printing
         private void DrawError(Graphics pG, ControlProxyBase pProxyElement, string pDestination, string pErrorMessage)
         {
             //make text component
-            ControlProxyText text = new ControlProxyText(new ControlOsnova() { Parent = new Button() });
+            Button parent = new Button();
+            ControlProxyText text = new ControlProxyText(new ControlOsnova() { Parent = parent });
             text.CurrentFont = new Font("Arial", 8);
             text.FontColor = Color.Black;
             text.TopPosition = pProxyElement.TopPosition;
@@ -2197,9 +2221,15 @@ namespace ObteDex.Printing
                 pG.DrawRectangle(p, rect);
                 // NoClip lets a long message run past the element's frame instead of being cut
                 // off.
-                StringFormat stringAlignment = new StringFormat(StringFormatFlags.NoClip);
-                pG.DrawString(pErrorMessage, text.CurrentFont, Brushes.Black, rect, stringAlignment);
+                using (StringFormat stringAlignment = new StringFormat(StringFormatFlags.NoClip))
+                {
+                    pG.DrawString(pErrorMessage, text.CurrentFont, Brushes.Black, rect, stringAlignment);
+                }
             }
+            // The element, its parent and its font serve this one message only.
+            Font font = text.CurrentFont;
+            parent.Dispose();
+            font.Dispose();
         }
 
         /// <summary>
