@@ -90,6 +90,7 @@ namespace ObteDex.Sticker.Barcode
                 //calculating ISBN-13 for 9 and 10 digit ISBN
                 barCodeString = barCodeString + getCheckDigit();
                 isbnCheckDigit = getIsbnCheckDigit();                
+                setBarCodeStringValid(true);
                 return;
             }
                 
@@ -125,9 +126,9 @@ namespace ObteDex.Sticker.Barcode
 
 
 
-            // A remainder of 0 gives 1 and a remainder of 1 gives 0. Any other remainder gives 11
-            // - mod, which is 2-9.
-            result = 11 - mod < 10 ? 11 - mod : 1 - mod;
+            // A remainder of 0 gives 0. Any other remainder gives 11 - mod, which is 1-10; 10 is
+            // written X.
+            result = (11 - mod) % 11;
 
             
             return result;
@@ -208,7 +209,8 @@ namespace ObteDex.Sticker.Barcode
         protected override string GetLabelTextAbove()
         {
             // This reads barCodeString as the 13-digit form, so validation must run first.
-            return "ISBN:" + barCodeString.Substring(3, 9) + "-" + getIsbnCheckDigit();           
+            int checkDigit = getIsbnCheckDigit();
+            return "ISBN:" + barCodeString.Substring(3, 9) + "-" + (checkDigit == 10 ? "X" : checkDigit.ToString());
         }
 
         public override void drawBarCodeTextAbove(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
