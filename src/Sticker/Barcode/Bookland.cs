@@ -43,19 +43,9 @@ namespace ObteDex.Sticker.Barcode
         //replacing method inherited from EAN13
         public override void validateBarCodeString()
         {
-            try
-            {
-                Convert.ToInt64(barCodeString);
-            }
-            catch (FormatException)
+            if (barCodeString.Any(c => c < '0' || c > '9'))
             {
                 setBarcodeErrorMessage("error.903");
-                setBarCodeStringValid(false);
-                return;
-            }
-            catch (Exception e)
-            {
-                setBarcodeErrorMessage("error.9000" + e.Message);
                 setBarCodeStringValid(false);
                 return;
             }

@@ -115,12 +115,8 @@ namespace ObteDex.Sticker.Barcode
 
             // addon specific
             // addon is always numeric
-            try
-            {
-                // A non-numeric add-on throws FormatException, which is reported as error.903.
-                Convert.ToInt64(addOnBarcodeString);
-            }
-            catch (System.FormatException)
+            // A non-digit in the add-on is reported as error.903.
+            if (addOnBarcodeString.Any(c => c < '0' || c > '9'))
             {
                 setBarcodeErrorMessage("error.903");
                 setBarCodeStringValid(false);

@@ -134,11 +134,7 @@ namespace ObteDex.Sticker.Barcode
                 return;
      
             
-            try
-            {
-                Convert.ToInt64(addOnBarcodeString);
-            }
-            catch (FormatException)
+            if (addOnBarcodeString.Any(c => c < '0' || c > '9'))
             {
                 setBarcodeErrorMessage("error.903");
                 setBarCodeStringValid(false);

@@ -187,19 +187,10 @@ namespace ObteDex.Sticker.Barcode
 
         public override void validateBarCodeString()
         {
-            try
-            {
-                // This only tests that the string parses as a number; length is checked below.
-                Convert.ToInt64(barCodeString);
-            }
-            catch (FormatException)
+            // Digits only; length is checked below.
+            if (barCodeString.Any(c => c < '0' || c > '9'))
             {
                 setBarcodeErrorMessage("error.903");
-                setBarCodeStringValid(false);
-                return;
-            }
-            catch (Exception e) { 
-                setBarcodeErrorMessage("error.9000" + e.Message );
                 setBarCodeStringValid(false);
                 return;
             }

@@ -121,11 +121,7 @@ namespace ObteDex.Sticker.Barcode
 
         public override void validateBarCodeString()
         {
-            try
-            {
-                Convert.ToInt64(barCodeString);
-            }
-            catch (FormatException)
+            if (barCodeString.Any(c => c < '0' || c > '9'))
             {
                 setBarcodeErrorMessage("error.903");
                 setBarCodeStringValid(false);

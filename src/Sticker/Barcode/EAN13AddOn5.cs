@@ -103,12 +103,7 @@ namespace ObteDex.Sticker.Barcode
  
         public override void validateBarCodeString()
         {
-            try {
-                // Only checks that the string parses as a number. Any 18-digit value fits in a
-                // long (at most 10^18 − 1), so a string of the right length cannot overflow here.
-                long num = Convert.ToInt64(barCodeString);
-            }    
-            catch (FormatException) {
+            if (barCodeString.Any(c => c < '0' || c > '9')) {
 		setBarcodeErrorMessage("error.903");
 			setBarCodeStringValid(false);
 			return;

@@ -145,11 +145,7 @@ namespace ObteDex.Sticker.Barcode
 	    }
 
 	    override public void validateBarCodeString() {
-			try {
-				// Used only as an all-digits test; the parsed value is discarded.
-				Convert.ToInt64(barCodeString);
-			}
-			catch (FormatException) {
+			if (barCodeString.Any(c => c < '0' || c > '9')) {
 				setBarcodeErrorMessage("error.903");
 				setBarCodeStringValid (false);
 				return;
