@@ -210,8 +210,8 @@ namespace ObteDex.Sticker.Barcode
 		        }
 		
 		        // A null dataString means the UPC-A code fits no compression rule, giving
-		        // error.906.
-		        if (dataString != null) {
+		        // error.906, as does a number system other than 0 or 1, which has no parity map.
+		        if (dataString != null && (barCodeString[0] == '0' || barCodeString[0] == '1')) {
 					// Result is 8 digits: number system, six compressed digits, check digit.
 					// Example: 04252614.
 					barCodeString = barCodeString.Substring(0, 1) + dataString  + barCodeString.Substring(11);
@@ -350,7 +350,7 @@ namespace ObteDex.Sticker.Barcode
 	                break;
 	            case 4:
 	                str1 = eightDigits.Substring(0, 4) + "0";
-	                str2 = "0000" + eightDigits.Substring(5, 1);
+	                str2 = "0000" + eightDigits.Substring(4, 1);
 	                break;
 	            default:
 	                str1 = eightDigits.Substring(0, 5);
