@@ -351,11 +351,12 @@ namespace ObteDex.Sticker.Barcode
             this_char = "" + (barCodeString.ElementAt(i - 1));
             int val2 = characters.IndexOf(this_char);
             // A leading or trailing "*" is stripped once; any "*" still inside, or any character
-            // not in the table, marks the value invalid with error.902.
-            if (val1 == characters.Count - 1)
+            // not in the table, marks the value invalid with error.902. A lone "*" is kept, so it
+            // is refused too.
+            if (val1 == characters.Count - 1 && i > 1)
                 barCodeString = barCodeString.Substring(1);
 
-            if (val2 == characters.Count - 1)
+            if (val2 == characters.Count - 1 && i > 1)
                 barCodeString = barCodeString.Substring(0, barCodeString.Length - 1);
 
             i = barCodeString.Length;
