@@ -106,10 +106,10 @@ namespace ObteDex.Sticker.Barcode
 
 		public override void validateBarCodeString()
 		{
-			// The last two characters are split off as the add-on before base validation. The
-			// string must therefore have at least 2 characters, or Substring throws.
-			addOnBarcodeString = barCodeString.Substring(barCodeString.Length-2);
-            barCodeString = barCodeString.Substring(0, barCodeString.Length - 2);
+			// The last two characters are split off as the add-on before base validation. A
+			// shorter string leaves the base empty, which the base refuses.
+			addOnBarcodeString = barCodeString.Substring(Math.Max(0, barCodeString.Length-2));
+            barCodeString = barCodeString.Substring(0, Math.Max(0, barCodeString.Length - 2));
 			base.validateBarCodeString();
 			if (!isBarCodeStringValid()) return;
 

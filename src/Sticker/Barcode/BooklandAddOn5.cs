@@ -117,14 +117,14 @@ namespace ObteDex.Sticker.Barcode
         /// <summary>
         /// The last five characters are always treated as the add-on, and the remaining 9, 10, 12
         /// or 13 digits are validated as Bookland. This gives totals of 14, 15, 17 or 18. An input
-        /// shorter than five characters makes Substring throw.
+        /// shorter than five characters leaves the Bookland part empty, which is refused.
         /// </summary>
         public override void validateBarCodeString()
         {
             //remove last 5 characters - addon and checks
-            addOnBarcodeString = barCodeString.Substring((barCodeString.Length - 5));
+            addOnBarcodeString = barCodeString.Substring(Math.Max(0, barCodeString.Length - 5));
 
-            barCodeString = barCodeString.Substring(0, (barCodeString.Length - 5));
+            barCodeString = barCodeString.Substring(0, Math.Max(0, barCodeString.Length - 5));
 
             // The base class may rewrite barCodeString to its normalised 13-digit form.
             base.validateBarCodeString();

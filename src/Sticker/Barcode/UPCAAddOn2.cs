@@ -36,9 +36,9 @@ namespace ObteDex.Sticker.Barcode
         public override void validateBarCodeString()
         {
             // barCodeString is shortened in place, so base validation sees only the main code.
-            // Input shorter than 2 characters makes Substring throw ArgumentOutOfRangeException.
-            addOnBarcodeString = barCodeString.Substring(barCodeString.Length - 2);
-            barCodeString = barCodeString.Substring(0, barCodeString.Length - 2);
+            // Input shorter than 2 characters leaves it empty, which the base refuses.
+            addOnBarcodeString = barCodeString.Substring(Math.Max(0, barCodeString.Length - 2));
+            barCodeString = barCodeString.Substring(0, Math.Max(0, barCodeString.Length - 2));
             base.validateBarCodeString();
 
             if (!isBarCodeStringValid())
