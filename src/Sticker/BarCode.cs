@@ -331,6 +331,7 @@ namespace ObteDex.Sticker
                     }
                     newfontSize = fontSize;
                 }
+                f2.Dispose();
                 return newfontSize;
             }
         }

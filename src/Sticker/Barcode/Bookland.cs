@@ -233,6 +233,7 @@ namespace ObteDex.Sticker.Barcode
             {
                 g2d.DrawString(text, customFont, b, new PointF(leftValue, topValue));
             }
+            customFont.Dispose();
 
         }                
 

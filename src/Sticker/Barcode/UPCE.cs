@@ -471,6 +471,7 @@ namespace ObteDex.Sticker.Barcode
 
                 g2d.DrawString (char_string3, smallerFont, textBrush, new PointF (x, y));
             }
+            smallerFont.Dispose();
             
         }
 
