@@ -1064,6 +1064,8 @@ namespace ObteDex.Sticker
                 {
                     pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : red, currentxx, currentyy, quiet_zone_with, barcode_height);
                 }
+                blue.Dispose();
+                red.Dispose();
                 currentxx += quiet_zone_with;
 
                 // outline of the barcode area, drawn on the panel only
@@ -1210,8 +1212,10 @@ namespace ObteDex.Sticker
                 }
             }
 
-            // The Bitmap is not disposed here after saving.
-            tempPicMap.Save(pFilename);
+            using (tempPicMap)
+            {
+                tempPicMap.Save(pFilename);
+            }
         }
 
         /// <summary>
@@ -1437,6 +1441,8 @@ namespace ObteDex.Sticker
                 color = color == pBackgroundColor ? pForegroundColor : pBackgroundColor;
                 current = color == pForegroundColor ? blue : red;
             }
+            blue.Dispose();
+            red.Dispose();
             currentyy = pBarcodeSpace.Y + topIndent;
 
             // nula nam je 0 u gornjem lijevom cosku
