@@ -929,9 +929,9 @@ namespace ObteDex.Sticker
                 roundVal = Math.Floor(roundVal);
                 total_line_width_points = roundVal * one_point_line_width;
                 total_line_width_points = getNominalSizeINCH() * 100;
-                // Only this last assignment is used; module width is the fitted XDimension in
-                // hundredths of an inch.
-                total_line_width_points = currentXDimension * 100;
+                // Only this last assignment is used; module width is XDimension, fitted when a
+                // step fits, in hundredths of an inch.
+                total_line_width_points = XDimension * 100;
                 // new stuff for best fit
 
 
