@@ -150,13 +150,12 @@ namespace ObteDex.Sticker
 
         public virtual void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
-            // LeftQuietZone is in inches here while barcodeArea is in hundredths of an inch; the
-            // text is centered on the full barcode area width.
-            float xCoord = barcodeArea.X + LeftQuietZone;
+            // Centers the text between the quiet zones, converted from inches by 100.
+            float xCoord = barcodeArea.X + LeftQuietZone * 100;
             float yCoord = barcodeArea.Y + barcodeArea.Height - Font.GetHeight();
             string finalTekst = LabelText;
             SizeF stringsize = g2d.MeasureString(finalTekst, Font);
-            xCoord += (barcodeArea.Width - stringsize.Width) / 2;
+            xCoord += (barcodeArea.Width - LeftQuietZone * 100 - RightQuietZone * 100 - stringsize.Width) / 2;
             using (Brush drawBrush = new SolidBrush(pTextColor))
             {
                 g2d.DrawString(finalTekst, Font, drawBrush, new PointF(xCoord, yCoord));
