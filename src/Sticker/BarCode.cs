@@ -358,7 +358,7 @@ namespace ObteDex.Sticker
          * @param leftIndent The left indent
          * @param topIndent The top indent
          */
-        public void drawBarCodeAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent)
+        public virtual void drawBarCodeAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent)
         {
         }
 
