@@ -92,6 +92,15 @@ namespace ObteDex.Tests
         [InlineData(Enums.BarcodeStyle.EAN8, "963850", "error.917")]
         [InlineData(Enums.BarcodeStyle.CODE128, "Größe", "error.902")]
         [InlineData(Enums.BarcodeStyle.INTERLEAVED_2_OF_5, "12A4", "error.903")]
+        // A sign or space with the right length, and more digits than a long holds.
+        [InlineData(Enums.BarcodeStyle.EAN13, " 48900081003", "error.903")]
+        [InlineData(Enums.BarcodeStyle.EAN13_ADD_ON_2, "+48900081003090", "error.903")]
+        [InlineData(Enums.BarcodeStyle.EAN13_ADD_ON_2, "48900081003090123456", "error.913")]
+        [InlineData(Enums.BarcodeStyle.UPCA_ADD_ON_2, "03600029145+5", "error.903")]
+        [InlineData(Enums.BarcodeStyle.ISBN10_ADD_ON_2, "5", "error.909")]
+        // UPC-E has number systems 0 and 1 only; a lone Code 93 start/stop symbol holds no data.
+        [InlineData(Enums.BarcodeStyle.UPCE, "2432154", "error.906")]
+        [InlineData(Enums.BarcodeStyle.CODE93, "*", "error.902")]
         public void InvalidDataIsRefusedWithErrorKey(Enums.BarcodeStyle pStyle, string pData, string pKey)
         {
             BarCode b = BarCodeFactory.CreateDefaultBarCode(pStyle, false);
@@ -99,6 +108,21 @@ namespace ObteDex.Tests
             Assert.False(b.isBarCodeStringValid());
             Assert.Equal(pKey, b.getBarcodeErrorMessage());
             Assert.Contains(pData, LanguageTranslator.Instance.Translate(pKey, b.getBarcodeName(), pData));
+        }
+
+        [Fact]
+        public void IsbnCaptionAndUpceExpansionFollowTheStandards()
+        {
+            // Weighted sums 199 and 132 leave remainders 1 and 0: check digits X and 0. The barcode
+            // takes valid data after invalid data, as when one is drawn for several elements.
+            BarCode b = BarCodeFactory.CreateDefaultBarCode(Enums.BarcodeStyle.ISBN10, false);
+            b.setBarCodeString("12");
+            b.setBarCodeString("080442957");
+            Assert.True(b.isBarCodeStringValid());
+            Assert.Equal("ISBN:080442957-X", b.LabelTextAbove);
+            Assert.Equal("ISBN:030640616-0", Encode(Enums.BarcodeStyle.ISBN10, "030640616").LabelTextAbove);
+            // Rule digit 4: manufacturer 43210, product 0000 and the fifth digit; UPC-A 04321000005, check 7.
+            Assert.Equal("04321547", Encode(Enums.BarcodeStyle.UPCE, "0432154").getBarCodeString());
         }
 
         [Fact]
