@@ -150,13 +150,12 @@ namespace ObteDex.Sticker
 
         public virtual void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
-            // LeftQuietZone is in inches here while barcodeArea is in hundredths of an inch; the
-            // text is centered on the full barcode area width.
-            float xCoord = barcodeArea.X + LeftQuietZone;
+            // Centers the text between the quiet zones, converted from inches by 100.
+            float xCoord = barcodeArea.X + LeftQuietZone * 100;
             float yCoord = barcodeArea.Y + barcodeArea.Height - Font.GetHeight();
             string finalTekst = LabelText;
             SizeF stringsize = g2d.MeasureString(finalTekst, Font);
-            xCoord += (barcodeArea.Width - stringsize.Width) / 2;
+            xCoord += (barcodeArea.Width - LeftQuietZone * 100 - RightQuietZone * 100 - stringsize.Width) / 2;
             using (Brush drawBrush = new SolidBrush(pTextColor))
             {
                 g2d.DrawString(finalTekst, Font, drawBrush, new PointF(xCoord, yCoord));
@@ -331,6 +330,7 @@ namespace ObteDex.Sticker
                     }
                     newfontSize = fontSize;
                 }
+                f2.Dispose();
                 return newfontSize;
             }
         }
@@ -358,7 +358,7 @@ namespace ObteDex.Sticker
          * @param leftIndent The left indent
          * @param topIndent The top indent
          */
-        public void drawBarCodeAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent)
+        public virtual void drawBarCodeAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent)
         {
         }
 
@@ -928,9 +928,9 @@ namespace ObteDex.Sticker
                 roundVal = Math.Floor(roundVal);
                 total_line_width_points = roundVal * one_point_line_width;
                 total_line_width_points = getNominalSizeINCH() * 100;
-                // Only this last assignment is used; module width is the fitted XDimension in
-                // hundredths of an inch.
-                total_line_width_points = currentXDimension * 100;
+                // Only this last assignment is used; module width is XDimension, fitted when a
+                // step fits, in hundredths of an inch.
+                total_line_width_points = XDimension * 100;
                 // new stuff for best fit
 
 
@@ -1063,6 +1063,8 @@ namespace ObteDex.Sticker
                 {
                     pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : red, currentxx, currentyy, quiet_zone_with, barcode_height);
                 }
+                blue.Dispose();
+                red.Dispose();
                 currentxx += quiet_zone_with;
 
                 // outline of the barcode area, drawn on the panel only
@@ -1209,8 +1211,10 @@ namespace ObteDex.Sticker
                 }
             }
 
-            // The Bitmap is not disposed here after saving.
-            tempPicMap.Save(pFilename);
+            using (tempPicMap)
+            {
+                tempPicMap.Save(pFilename);
+            }
         }
 
         /// <summary>
@@ -1436,6 +1440,8 @@ namespace ObteDex.Sticker
                 color = color == pBackgroundColor ? pForegroundColor : pBackgroundColor;
                 current = color == pForegroundColor ? blue : red;
             }
+            blue.Dispose();
+            red.Dispose();
             currentyy = pBarcodeSpace.Y + topIndent;
 
             // nula nam je 0 u gornjem lijevom cosku

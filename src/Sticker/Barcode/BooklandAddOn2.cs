@@ -106,21 +106,17 @@ namespace ObteDex.Sticker.Barcode
 
 		public override void validateBarCodeString()
 		{
-			// The last two characters are split off as the add-on before base validation. The
-			// string must therefore have at least 2 characters, or Substring throws.
-			addOnBarcodeString = barCodeString.Substring(barCodeString.Length-2);
-            barCodeString = barCodeString.Substring(0, barCodeString.Length - 2);
+			// The last two characters are split off as the add-on before base validation. A
+			// shorter string leaves the base empty, which the base refuses.
+			addOnBarcodeString = barCodeString.Substring(Math.Max(0, barCodeString.Length-2));
+            barCodeString = barCodeString.Substring(0, Math.Max(0, barCodeString.Length - 2));
 			base.validateBarCodeString();
 			if (!isBarCodeStringValid()) return;
 
             // addon specific
             // addon is always numeric
-            try
-            {
-                // A non-numeric add-on throws FormatException, which is reported as error.903.
-                Convert.ToInt64(addOnBarcodeString);
-            }
-            catch (System.FormatException)
+            // A non-digit in the add-on is reported as error.903.
+            if (addOnBarcodeString.Any(c => c < '0' || c > '9'))
             {
                 setBarcodeErrorMessage("error.903");
                 setBarCodeStringValid(false);

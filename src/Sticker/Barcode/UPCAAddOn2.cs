@@ -36,20 +36,16 @@ namespace ObteDex.Sticker.Barcode
         public override void validateBarCodeString()
         {
             // barCodeString is shortened in place, so base validation sees only the main code.
-            // Input shorter than 2 characters makes Substring throw ArgumentOutOfRangeException.
-            addOnBarcodeString = barCodeString.Substring(barCodeString.Length - 2);
-            barCodeString = barCodeString.Substring(0, barCodeString.Length - 2);
+            // Input shorter than 2 characters leaves it empty, which the base refuses.
+            addOnBarcodeString = barCodeString.Substring(Math.Max(0, barCodeString.Length - 2));
+            barCodeString = barCodeString.Substring(0, Math.Max(0, barCodeString.Length - 2));
             base.validateBarCodeString();
 
             if (!isBarCodeStringValid())
             {
                 return;
             }
-            try
-            {
-                Convert.ToInt64(addOnBarcodeString);
-            }
-            catch (FormatException)
+            if (addOnBarcodeString.Any(c => c < '0' || c > '9'))
             {
                 setBarcodeErrorMessage("error.903");
                 setBarCodeStringValid(false);
