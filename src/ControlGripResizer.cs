@@ -286,21 +286,21 @@ namespace ObteDex
           // left at 160.
           left = startl + e.X < startl + startw - MIN_SIZE ? startl + e.X : startl + startw - MIN_SIZE;
           top = startt + e.Y < startt + starth - MIN_SIZE ? startt + e.Y : startt + starth - MIN_SIZE;
-          // Width is taken from m_control.Left, which still holds the previous move's value until
-          // SetBounds below, so the right edge lags one mouse move behind.
-          width = startl + startw - m_control.Left;
-          height = startt + starth - m_control.Top;
+          // Width and height are taken from the new left and top, snapped as below, so the right
+          // and bottom edges stay where the drag started.
+          width = startl + startw - (left < -10 ? 0 : left);
+          height = startt + starth - (top < -10 ? 0 : top);
           break;
         case 1:
           top = startt + e.Y < startt + starth - MIN_SIZE ? startt + e.Y : startt + starth - MIN_SIZE;
-          height = startt + starth - m_control.Top;
+          height = startt + starth - (top < -10 ? 0 : top);
           break;
         case 2:
           // e.X is relative to the grip label, so adding it to the starting width grows or shrinks
           // from the right edge, never below MIN_SIZE.
           width = startw + e.X > MIN_SIZE ? startw + e.X : MIN_SIZE;
           top = startt + e.Y < startt + starth - MIN_SIZE ? startt + e.Y : startt + starth - MIN_SIZE;
-          height = startt + starth - m_control.Top;
+          height = startt + starth - (top < -10 ? 0 : top);
           break;
         case 3:
           width = startw + e.X > MIN_SIZE ? startw + e.X : MIN_SIZE;
@@ -314,12 +314,12 @@ namespace ObteDex
           break;
         case 6:
           left = startl + e.X < startl + startw - MIN_SIZE ? startl + e.X : startl + startw - MIN_SIZE;
-          width = startl + startw - m_control.Left;
+          width = startl + startw - (left < -10 ? 0 : left);
           height = starth + e.Y > MIN_SIZE ? starth + e.Y : MIN_SIZE;
           break;
         case 7:
           left = startl + e.X < startl + startw - MIN_SIZE ? startl + e.X : startl + startw - MIN_SIZE;
-          width = startl + startw - m_control.Left;
+          width = startl + startw - (left < -10 ? 0 : left);
           break;
       }
       // Positions only slightly left of or above the surface are kept; anything past -10 snaps to

@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ObteDex;
 using Xunit;
@@ -70,7 +72,8 @@ namespace ObteDex.Tests
         [Fact]
         public void PixelMovesAndResizesFollowIntoTheUnitWhileProxyValuesStayAsTyped()
         {
-            ControlOsnova c = NewDesign().AddElement(Enums.LabelElement.GeometryShape);
+            BdocLabelDesign doc = NewDesign();
+            ControlOsnova c = doc.AddElement(Enums.LabelElement.GeometryShape);
             float left = c.LeftPosition, top = c.TopPosition;
             c.Location = new Point(c.Left + 96, c.Top + 48);
             Assert.Equal(left + 25.4, c.LeftPosition, 2);
@@ -83,6 +86,17 @@ namespace ObteDex.Tests
             // 38 pixels read back would be 10.054 mm.
             Assert.Equal(new SizeF(50.8f, 10f), c.SizeInUnit);
             Assert.Equal(10f, c.LeftPosition);
+
+            // Dragging the top-left grip up and left keeps the right and bottom edges in place.
+            doc.SelectControl(c);
+            Label grip = c.Parent.Controls.OfType<Label>().Single(l => l.TabIndex == 0);
+            Rectangle bounds = c.Bounds;
+            foreach (string e in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(e, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grip, new object[] { new MouseEventArgs(MouseButtons.Left, 1, -20, -10, 0) });
+            }
+            Assert.Equal(Rectangle.FromLTRB(bounds.Left - 20, bounds.Top - 10, bounds.Right, bounds.Bottom), c.Bounds);
         }
 
         [Fact]
