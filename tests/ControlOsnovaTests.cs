@@ -114,10 +114,22 @@ namespace ObteDex.Tests
         [Fact]
         public void GridEditThroughTheProxyIsDrawn()
         {
-            ControlOsnova shape = NewDesign().AddElement(Enums.LabelElement.GeometryShape);
+            BdocLabelDesign doc = NewDesign();
+            ControlOsnova shape = doc.AddElement(Enums.LabelElement.GeometryShape);
             Render(shape);
             new ControlProxyGeometryShapeEx(shape).FillColor = Color.Red;
             Assert.Equal(Color.Red.ToArgb(), Render(shape).GetPixel(50, 50).ToArgb());
+
+            // A new symbology draws other bars.
+            ControlOsnova barcode = doc.AddElement(Enums.LabelElement.Barcode);
+            Func<string> bars = () =>
+            {
+                Bitmap b = Render(barcode);
+                return string.Concat(Enumerable.Range(0, b.Width).Select(x => b.GetPixel(x, b.Height / 3).R < 128 ? 1 : 0));
+            };
+            string ean13 = bars();
+            new ControlProxyBarcode(barcode).BarcodeSimbology = Enums.BarcodeStyle.CODE39;
+            Assert.NotEqual(ean13, bars());
         }
     }
 }
