@@ -264,7 +264,8 @@ namespace ObteDex
                     ctrl.Text = rctrl.Text;
                     ctrl.ForeColor = rctrl.FontColor;
                     ctrl.Font = rctrl.CurrentFont;
-                    ctrl.Opacity = rctrl.Opacity;
+                    // The proxy shows transparency, the complement of the control's opacity.
+                    ctrl.Opacity = Math.Abs(100 - rctrl.Opacity);
                     ctrl.StretchText = rctrl.StrechText;
                 }
                 else if (restoreElement.GetType().Equals(typeof(ControlProxyBarcode)))
@@ -286,9 +287,9 @@ namespace ObteDex
                     ctrl = new DrawingElementGeometryShape();
                     ctrl.GeometryShapeType = restoreElement.Kontrola.GeometryShapeType;
                 }
-                // Every freshly built control starts at opacity 100, including a text copy whose
-                // opacity was just taken from the proxy.
-                ctrl.Opacity = 100;
+                // Every other freshly built control starts at opacity 100; a text copy keeps the
+                // opacity just taken from the proxy.
+                if (!restoreElement.GetType().Equals(typeof(ControlProxyText))) { ctrl.Opacity = 100; }
             }
 
             ctrl.RotationAngle = restoreElement.Rotation;
