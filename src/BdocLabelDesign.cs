@@ -396,6 +396,7 @@ namespace ObteDex
                 if (g != null)
                 {
                     ss = g.MeasureString(textt, lbx.Font, LabelDesignerArea.Width, StringFormat.GenericDefault);
+                    g.Dispose();
                 }
                 else
                 {
@@ -635,8 +636,8 @@ namespace ObteDex
                     ForLabDesigner.frm.propertyGrid.SelectedGridItem = parentItem;
                     ForLabDesigner.frm.propertyGrid.Select();
                     
-                    // A new tooltip is created on each double-click and replaces the previous
-                    // reference.
+                    // A new tooltip is created on each double-click; the previous one is disposed.
+                    if (buttonToolTip != null) { buttonToolTip.Dispose(); }
                     buttonToolTip = new System.Windows.Forms.ToolTip();
                     buttonToolTip.ToolTipTitle = hlpTxt;
                     buttonToolTip.UseAnimation = true;
