@@ -9,9 +9,10 @@ namespace ObteDex {
 		/// </summary>
 		/// <param name="grid">The grid.</param>
 		public static IEnumerable<GridItem> EnumerateAllItems(this PropertyGrid grid) {
-			// A null grid yields an empty sequence instead of throwing.
+			// A null grid, or one with no selected item, yields an empty sequence instead of throwing.
 			if (grid == null) yield break;
 			GridItem root = grid.SelectedGridItem;
+			if (root == null) yield break;
 			while (root.Parent != null) root = root.Parent;
 			foreach (GridItem item in root.EnumerateAllItems()) {
 				yield return item;
