@@ -249,6 +249,7 @@ namespace ObteDex
                         // built or its colour is empty.
                         if (pen == null || pen.Color == Color.Empty)
                         {
+                            if (pen != null) { pen.Dispose(); }
                             pen = new Pen(System.Drawing.Color.Black, 1);
                         }
                         pen.Alignment = PenAlignment.Center;
@@ -270,7 +271,10 @@ namespace ObteDex
 
                         // Any failure while drawing the border is swallowed so the background
                         // still paints.
-                        g.DrawRectangle(pen, rect);
+                        using (pen)
+                        {
+                            g.DrawRectangle(pen, rect);
+                        }
                     }
                     catch (Exception) { }
                 }               
