@@ -120,7 +120,9 @@ namespace ObteDex
       else
         if (m_control is DrawingElementBarcode)
       {
-        frm.propertyGrid.SelectedObject = new ControlProxyBarcode(m_control);
+        // Setting AdjustBarcodeSize again locks or unlocks Magnification and XDimension for this
+        // barcode, as their ReadOnly flag is shared by every barcode proxy.
+        frm.propertyGrid.SelectedObject = new ControlProxyBarcode(m_control) { AdjustBarcodeSize = m_control.AdjustBarcodeSize };
       }
       else
         if (m_control is DrawingElementImage)

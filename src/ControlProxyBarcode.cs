@@ -198,9 +198,8 @@ namespace ObteDex
                     // grid; RefreshProperties.All makes the grid redraw them.
                     PropertyDescriptor descriptor =
                     TypeDescriptor.GetProperties(GetType())["Magnification"];
-                    // The attribute instance obtained here may be shared by every proxy of this
-                    // type, so toggling it on one barcode affects how the others appear in the
-                    // grid.
+                    // The attribute instance obtained here is shared by every proxy of this type,
+                    // so the grid's selection sets it again for each barcode it shows.
                     ReadOnlyAttribute attrib = (ReadOnlyAttribute)descriptor.Attributes[typeof(ReadOnlyAttribute)];
                     // Mono's ReadOnlyAttribute keeps the flag in an auto-property's backing field.
                     FieldInfo fld =  attrib.GetType().GetField("isReadOnly",BindingFlags.NonPublic | BindingFlags.Instance) ?? attrib.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
