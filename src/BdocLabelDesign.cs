@@ -264,7 +264,8 @@ namespace ObteDex
                     ctrl.Text = rctrl.Text;
                     ctrl.ForeColor = rctrl.FontColor;
                     ctrl.Font = rctrl.CurrentFont;
-                    ctrl.Opacity = rctrl.Opacity;
+                    // The proxy shows transparency, the complement of the control's opacity.
+                    ctrl.Opacity = Math.Abs(100 - rctrl.Opacity);
                     ctrl.StretchText = rctrl.StrechText;
                 }
                 else if (restoreElement.GetType().Equals(typeof(ControlProxyBarcode)))
@@ -286,9 +287,9 @@ namespace ObteDex
                     ctrl = new DrawingElementGeometryShape();
                     ctrl.GeometryShapeType = restoreElement.Kontrola.GeometryShapeType;
                 }
-                // Every freshly built control starts at opacity 100, including a text copy whose
-                // opacity was just taken from the proxy.
-                ctrl.Opacity = 100;
+                // Every other freshly built control starts at opacity 100; a text copy keeps the
+                // opacity just taken from the proxy.
+                if (!restoreElement.GetType().Equals(typeof(ControlProxyText))) { ctrl.Opacity = 100; }
             }
 
             ctrl.RotationAngle = restoreElement.Rotation;
@@ -395,6 +396,7 @@ namespace ObteDex
                 if (g != null)
                 {
                     ss = g.MeasureString(textt, lbx.Font, LabelDesignerArea.Width, StringFormat.GenericDefault);
+                    g.Dispose();
                 }
                 else
                 {
@@ -634,8 +636,8 @@ namespace ObteDex
                     ForLabDesigner.frm.propertyGrid.SelectedGridItem = parentItem;
                     ForLabDesigner.frm.propertyGrid.Select();
                     
-                    // A new tooltip is created on each double-click and replaces the previous
-                    // reference.
+                    // A new tooltip is created on each double-click; the previous one is disposed.
+                    if (buttonToolTip != null) { buttonToolTip.Dispose(); }
                     buttonToolTip = new System.Windows.Forms.ToolTip();
                     buttonToolTip.ToolTipTitle = hlpTxt;
                     buttonToolTip.UseAnimation = true;
