@@ -899,9 +899,10 @@ namespace ObteDex{
                 foreach (ControlProxyBase proxyElement in m_cont){
                     if (proxyElement.Kontrola.DatabaseColumnName.Contains(">Number Sequence<")){
                         seqValues[lSeqIndex] = GetSequenceArray(proxyElement, lDatabaseColumnsCount);
-                        // Zero means a full generated page. The row count is then the length of
-                        // the longest sequence array, which is mPageSize.
-                        if (lDatabaseColumnsCount == 0){
+                        // Without a link, zero means a full generated page. The row count is then
+                        // the length of the longest sequence array, which is mPageSize. With a
+                        // link it is the number of records fetched, also when that is zero.
+                        if (lDatabaseColumnsCount == 0 && !HasDatabaseLink){
                             if (seqValues[lSeqIndex].Length > lRowCount){
                                 lRowCount = seqValues[lSeqIndex].Length;
                             }
@@ -948,7 +949,8 @@ namespace ObteDex{
             }
             if (mDataSet.Tables.Count > 0){
                 // Advance by the rows actually delivered. A partial last page or a database page
-                // moves by its row count; a full generated page moves by mPageSize.
+                // moves by its row count; a full generated page, or an empty database page past
+                // the last record, moves by mPageSize.
                 if (lDatabaseColumnsCount > 0){
                     mCurrentIndex += lDatabaseColumnsCount;
                 }
@@ -1028,10 +1030,11 @@ namespace ObteDex{
                 if (ConnStringLocal == null || ConnStringLocal.Length == 0){
                     PrepareConnectionString();
                 }
-                mConnection.ConnectionString = ConnStringLocal;
+                // An open connection takes no new string, so a kept one is closed first.
                 if (mConnection.State == ConnectionState.Open){
                     mConnection.Close();
                 }
+                mConnection.ConnectionString = ConnStringLocal;
                 mConnection.Open();
                 string selectFormat = "SELECT * FROM {0}";
                 string anotherSelectFormat = "SELECT * FROM {0}";
@@ -1075,7 +1078,8 @@ namespace ObteDex{
                                 // mysql collects both statements so the message below shows
                                 // everything that was tried.
                                 aCmd.Cancel();
-                                aCmd.CommandType = CommandType.TableDirect;
+                                // The retry is a SELECT statement, and ODBC takes no TableDirect.
+                                aCmd.CommandType = CommandType.Text;
                                 aCmd.ResetCommandTimeout();
                                 System.Data.Odbc.OdbcCommandBuilder aBuilder = new System.Data.Odbc.OdbcCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));
@@ -1102,7 +1106,8 @@ namespace ObteDex{
                                 // Same retry as in the ODBC branch, using the OLE DB command
                                 // builder for quoting.
                                 aCmd.Cancel();
-                                aCmd.CommandType = CommandType.TableDirect;
+                                // The retry is a SELECT statement, not a table name.
+                                aCmd.CommandType = CommandType.Text;
                                 aCmd.ResetCommandTimeout();
                                 System.Data.OleDb.OleDbCommandBuilder aBuilder = new System.Data.OleDb.OleDbCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));

@@ -39,6 +39,8 @@ namespace ObteDex.Tests
                     cmd.Parameters.AddWithValue("name", Names[i]);
                     cmd.ExecuteNonQuery();
                 }
+                // The same rows under a name that SQL takes only quoted.
+                new OdbcCommand("CREATE TABLE \"odd-items\" AS SELECT * FROM items", conn).ExecuteNonQuery();
             }
             string script = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(pThisFile)), "stubs", "odbc-dsn.sh");
             using (var p = Process.Start(new ProcessStartInfo("sh", "\"" + script + "\" " + Dsn + " \"" + db + "\"") { UseShellExecute = false }))
@@ -119,6 +121,39 @@ namespace ObteDex.Tests
                     .Single(r => (string)r["AssemblyQualifiedName"] == worker.factory.GetType().AssemblyQualifiedName)["InvariantName"]);
             }
             closer.Stop();
+        }
+
+        [Fact]
+        public void DataPagesComeWithoutErrorBoxesUpToTheEndOfTheTable()
+        {
+            ForLabDesigner w = MainWindowTests.NewWindow();
+            DatabaseWorker worker = DsnWorker();
+            worker.PageSize = 3;
+            int boxes = 0;
+            var closer = new Timer { Interval = 50 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    box.Close();
+                    boxes++;
+                }
+            };
+            closer.Start();
+            // The table needs the quoted retry; a connection kept open serves the next request.
+            worker.SelectedTable = "odd-items";
+            foreach (bool keep in new[] { true, true, false })
+            {
+                worker.CurrentIndex = 0;
+                Assert.Equal(Names.Take(3), worker.GetDataPage(keep)?.Rows.Cast<DataRow>().Select(r => (string)r["name"]));
+            }
+            // With a number sequence on the label, the page past the last record is empty.
+            new ControlProxyText(w.LabelDesignerArea.labDes.AddElement(Enums.LabelElement.Text)) { DataSourceColumnName = ">Number Sequence<", Start = 1, Stop = 9 };
+            w.LabelDesignerArea.labDes.SequenceHighValue = 9;
+            worker.CurrentIndex = 6;
+            Assert.Empty(worker.GetDataPage(false).Rows);
+            closer.Stop();
+            Assert.Equal(0, boxes);
         }
 
         [Fact]
