@@ -519,7 +519,7 @@ namespace ObteDex
                     dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
                     dibcina.ConnString = this.textBoxDSNConnString.Text;
                     dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
-                    radioButtonManualConnString.Checked = true;
+                    radioButtonODBC.Checked = true;
                 }
                 
                 try

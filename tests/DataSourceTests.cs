@@ -111,6 +111,7 @@ namespace ObteDex.Tests
                 }
                 Assert.IsType<OdbcFactory>(worker.factory);
                 Assert.True(selector.buttonOK.Enabled);
+                Assert.True(((RadioButton)c("radioButtonODBC")).Checked);
 
                 // The providers view hands a provider string to OLE DB. Mono cannot list OLE DB
                 // providers (the program shows that error); the view changes all the same.
