@@ -343,14 +343,13 @@ namespace ObteDex
         #region Browse file //Excel & Access
         private void buttonExcelFileSelect_Click(object sender, EventArgs e)
         {
-            // ShowDialog's result is not checked. On cancel, FileName is empty, so the box is
-            // cleared and the version falls to "12.0".
+            // A cancelled dialog keeps the chosen file and version.
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Title = "Excel file";
             dialog.DefaultExt = "xls";
             dialog.Filter = ("Excel file (*.xls)|*.xls|" +
                 "Excel file (*.xlsx)|*.xlsx|All files (*.*)|*.*");
-            dialog.ShowDialog();
+            if (dialog.ShowDialog() != DialogResult.OK) return;
             txtExcelDBname.Text = dialog.FileName;
             // ".xls" gives version "8.0". Any other name, such as ".xlsx", gives "12.0".
             if (txtExcelDBname.Text.ToLower().EndsWith(".xls"))
@@ -371,7 +370,7 @@ namespace ObteDex
             dialog.Filter = ("Access 2000-2003 Database (*.mdb)|*.mdb|" 
                 + "Access Database (*.accdb)|*.accdb|" 
                 + "All files (*.*)|*.*");
-            dialog.ShowDialog();
+            if (dialog.ShowDialog() != DialogResult.OK) return;
             txtAccessDBname.Text = dialog.FileName;
         }
         #endregion
