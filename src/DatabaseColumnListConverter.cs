@@ -70,9 +70,9 @@ namespace ObteDex
                 && ForLabDesigner.frm.LabelDesignerArea.labDes.databaseLink.DatabaseColumns.Count > 0
                 )
             {
-                 // The array is sized for the columns plus the dynamic entries, but the dynamic
-                 // entries are copied only for barcode and text proxies, so for any other selected
-                 // object the tail holds null slots.
+                 // The array is sized for the columns plus the dynamic entries. The dynamic
+                 // entries are copied only for barcode and text proxies; for any other selected
+                 // object the unused tail is cut off below.
                  output = new String[ForLabDesigner.frm.LabelDesignerArea.labDes.databaseLink.DatabaseColumns.Count + dynamicData.Length];
                 int counter = 0;
                 foreach (String s in ForLabDesigner.frm.LabelDesignerArea.labDes.databaseLink.DatabaseColumns)
@@ -90,6 +90,7 @@ namespace ObteDex
                         counter++;
                     }
                 }
+                Array.Resize(ref output, counter);
             }
             else
             {
