@@ -409,6 +409,7 @@ namespace ObteDex{
                                       };
                         aRetval.Rows.Add(aRow);
                     }
+                    aR1.Close();
                     aRetval.AcceptChanges();
                     return aRetval;
                 }
@@ -710,14 +711,14 @@ namespace ObteDex{
                 // Value names under Software\ODBC\ODBC.INI\ODBC Data Sources are DSN names, read
                 // first from HKLM (system) and then from HKCU (user). On 64-bit Windows a 32-bit
                 // process reads the redirected registry view, so it lists the system DSNs of its
-                // own bitness.
+                // own bitness. Each key is closed once its subkey is open.
                 RegistryKey aKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software");
                 if (aKey != null){
-                    aKey = aKey.OpenSubKey("ODBC");
+                    using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC");
                     if (aKey != null){
-                        aKey = aKey.OpenSubKey("ODBC.INI");
+                        using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC.INI");
                         if (aKey != null){
-                            aKey = aKey.OpenSubKey("ODBC Data Sources");
+                            using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
                                 foreach (string aA in aKey.GetValueNames()){
                                     object[] aRow ={ aA, 
@@ -737,11 +738,11 @@ namespace ObteDex{
                 aKey = null;
                 aKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software");
                 if (aKey != null){
-                    aKey = aKey.OpenSubKey("ODBC");
+                    using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC");
                     if (aKey != null){
-                        aKey = aKey.OpenSubKey("ODBC.INI");
+                        using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC.INI");
                         if (aKey != null){
-                            aKey = aKey.OpenSubKey("ODBC Data Sources");
+                            using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
                                 foreach (string aA in aKey.GetValueNames()){
                                     object[] aRow ={ aA, 
