@@ -409,6 +409,7 @@ namespace ObteDex{
                                       };
                         aRetval.Rows.Add(aRow);
                     }
+                    aR1.Close();
                     aRetval.AcceptChanges();
                     return aRetval;
                 }
@@ -710,14 +711,14 @@ namespace ObteDex{
                 // Value names under Software\ODBC\ODBC.INI\ODBC Data Sources are DSN names, read
                 // first from HKLM (system) and then from HKCU (user). On 64-bit Windows a 32-bit
                 // process reads the redirected registry view, so it lists the system DSNs of its
-                // own bitness.
+                // own bitness. Each key is closed once its subkey is open.
                 RegistryKey aKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software");
                 if (aKey != null){
-                    aKey = aKey.OpenSubKey("ODBC");
+                    using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC");
                     if (aKey != null){
-                        aKey = aKey.OpenSubKey("ODBC.INI");
+                        using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC.INI");
                         if (aKey != null){
-                            aKey = aKey.OpenSubKey("ODBC Data Sources");
+                            using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
                                 foreach (string aA in aKey.GetValueNames()){
                                     object[] aRow ={ aA, 
@@ -737,11 +738,11 @@ namespace ObteDex{
                 aKey = null;
                 aKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software");
                 if (aKey != null){
-                    aKey = aKey.OpenSubKey("ODBC");
+                    using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC");
                     if (aKey != null){
-                        aKey = aKey.OpenSubKey("ODBC.INI");
+                        using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC.INI");
                         if (aKey != null){
-                            aKey = aKey.OpenSubKey("ODBC Data Sources");
+                            using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
                                 foreach (string aA in aKey.GetValueNames()){
                                     object[] aRow ={ aA, 
@@ -899,9 +900,10 @@ namespace ObteDex{
                 foreach (ControlProxyBase proxyElement in m_cont){
                     if (proxyElement.Kontrola.DatabaseColumnName.Contains(">Number Sequence<")){
                         seqValues[lSeqIndex] = GetSequenceArray(proxyElement, lDatabaseColumnsCount);
-                        // Zero means a full generated page. The row count is then the length of
-                        // the longest sequence array, which is mPageSize.
-                        if (lDatabaseColumnsCount == 0){
+                        // Without a link, zero means a full generated page. The row count is then
+                        // the length of the longest sequence array, which is mPageSize. With a
+                        // link it is the number of records fetched, also when that is zero.
+                        if (lDatabaseColumnsCount == 0 && !HasDatabaseLink){
                             if (seqValues[lSeqIndex].Length > lRowCount){
                                 lRowCount = seqValues[lSeqIndex].Length;
                             }
@@ -948,7 +950,8 @@ namespace ObteDex{
             }
             if (mDataSet.Tables.Count > 0){
                 // Advance by the rows actually delivered. A partial last page or a database page
-                // moves by its row count; a full generated page moves by mPageSize.
+                // moves by its row count; a full generated page, or an empty database page past
+                // the last record, moves by mPageSize.
                 if (lDatabaseColumnsCount > 0){
                     mCurrentIndex += lDatabaseColumnsCount;
                 }
@@ -1028,10 +1031,11 @@ namespace ObteDex{
                 if (ConnStringLocal == null || ConnStringLocal.Length == 0){
                     PrepareConnectionString();
                 }
-                mConnection.ConnectionString = ConnStringLocal;
+                // An open connection takes no new string, so a kept one is closed first.
                 if (mConnection.State == ConnectionState.Open){
                     mConnection.Close();
                 }
+                mConnection.ConnectionString = ConnStringLocal;
                 mConnection.Open();
                 string selectFormat = "SELECT * FROM {0}";
                 string anotherSelectFormat = "SELECT * FROM {0}";
@@ -1075,7 +1079,8 @@ namespace ObteDex{
                                 // mysql collects both statements so the message below shows
                                 // everything that was tried.
                                 aCmd.Cancel();
-                                aCmd.CommandType = CommandType.TableDirect;
+                                // The retry is a SELECT statement, and ODBC takes no TableDirect.
+                                aCmd.CommandType = CommandType.Text;
                                 aCmd.ResetCommandTimeout();
                                 System.Data.Odbc.OdbcCommandBuilder aBuilder = new System.Data.Odbc.OdbcCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));
@@ -1102,7 +1107,8 @@ namespace ObteDex{
                                 // Same retry as in the ODBC branch, using the OLE DB command
                                 // builder for quoting.
                                 aCmd.Cancel();
-                                aCmd.CommandType = CommandType.TableDirect;
+                                // The retry is a SELECT statement, not a table name.
+                                aCmd.CommandType = CommandType.Text;
                                 aCmd.ResetCommandTimeout();
                                 System.Data.OleDb.OleDbCommandBuilder aBuilder = new System.Data.OleDb.OleDbCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));
