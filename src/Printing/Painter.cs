@@ -153,11 +153,11 @@ namespace ObteDex.Printing
         }
 
         /// <summary>
-        /// Rotates about the centre of pRectSart and scales by DPI/100 * zoom/100, replacing the
+        /// Rotates about the centre of pRectStart and scales by DPI/100 * zoom/100, replacing the
         /// whole transform. RectFit is converted from pixels into the scaled units. Example: at 96
         /// DPI and zoom 200 the factor is 1.92, so a 192-pixel width becomes 100.
         /// </summary>
-        public static void ScaleGraphics(System.Drawing.Graphics g, ControlOsnova ctrl, Rectangle pRectSart, ref Rectangle RectFit)
+        public static void ScaleGraphics(System.Drawing.Graphics g, ControlOsnova ctrl, Rectangle pRectStart, ref Rectangle RectFit)
         {
             float ctrl_DpiX = g.DpiX;
             float ctrl_DpiY = g.DpiX;
@@ -173,7 +173,7 @@ namespace ObteDex.Printing
             {
                 // RotateAt followed by Scale, both prepended, scales points first and then rotates
                 // them. That is why the rotation centre is given in unscaled pixel coordinates.
-                mx.RotateAt(ctrl.RotationAngle, new PointF(pRectSart.Width / 2.0F, pRectSart.Height / 2.0F));
+                mx.RotateAt(ctrl.RotationAngle, new PointF(pRectStart.Width / 2.0F, pRectStart.Height / 2.0F));
                 mx.Scale(ctrl_DpiX, ctrl_DpiY);
                 g.Transform = mx;
             }
@@ -197,7 +197,7 @@ namespace ObteDex.Printing
         /// column shows the symbology's default data instead of barData.
         /// </summary>
         public static void DrawBarcodeElementZ(ControlOsnova ctrl, System.Drawing.Graphics g,
-                                               Rectangle pRectSart, Rectangle pRectFit, string barData, Enums.WorkingArea pWorkingArea)
+                                               Rectangle pRectStart, Rectangle pRectFit, string barData, Enums.WorkingArea pWorkingArea)
         {
             // low quality - no antialiasing, highest performance
             // high quality - with antialiasing, lower performance due to computation
@@ -218,7 +218,7 @@ namespace ObteDex.Printing
 
             ControlProxyBarcode proxyBarcode = new ControlProxyBarcode(ctrl);
 
-            Rectangle destRectSrt = pRectSart;
+            Rectangle destRectSrt = pRectStart;
             Rectangle destRect = Rectangle.Truncate(pRectFit);
 
             BarCode b2 = BarCodeFactory.CreateDefaultBarCode(proxyBarcode.BarcodeSimbology, false);
@@ -260,7 +260,7 @@ namespace ObteDex.Printing
                 // message does not carry over to later drawing on g.
                 Matrix matr = g.Transform;
                 if (pWorkingArea == Enums.WorkingArea.FromDesigner)
-                    ScaleGraphics(g, ctrl, pRectSart, ref destRect);
+                    ScaleGraphics(g, ctrl, pRectStart, ref destRect);
 
                 Painter.DrawTextMessage(g, destRectSrt, destRect, Text2Write, false, System.Drawing.Color.Red);
                 g.Transform = matr;
@@ -326,7 +326,7 @@ namespace ObteDex.Printing
 
                 using (Matrix mx = new Matrix())
                 {
-                    mx.RotateAt(ctrl.RotationAngle, new PointF(pRectSart.Width / 2.0F, pRectSart.Height / 2.0F));
+                    mx.RotateAt(ctrl.RotationAngle, new PointF(pRectStart.Width / 2.0F, pRectStart.Height / 2.0F));
                     mx.Scale(ctrl_DpiX, ctrl_DpiY);
                     g.Transform = mx;
                 }
@@ -375,7 +375,7 @@ namespace ObteDex.Printing
         /// exception is swallowed, and the shape is then simply missing.
         /// </summary>
         public static void DrawGeometricElementZ(ControlOsnova ctrl, Graphics g,
-                                                 Rectangle pRectSart, Rectangle pRectFit, Enums.WorkingArea pWorkingArea)
+                                                 Rectangle pRectStart, Rectangle pRectFit, Enums.WorkingArea pWorkingArea)
         {
             try
             {
@@ -491,8 +491,8 @@ namespace ObteDex.Printing
                 {
                     // The line always runs horizontally through the middle of the element, from x
                     // = 0 to the shrunken width, whatever destRect's position is.
-                    PointF pStart = (PointF)new Point(0, pRectSart.Height / 2);
-                    PointF pEnd = (PointF)new Point(destRect.Width, pRectSart.Height / 2);
+                    PointF pStart = (PointF)new Point(0, pRectStart.Height / 2);
+                    PointF pEnd = (PointF)new Point(destRect.Width, pRectStart.Height / 2);
                     g.DrawLine(pen, pStart, pEnd);
                 }
                 #endregion
@@ -500,14 +500,14 @@ namespace ObteDex.Printing
                 #region Heagon
                 else if (ctrl.GeometryShapeType == Enums.GeometryShape.GeometryShapeHeagon)
                 {
-                    Painter.DrawHexagon(ctrl, g, pRectSart, destRect);
+                    Painter.DrawHexagon(ctrl, g, pRectStart, destRect);
                 }
                 #endregion
 
                 #region Triangle
                 else if (ctrl.GeometryShapeType == Enums.GeometryShape.GeometryShapeTriangle)
                 {
-                    Painter.DrawTriangle(ctrl, g, pRectSart, destRect, Enums.GeometryShapeDirection.Up);
+                    Painter.DrawTriangle(ctrl, g, pRectStart, destRect, Enums.GeometryShapeDirection.Up);
                 }
                 #endregion
 
@@ -516,7 +516,7 @@ namespace ObteDex.Printing
                 {
                     // For a star, ArcSweepAngle is used as the skip and ArcStartAngle as the
                     // number of points.
-                    Painter.DrawStar(ctrl, g, pRectSart, destRect, Convert.ToInt32(ctrl.ArcSweepAngle), Convert.ToInt32(ctrl.ArcStartAngle));
+                    Painter.DrawStar(ctrl, g, pRectStart, destRect, Convert.ToInt32(ctrl.ArcSweepAngle), Convert.ToInt32(ctrl.ArcStartAngle));
                 }
                 #endregion
 
@@ -536,7 +536,7 @@ namespace ObteDex.Printing
         /// Example: folder "img" and value "a.png" give "img\a.png", and so does "\a.png".
         /// </summary>
         public static void DrawImageElementZ(ControlOsnova ctrl, System.Drawing.Graphics g,
-                                             Rectangle pRectSart, Rectangle pRectFit, string imgPath, Enums.WorkingArea pWorkingArea)
+                                             Rectangle pRectStart, Rectangle pRectFit, string imgPath, Enums.WorkingArea pWorkingArea)
         {
             try
             {
@@ -565,7 +565,7 @@ namespace ObteDex.Printing
                 {
                     if (pathImage.EndsWith("Select File") || (pathImage.Length == 0) || pathImage.EndsWith("Enter Text"))
                     {
-                        Painter.DrawTextMessage(g, pRectSart, pRectFit, "Draw image failed! Image path not set!", true, Color.Red);
+                        Painter.DrawTextMessage(g, pRectStart, pRectFit, "Draw image failed! Image path not set!", true, Color.Red);
                         return;
                     }
 
@@ -615,11 +615,11 @@ namespace ObteDex.Printing
                         if ((ctrl.DatabaseColumnName != null) && (ctrl.DatabaseColumnName.Length > 0))
                         {
                             DrawDBMark(g, pRectFit, 16);
-                            DrawTextMessage(g, pRectSart, pRectFit, "DB [" + ctrl.DatabaseColumnName + "]", false, Color.Blue);
+                            DrawTextMessage(g, pRectStart, pRectFit, "DB [" + ctrl.DatabaseColumnName + "]", false, Color.Blue);
                         }
                         else if (pathImage.EndsWith("Select File") || (pathImage.Length == 0) || pathImage.EndsWith("Enter Text"))
                         {
-                            Painter.DrawTextMessage(g, pRectSart, pRectFit, "Image path not set!", false, Color.Red);
+                            Painter.DrawTextMessage(g, pRectStart, pRectFit, "Image path not set!", false, Color.Red);
                             return;
                         }
                     }
@@ -627,14 +627,14 @@ namespace ObteDex.Printing
             }
             catch (Exception ex)
             {
-                Painter.DrawTextMessage(g, pRectSart, pRectFit, "Draw image: " + ex.Message, true, Color.Red);
+                Painter.DrawTextMessage(g, pRectStart, pRectFit, "Draw image: " + ex.Message, true, Color.Red);
             }
         }
         #endregion
 
         #region DrawTextElementZ
         public static void DrawTextElementZ_original_zaldalor(ControlOsnova ctrl, System.Drawing.Graphics g,
-                                     Rectangle pRectSart, Rectangle pRectFit,
+                                     Rectangle pRectStart, Rectangle pRectFit,
                                      string pText2Display, Enums.WorkingArea pWorkingArea)
         {
             // Uredjuje anti-aliasing za izlaz na ekran ili štampač 
@@ -650,15 +650,15 @@ namespace ObteDex.Printing
                 }
 
 
-                int pdelta_x = pRectSart.Width / 2;
-                int pdelta_y = pRectSart.Height / 2;
-                int pImgWidth = pRectSart.Width;
-                int pImgHeigth = pRectSart.Height;
+                int pdelta_x = pRectStart.Width / 2;
+                int pdelta_y = pRectStart.Height / 2;
+                int pImgWidth = pRectStart.Width;
+                int pImgHeight = pRectStart.Height;
 
                 if (!ctrl.GlassMode)
                 {
-                    Brush brBackroundColorText = new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.FillColor));
-                    g.FillRectangle(brBackroundColorText, pRectFit);
+                    Brush brBackgroundColorText = new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.FillColor));
+                    g.FillRectangle(brBackgroundColorText, pRectFit);
                 }
 
 
@@ -679,11 +679,11 @@ namespace ObteDex.Printing
                     }
                     pRectFit.X = 0;
                 }
-                else if (pRectSart.Width > size.Width)
+                else if (pRectStart.Width > size.Width)
                 {
                     if (ctrl.RotationAngle != 0F)
                     {
-                        pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
+                        pRectFit.X = (pRectStart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Left)
                     {
@@ -691,18 +691,18 @@ namespace ObteDex.Printing
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                     {
-                        pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
+                        pRectFit.X = (pRectStart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                     {
-                        pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width);
+                        pRectFit.X = pRectStart.Width - Convert.ToInt32(size.Width);
                     }
                 }
-                if (pRectSart.Height > size.Height)
+                if (pRectStart.Height > size.Height)
                 {
                     if (ctrl.RotationAngle != 0F)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Top)
                     {
@@ -710,16 +710,16 @@ namespace ObteDex.Printing
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height));
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height));
                     }
                 }
                 else
                 {
-                    pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                    pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                 }
 
 
@@ -738,13 +738,13 @@ namespace ObteDex.Printing
             }
             catch (Exception exc)
             {
-                Painter.DrawTextMessage(g, pRectSart, pRectFit, exc.Message, true, Color.Red);
+                Painter.DrawTextMessage(g, pRectStart, pRectFit, exc.Message, true, Color.Red);
             }
 
         }
 
         public static void DrawTextElementZ_sone2_dupli_size_fonta(ControlOsnova ctrl, System.Drawing.Graphics g,
-                   Rectangle pRectSart, Rectangle pRectFit,
+                   Rectangle pRectStart, Rectangle pRectFit,
                    string pText2Display, Enums.WorkingArea pWorkingArea)
         {
             // Uredjuje anti-aliasing za izlaz na ekran ili štampač 
@@ -758,15 +758,15 @@ namespace ObteDex.Printing
                 }
 
 
-                int pdelta_x = pRectSart.Width / 2;
-                int pdelta_y = pRectSart.Height / 2;
-                int pImgWidth = pRectSart.Width;
-                int pImgHeigth = pRectSart.Height;
+                int pdelta_x = pRectStart.Width / 2;
+                int pdelta_y = pRectStart.Height / 2;
+                int pImgWidth = pRectStart.Width;
+                int pImgHeight = pRectStart.Height;
 
                 if (!ctrl.GlassMode)
                 {
-                    Brush brBackroundColorText = new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.FillColor));
-                    g.FillRectangle(brBackroundColorText, pRectFit);
+                    Brush brBackgroundColorText = new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.FillColor));
+                    g.FillRectangle(brBackgroundColorText, pRectFit);
                 }
 
                 float resizeFontImSize = ctrl.Font.SizeInPoints * (ForLabDesigner.ZoomFactor / 100F);
@@ -793,11 +793,11 @@ namespace ObteDex.Printing
                     }
                     pRectFit.X = 0;
                 }
-                else if (pRectSart.Width > size.Width)
+                else if (pRectStart.Width > size.Width)
                 {
                     if (ctrl.RotationAngle != 0F)
                     {
-                        pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
+                        pRectFit.X = (pRectStart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Left)
                     {
@@ -805,18 +805,18 @@ namespace ObteDex.Printing
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                     {
-                        pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
+                        pRectFit.X = (pRectStart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                     {
-                        pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width);
+                        pRectFit.X = pRectStart.Width - Convert.ToInt32(size.Width);
                     }
                 }
-                if (pRectSart.Height > size.Height)
+                if (pRectStart.Height > size.Height)
                 {
                     if (ctrl.RotationAngle != 0F)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Top)
                     {
@@ -824,16 +824,16 @@ namespace ObteDex.Printing
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height));
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height));
                     }
                 }
                 else
                 {
-                    pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                    pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                 }
 
 
@@ -852,7 +852,7 @@ namespace ObteDex.Printing
             }
             catch (Exception exc)
             {
-                Painter.DrawTextMessage(g, pRectSart, pRectFit, exc.Message, true, Color.Red);
+                Painter.DrawTextMessage(g, pRectStart, pRectFit, exc.Message, true, Color.Red);
             }
 
         }
@@ -865,15 +865,15 @@ namespace ObteDex.Printing
         /// pixels.
         /// </summary>
         public static void DrawTextElementZ(ControlOsnova ctrl, System.Drawing.Graphics g,
-                                    Rectangle pRectSart, Rectangle pRectFit,
+                                    Rectangle pRectStart, Rectangle pRectFit,
                                     string pText2Display, Enums.WorkingArea pWorkingArea)
         {
             Matrix mxImage = g.Transform;
             // The background is filled before the designer transform is set, so it covers pRectFit
             // in the caller's coordinates, unscaled and unrotated.
-            using (Brush brBackroundColorText = new SolidBrush(ctrl.FillColor))
+            using (Brush brBackgroundColorText = new SolidBrush(ctrl.FillColor))
             {
-                g.FillRectangle(brBackroundColorText, pRectFit);
+                g.FillRectangle(brBackgroundColorText, pRectFit);
             }
 
             // Uredjuje anti-aliasing za izlaz na ekran ili štampač 
@@ -890,7 +890,7 @@ namespace ObteDex.Printing
                     float ctrl_DpiX = ForLabDesigner.ZoomFactor / 100.0F * 0.96F;
                     float ctrl_DpiY = ForLabDesigner.ZoomFactor / 100.0F * 0.96F;
 
-                    mx.RotateAt(ctrl.RotationAngle, new PointF(pRectSart.Width / 2.0F, pRectSart.Height / 2.0F));
+                    mx.RotateAt(ctrl.RotationAngle, new PointF(pRectStart.Width / 2.0F, pRectStart.Height / 2.0F));
                     mx.Scale(ctrl_DpiX, ctrl_DpiY);
                     g.Transform = mx;
                 }
@@ -902,10 +902,10 @@ namespace ObteDex.Printing
                     // Dividing by zoom/100 undoes the zoom already in the pixel sizes, because the
                     // transform above applies it again. The (int) casts truncate, so each value
                     // can lose up to one unit.
-                    pRectSart.X = (int)(pRectSart.X / (ForLabDesigner.ZoomFactor / 100.0F));
-                    pRectSart.Y = (int)(pRectSart.Y / (ForLabDesigner.ZoomFactor / 100.0F));
-                    pRectSart.Width = (int)(pRectSart.Width / (ForLabDesigner.ZoomFactor / 100.0F));
-                    pRectSart.Height = (int)(pRectSart.Height / (ForLabDesigner.ZoomFactor / 100.0F));
+                    pRectStart.X = (int)(pRectStart.X / (ForLabDesigner.ZoomFactor / 100.0F));
+                    pRectStart.Y = (int)(pRectStart.Y / (ForLabDesigner.ZoomFactor / 100.0F));
+                    pRectStart.Width = (int)(pRectStart.Width / (ForLabDesigner.ZoomFactor / 100.0F));
+                    pRectStart.Height = (int)(pRectStart.Height / (ForLabDesigner.ZoomFactor / 100.0F));
 
                     pRectFit.X = (int)(pRectFit.X / (ForLabDesigner.ZoomFactor / 100.0F));
                     pRectFit.Y = (int)(pRectFit.Y / (ForLabDesigner.ZoomFactor / 100.0F));
@@ -925,10 +925,10 @@ namespace ObteDex.Printing
                     Text2Display = "     DB [" + ctrl.DatabaseColumnName + "]";
                 }
 
-                int pdelta_x = pRectSart.Width / 2;
-                int pdelta_y = pRectSart.Height / 2;
-                int pImgWidth = pRectSart.Width;
-                int pImgHeigth = pRectSart.Height;
+                int pdelta_x = pRectStart.Width / 2;
+                int pdelta_y = pRectStart.Height / 2;
+                int pImgWidth = pRectStart.Width;
+                int pImgHeight = pRectStart.Height;
 
 
                 SizeF size = g.MeasureString(Text2Display, ctrl.Font);
@@ -956,7 +956,7 @@ namespace ObteDex.Printing
 
                     pRectFit.X = (int)(pRectFit.X + ((pRectFit.Width - size.Width) / 2.0F));
                 }
-                else if ((pRectSart.Width > size.Width) || (((ctrl.RotationAngle == 90) || (ctrl.RotationAngle == 270)) && (pRectSart.Height > size.Width)))
+                else if ((pRectStart.Width > size.Width) || (((ctrl.RotationAngle == 90) || (ctrl.RotationAngle == 270)) && (pRectStart.Height > size.Width)))
                 {
                     // When rotated, only Center and Right move the text. Left keeps the X of the
                     // rectangle PaintAll passed in, and Right mirrors that offset.
@@ -964,11 +964,11 @@ namespace ObteDex.Printing
                     {
                         if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                         {
-                            pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
+                            pRectFit.X = (pRectStart.Width - Convert.ToInt32(size.Width)) / 2;
                         }
                         else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                         {
-                            pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width) - pRectFit.X;
+                            pRectFit.X = pRectStart.Width - Convert.ToInt32(size.Width) - pRectFit.X;
                         }
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Left)
@@ -977,27 +977,27 @@ namespace ObteDex.Printing
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Center)
                     {
-                        pRectFit.X = (pRectSart.Width - Convert.ToInt32(size.Width)) / 2;
+                        pRectFit.X = (pRectStart.Width - Convert.ToInt32(size.Width)) / 2;
                     }
                     else if (ctrl.HorizontalAlignment == Enums.TextHorizontalAlignment.Right)
                     {
-                        pRectFit.X = pRectSart.Width - Convert.ToInt32(size.Width);
+                        pRectFit.X = pRectStart.Width - Convert.ToInt32(size.Width);
                     }
                 }
                 // Text taller than the box is centred, which gives a negative Y. Example: box
                 // height 20 and text height 30 give Y = -5, so the text overflows equally at top
                 // and bottom.
-                if (pRectSart.Height > size.Height)
+                if (pRectStart.Height > size.Height)
                 {
                     if (ctrl.RotationAngle != 0F)
                     {
                         if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                         {
-                            pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                            pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                         }
                         else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                         {
-                            pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) - pRectFit.Y;
+                            pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) - pRectFit.Y;
                         }
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Top)
@@ -1006,16 +1006,16 @@ namespace ObteDex.Printing
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Center)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                     }
                     else if (ctrl.VerticalAlignment == Enums.TextVerticalAlignment.Bottom)
                     {
-                        pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height));
+                        pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height));
                     }
                 }
                 else
                 {
-                    pRectFit.Y = (pRectSart.Height - Convert.ToInt32(size.Height)) / 2;
+                    pRectFit.Y = (pRectStart.Height - Convert.ToInt32(size.Height)) / 2;
                 }
 
                 // The icon is placed after alignment so that it sits at the text's final top-left
@@ -1041,7 +1041,7 @@ namespace ObteDex.Printing
             }
             catch (Exception exc)
             {
-                Painter.DrawTextMessage(g, pRectSart, pRectFit, exc.Message, true, Color.Red);
+                Painter.DrawTextMessage(g, pRectStart, pRectFit, exc.Message, true, Color.Red);
                 g.Transform = mxImage;
             }
 
@@ -1081,21 +1081,21 @@ namespace ObteDex.Printing
         /// Draws a message in a fixed 8-pixel font, unaffected by zoom, optionally on white.
         /// </summary>
         public static void DrawTextMessage(System.Drawing.Graphics g,
-                                           Rectangle pRectSart, Rectangle pRectFit,
+                                           Rectangle pRectStart, Rectangle pRectFit,
                                            string Text2Display, bool fillRect, Color boja)
         {
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
-            int pdelta_x = pRectSart.Width / 2;
-            int pdelta_y = pRectSart.Height / 2;
-            int pImgWidth = pRectSart.Width;
-            int pImgHeigth = pRectSart.Height;
+            int pdelta_x = pRectStart.Width / 2;
+            int pdelta_y = pRectStart.Height / 2;
+            int pImgWidth = pRectStart.Width;
+            int pImgHeight = pRectStart.Height;
 
             if (fillRect)
             {
-                using (Brush brBackroundColorText = new SolidBrush(Color.White))
+                using (Brush brBackgroundColorText = new SolidBrush(Color.White))
                 {
-                    g.FillRectangle(brBackroundColorText, pRectFit);
+                    g.FillRectangle(brBackgroundColorText, pRectFit);
                 }
             }
 
@@ -1233,11 +1233,11 @@ namespace ObteDex.Printing
         /// (0,0,10,10) gives (5,0), (0,10) and (10,10).
         /// </summary>
         public static void DrawTriangle(ControlOsnova ctrl, Graphics g,
-                                        Rectangle pRectSart, Rectangle rect,
+                                        Rectangle pRectStart, Rectangle rect,
                                         Enums.GeometryShapeDirection direction)
         {
             int halfWidth = rect.Width / 2;
-            int halfHeigth = rect.Height / 2;
+            int halfHeight = rect.Height / 2;
 
             Point p1 = System.Drawing.Point.Empty;
             Point p2 = System.Drawing.Point.Empty;
@@ -1255,12 +1255,12 @@ namespace ObteDex.Printing
                     p3 = new Point(rect.Right, rect.Top);
                     break;
                 case Enums.GeometryShapeDirection.Left:
-                    p1 = new Point(rect.Left, rect.Top + halfHeigth);
+                    p1 = new Point(rect.Left, rect.Top + halfHeight);
                     p2 = new Point(rect.Right, rect.Top);
                     p3 = new Point(rect.Right, rect.Bottom);
                     break;
                 case Enums.GeometryShapeDirection.Right:
-                    p1 = new Point(rect.Right, rect.Top + halfHeigth);
+                    p1 = new Point(rect.Right, rect.Top + halfHeight);
                     p2 = new Point(rect.Left, rect.Bottom);
                     p3 = new Point(rect.Left, rect.Top);
                     break;
@@ -1312,10 +1312,10 @@ namespace ObteDex.Printing
         /// and (0,30).
         /// </summary>
         public static void DrawHexagon(ControlOsnova ctrl, Graphics g,
-                                        Rectangle pRectSart, Rectangle container)
+                                        Rectangle pRectStart, Rectangle container)
         {
             Point[] curvePoints = new Point[6];
-            int halfHeigth = container.Height / 2;
+            int halfHeight = container.Height / 2;
             int fourthWidth = container.Width / 4;
 
             //p0
@@ -1323,13 +1323,13 @@ namespace ObteDex.Printing
             //p1
             curvePoints[1] = new Point(container.Right - fourthWidth, container.Top);
             //p2
-            curvePoints[2] = new Point(container.Right, container.Top + halfHeigth);
+            curvePoints[2] = new Point(container.Right, container.Top + halfHeight);
             //p3
             curvePoints[3] = new Point(container.Right - fourthWidth, container.Bottom);
             //p4
             curvePoints[4] = new Point(container.Left + fourthWidth, container.Bottom);
             //p5
-            curvePoints[5] = new Point(container.Left, container.Top + halfHeigth);
+            curvePoints[5] = new Point(container.Left, container.Top + halfHeight);
 
             Pen pen = null;
             try
@@ -1354,7 +1354,7 @@ namespace ObteDex.Printing
 
         #region DrawStar
         public static void DrawStar(ControlOsnova ctrl, Graphics g,
-                                    Rectangle pRectSart, Rectangle rect,
+                                    Rectangle pRectStart, Rectangle rect,
                                     int skip, int num_points)
         {
             // Starting at -π/2 puts the first point at the top centre.
