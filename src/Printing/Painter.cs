@@ -1544,7 +1544,7 @@ namespace ObteDex.Printing
             customCulture.DateTimeFormat.TimeSeparator = strTimeSeparator;
             customCulture.DateTimeFormat.DateSeparator = strDateSeparator;
 
-            DateTime dt = (System.DateTime)pdatevalue;
+            DateTime dt = pdatevalue;
 
             string result = dt.ToString(strFullDateTimePattern, customCulture.DateTimeFormat);
             return result;
@@ -1561,7 +1561,7 @@ namespace ObteDex.Printing
         /// </summary>
         public static string Number2StringFormated(decimal pdvalue, string strNumberFormat, string strNumberGroupSeparator, string strNumberDecimalSeparator)
         {
-            decimal dt = (decimal)pdvalue;
+            decimal dt = pdvalue;
 
             CultureInfo customCulture = new CultureInfo("en-US", false);
             System.Globalization.NumberFormatInfo nf2 = customCulture.NumberFormat;
