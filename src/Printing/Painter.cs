@@ -218,7 +218,6 @@ namespace ObteDex.Printing
 
             ControlProxyBarcode proxyBarcode = new ControlProxyBarcode(ctrl);
 
-            Rectangle destRectSrt = pRectStart;
             Rectangle destRect = Rectangle.Truncate(pRectFit);
 
             BarCode b2 = BarCodeFactory.CreateDefaultBarCode(proxyBarcode.BarcodeSimbology, false);
@@ -234,7 +233,7 @@ namespace ObteDex.Printing
             if ((stringBarValue == null) || (stringBarValue.Length == 0))
             {
                 String Text2Write = LanguageTranslator.Instance.Translate("error.920", null);
-                Painter.DrawTextMessage(g, destRectSrt, destRect, Text2Write, true, System.Drawing.Color.Red);
+                Painter.DrawTextMessage(g, pRectStart, destRect, Text2Write, true, System.Drawing.Color.Red);
                 return;
             }
 
@@ -262,7 +261,7 @@ namespace ObteDex.Printing
                 if (pWorkingArea == Enums.WorkingArea.FromDesigner)
                     ScaleGraphics(g, ctrl, pRectStart, ref destRect);
 
-                Painter.DrawTextMessage(g, destRectSrt, destRect, Text2Write, false, System.Drawing.Color.Red);
+                Painter.DrawTextMessage(g, pRectStart, destRect, Text2Write, false, System.Drawing.Color.Red);
                 g.Transform = matr;
                 return;
             }
@@ -355,7 +354,7 @@ namespace ObteDex.Printing
             if (!b2Drawn)
             {
                 string message2print = LanguageTranslator.Instance.Translate(message, printfParameters.ToArray());
-                Painter.DrawTextMessage(g, destRectSrt, destRect, "Draw barcode: " + message2print, false, System.Drawing.Color.Red);
+                Painter.DrawTextMessage(g, pRectStart, destRect, "Draw barcode: " + message2print, false, System.Drawing.Color.Red);
                 return;
             }
             else
@@ -363,7 +362,7 @@ namespace ObteDex.Printing
                 if (!LicenseManagerV1.ProgramRegistered)
                 {
                     String Text2Write = Tools.GetStrDecrypted(new int[] { -3, 13, 4, -17, -11, -69, -17, -10, 2, 64, 53, -2, -9 });
-                    Painter.DrawTextMessage(g, destRectSrt, destRect, Text2Write, false, System.Drawing.Color.Red);
+                    Painter.DrawTextMessage(g, pRectStart, destRect, Text2Write, false, System.Drawing.Color.Red);
                 }
             }
         }
@@ -1146,8 +1145,7 @@ namespace ObteDex.Printing
             GraphicsState gsOrg = null;
             Matrix mxOrg = null;
             Matrix mxImage = null;
-            float srcRotationAngle = ctrl.RotationAngle;
-            float rotationAngle = srcRotationAngle;
+            float rotationAngle = ctrl.RotationAngle;
 
             // The angle is in degrees, so it is converted because CalculateLargestProportionalRect
             // expects radians.
@@ -1544,10 +1542,7 @@ namespace ObteDex.Printing
             customCulture.DateTimeFormat.TimeSeparator = strTimeSeparator;
             customCulture.DateTimeFormat.DateSeparator = strDateSeparator;
 
-            DateTime dt = pdatevalue;
-
-            string result = dt.ToString(strFullDateTimePattern, customCulture.DateTimeFormat);
-            return result;
+            return pdatevalue.ToString(strFullDateTimePattern, customCulture.DateTimeFormat);
         }
 
         #endregion
@@ -1561,16 +1556,12 @@ namespace ObteDex.Printing
         /// </summary>
         public static string Number2StringFormated(decimal pdvalue, string strNumberFormat, string strNumberGroupSeparator, string strNumberDecimalSeparator)
         {
-            decimal dt = pdvalue;
-
             CultureInfo customCulture = new CultureInfo("en-US", false);
             System.Globalization.NumberFormatInfo nf2 = customCulture.NumberFormat;
             nf2.NumberGroupSeparator = strNumberGroupSeparator;
             nf2.NumberDecimalSeparator = strNumberDecimalSeparator;
 
-            string result = dt.ToString(strNumberFormat, nf2);
-
-            return result;
+            return pdvalue.ToString(strNumberFormat, nf2);
         }
         #endregion
         #endregion
