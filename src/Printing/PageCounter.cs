@@ -82,8 +82,7 @@ namespace ObteDex.Printing
         public void RunCount()
         {
             Status = CountStatus.Counting;
-            int pagesCount = GetTotalPages();
-            PagesNumber = pagesCount;
+            PagesNumber = GetTotalPages();
             Status = CountStatus.Finished;
             // Counted is raised only after PagesNumber and Status are final, so handlers read the
             // finished result.
