@@ -220,14 +220,14 @@ namespace ObteDex.Printing
 
             Rectangle destRect = Rectangle.Truncate(pRectFit);
 
-            BarCode b2 = BarCodeFactory.CreateDefaultBarCode(proxyBarcode.BarcodeSimbology, false);
+            BarCode barcode = BarCodeFactory.CreateDefaultBarCode(proxyBarcode.BarcodeSimbology, false);
 
             string stringBarValue = barData;
             // The column value is not available in the designer, so sample data valid for the
             // symbology is shown instead.
             if ((proxyBarcode.DatabaseColumnName != null) && (proxyBarcode.DatabaseColumnName.Length > 0) && (pWorkingArea == Enums.WorkingArea.FromDesigner))
             {
-                stringBarValue = b2.DefaultData;
+                stringBarValue = barcode.DefaultData;
             }
 
             if ((stringBarValue == null) || (stringBarValue.Length == 0))
@@ -237,22 +237,22 @@ namespace ObteDex.Printing
                 return;
             }
 
-            b2.setBarCodeString(stringBarValue);
+            barcode.setBarCodeString(stringBarValue);
 
-            if (!b2.isBarCodeStringValid())
+            if (!barcode.isBarCodeStringValid())
             {
-                string Text2Write = b2.getBarcodeErrorMessage();
+                string Text2Write = barcode.getBarcodeErrorMessage();
                 // A message that begins with the 10-character key "error.9000" carries extra text
                 // after the key. The key is translated with the barcode name and value, and the
                 // extra text is appended unchanged. Any other message is translated whole as a
                 // key.
                 if ((Text2Write.Length >= 10) && (Text2Write.Substring(0, 10) == "error.9000"))
                 {
-                    Text2Write = LanguageTranslator.Instance.Translate("error.9000", b2.getBarcodeName(), stringBarValue) + Text2Write.Substring(10);
+                    Text2Write = LanguageTranslator.Instance.Translate("error.9000", barcode.getBarcodeName(), stringBarValue) + Text2Write.Substring(10);
                 }
                 else
                 {
-                    Text2Write = LanguageTranslator.Instance.Translate(b2.getBarcodeErrorMessage(), b2.getBarcodeName(), stringBarValue);
+                    Text2Write = LanguageTranslator.Instance.Translate(barcode.getBarcodeErrorMessage(), barcode.getBarcodeName(), stringBarValue);
                 }
 
                 // The transform is saved and put back so that the designer scaling applied for the
@@ -266,18 +266,18 @@ namespace ObteDex.Printing
                 return;
             }
 
-            b2.FontSizeProportional = proxyBarcode.FontSizeProportional;
-            b2.Font = proxyBarcode.CurrentFont;
+            barcode.FontSizeProportional = proxyBarcode.FontSizeProportional;
+            barcode.Font = proxyBarcode.CurrentFont;
             // Color with transparancy
             int alpha = (int)Math.Round((float)((100 - proxyBarcode.BackgroundTransparency) / 100) * 255);
             Color workingBackColor = Color.FromArgb(alpha, proxyBarcode.BackColor);
 
-            b2.ShowLabel = proxyBarcode.ShowLabel;
-            b2.ShowLabelAbove = proxyBarcode.ShowLabelAbove;
+            barcode.ShowLabel = proxyBarcode.ShowLabel;
+            barcode.ShowLabelAbove = proxyBarcode.ShowLabelAbove;
             if (proxyBarcode.AdjustBarcodeSize == false)
-                b2.PercentMagnification = proxyBarcode.Magnification;
+                barcode.PercentMagnification = proxyBarcode.Magnification;
 
-            bool b2Drawn;
+            bool barcodeDrawn;
             string message;
             List<string> printfParameters;
             float barcodeRotation = 0;
@@ -338,10 +338,10 @@ namespace ObteDex.Printing
             }
 
 
-            b2.DrawBars(destRect, g, "PrintPreview",
+            barcode.DrawBars(destRect, g, "PrintPreview",
                                   proxyBarcode.ForegroundColor, workingBackColor,
                                   barcodeRotation,
-                                  BarCode.Position.CENTER, proxyBarcode.AdjustBarcodeSize, out b2Drawn, out message, out printfParameters);
+                                  BarCode.Position.CENTER, proxyBarcode.AdjustBarcodeSize, out barcodeDrawn, out message, out printfParameters);
 
             if ((pWorkingArea == Enums.WorkingArea.FromDesigner) && (ctrl.DatabaseColumnName != null) && (ctrl.DatabaseColumnName.Length > 0))
             {
@@ -351,7 +351,7 @@ namespace ObteDex.Printing
 
             // When drawing fails, DrawBars returns a translation key in message and its arguments
             // in printfParameters.
-            if (!b2Drawn)
+            if (!barcodeDrawn)
             {
                 string message2print = LanguageTranslator.Instance.Translate(message, printfParameters.ToArray());
                 Painter.DrawTextMessage(g, pRectStart, destRect, "Draw barcode: " + message2print, false, System.Drawing.Color.Red);
