@@ -728,11 +728,11 @@ namespace ObteDex.Printing
                 }
 
 
-                StringFormat driver = new StringFormat();
-                driver.FormatFlags = StringFormatFlags.NoWrap;
-                driver.Trimming = StringTrimming.None;
+                StringFormat stringFormat = new StringFormat();
+                stringFormat.FormatFlags = StringFormatFlags.NoWrap;
+                stringFormat.Trimming = StringTrimming.None;
                 g.DrawString(Text2Display, ctrl.Font,
-                             new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.ForeColor)), (RectangleF)pRectFit, driver);
+                             new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.ForeColor)), (RectangleF)pRectFit, stringFormat);
 
             }
             catch (Exception exc)
@@ -842,11 +842,11 @@ namespace ObteDex.Printing
                 }
 
 
-                StringFormat driver = new StringFormat();
-                driver.FormatFlags = StringFormatFlags.NoWrap;
-                driver.Trimming = StringTrimming.None;
+                StringFormat stringFormat = new StringFormat();
+                stringFormat.FormatFlags = StringFormatFlags.NoWrap;
+                stringFormat.Trimming = StringTrimming.None;
                 g.DrawString(Text2Display, font2draw,
-                             new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.ForeColor)), (RectangleF)pRectFit, driver);
+                             new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.ForeColor)), (RectangleF)pRectFit, stringFormat);
 
             }
             catch (Exception exc)
@@ -1028,12 +1028,12 @@ namespace ObteDex.Printing
 
                 // With NoWrap and no trimming the text stays on one line. Whatever passes the
                 // rectangle edge is clipped rather than wrapped or shortened with an ellipsis.
-                using (StringFormat driver = new StringFormat())
+                using (StringFormat stringFormat = new StringFormat())
                 using (Brush brText = new SolidBrush(Color.FromArgb(ctrl.alpha, ctrl.ForeColor)))
                 {
-                    driver.FormatFlags = StringFormatFlags.NoWrap;
-                    driver.Trimming = StringTrimming.None;
-                    g.DrawString(Text2Display, ctrl.Font, brText, (RectangleF)pRectFit, driver);
+                    stringFormat.FormatFlags = StringFormatFlags.NoWrap;
+                    stringFormat.Trimming = StringTrimming.None;
+                    g.DrawString(Text2Display, ctrl.Font, brText, (RectangleF)pRectFit, stringFormat);
                 }
 
                 g.Transform = mxImage;
