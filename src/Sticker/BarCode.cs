@@ -290,7 +290,7 @@ namespace ObteDex.Sticker
             
             // for some reason starting fontsize for some fonts must be
             // less than size fot the font specified in designer
-            newfontSize = (float)((double)rectangleWidth / (double)g2d.MeasureString(tekst, font).Width * (double)font.Size);            
+            newfontSize = (float)(rectangleWidth / (double)g2d.MeasureString(tekst, font).Width * (double)font.Size);            
             fontSize = newfontSize;
 
             Font f2 = new Font(font.Name, newfontSize, font.Style);
@@ -656,14 +656,12 @@ namespace ObteDex.Sticker
 
         protected virtual float GetDefaultFontSize()
         {
-            float result = 11.0f;
-            return result;
+            return 11.0f;
         }
 
         protected virtual string GetDefaultFontName()
         {
-            string result = "Calibri";
-            return result;
+            return "Calibri";
         }
 
         public bool HasGuardBars
@@ -1497,11 +1495,11 @@ namespace ObteDex.Sticker
                 localWidthRatio = widthRatio / g2d.DpiX;
                 localHeightRatio = heightRatio / g2d.DpiY;
 
-                float final_dpix = g2d.DpiX / (float)100;
+                float final_dpix = g2d.DpiX / 100;
                 final_dpix = final_dpix * localWidthRatio;
 
 
-                float final_dpiy = g2d.DpiY / (float)100;
+                float final_dpiy = g2d.DpiY / 100;
                 final_dpiy = final_dpiy * localHeightRatio;
 
                 using (Matrix myMatrix = new Matrix())
@@ -1611,12 +1609,12 @@ namespace ObteDex.Sticker
             float localWidthRatio = widthRatio / g.DpiX;
             float localHeightRatio = heightRatio / g.DpiY;
 
-            float final_dpix = g.DpiX / (float)100;
+            float final_dpix = g.DpiX / 100;
 
             final_dpix = final_dpix * localWidthRatio;
 
 
-            float final_dpiy = g.DpiY / (float)100;
+            float final_dpiy = g.DpiY / 100;
             final_dpiy = final_dpiy * localHeightRatio;
 
             {

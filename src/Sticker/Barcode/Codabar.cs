@@ -271,7 +271,7 @@ namespace ObteDex.Sticker.Barcode
 		public float getNominalLeftMarginInch()
 		{
 			// With the defaults, this is 0.013 * 10 = 0.13 inch.
-			return (getNominalSizeINCH() * (float)(getNominalLeftMargin()));
+			return (getNominalSizeINCH() * getNominalLeftMargin());
 		}
 		///<summary>
 		/// Default RightMargin around barcodes
@@ -279,7 +279,7 @@ namespace ObteDex.Sticker.Barcode
 		///</summary>
 		public float getNominalRightMarginInch()
 		{
-			return (getNominalSizeINCH() * (float)(getNominalRightMargin()));
+			return (getNominalSizeINCH() * getNominalRightMargin());
 		}
 
 		///<summary>
