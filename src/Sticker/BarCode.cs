@@ -1467,7 +1467,7 @@ namespace ObteDex.Sticker
         /// Draws barcode into a UserControl the user can see on the applications gui
         /// </summary>
         /// <param name="pUgaoRotacije">Barcode rotary angle</param>
-        public void DrawBarsOnControl(Control pControl, RectangleF pPhisicalRectangle, float pUgaoRotacije)
+        public void DrawBarsOnControl(Control pControl, RectangleF pPhysicalRectangle, float pUgaoRotacije)
         {
 
             float width;
@@ -1481,11 +1481,11 @@ namespace ObteDex.Sticker
             height = pControl.DisplayRectangle.Height;
 
             // Calculate coversion coefficients that point each pixel on the graphics passed to one point in barcode unit of measure
-            widthRatio = width / pPhisicalRectangle.Width;
-            heightRatio = pControl.DisplayRectangle.Height / pPhisicalRectangle.Height;
+            widthRatio = width / pPhysicalRectangle.Width;
+            heightRatio = pControl.DisplayRectangle.Height / pPhysicalRectangle.Height;
 
             // DrawBars works in hundredths of an inch, so the rectangle is multiplied by 100.
-            RectangleF visinska_jedinica = new RectangleF(pPhisicalRectangle.X * 100, pPhisicalRectangle.Y * 100, pPhisicalRectangle.Width * 100, pPhisicalRectangle.Height * 100);
+            RectangleF visinska_jedinica = new RectangleF(pPhysicalRectangle.X * 100, pPhysicalRectangle.Y * 100, pPhysicalRectangle.Width * 100, pPhysicalRectangle.Height * 100);
 
             using (Graphics g2d = pControl.CreateGraphics())
             {
@@ -1570,7 +1570,7 @@ namespace ObteDex.Sticker
         /// <param name="pMeasurementUnit">Measurement unit from gui measurement unit to translate it to the barcode inch measurement unit</param>
         /// <param name="g">The graphical tool used for barcode drawing. In case it is printer graphics it is used to pump drawing instructions
         /// into PrintDrawInstructions list. Else is is control graphics used to display barcode in the gui.</param>
-        public static void DrawBrasOnControl(ControlProxyBarcode pProxyBarcodeElement, Enums.MeasurementUnit pMeasurementUnit, Graphics g)
+        public static void DrawBarsOnControl(ControlProxyBarcode pProxyBarcodeElement, Enums.MeasurementUnit pMeasurementUnit, Graphics g)
         {
 
             // The method works in 'Inches' as measurement unit
@@ -1593,7 +1593,7 @@ namespace ObteDex.Sticker
             float width = elementSize.Width * 100 * coef;
             float height = pProxyBarcodeElement.ElementSize.Height * 100 * coef;
 
-            RectangleF phisicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
+            RectangleF physicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
 
             // ****** Create physical rectangle in inches - gui
             // Create barcode proxy and dispatch properties to it instead of world_label
@@ -1603,8 +1603,8 @@ namespace ObteDex.Sticker
 
             // Panel pixels per inch of the element; combined with Dpi it yields a scale from
             // hundredths of an inch to panel pixels.
-            float widthRatio = panelWidth / (phisicalGuiRectangle.Width / 100);
-            float heightRatio = panel.DisplayRectangle.Height / (phisicalGuiRectangle.Height / 100);
+            float widthRatio = panelWidth / (physicalGuiRectangle.Width / 100);
+            float heightRatio = panel.DisplayRectangle.Height / (physicalGuiRectangle.Height / 100);
 
             float localWidthRatio = widthRatio / g.DpiX;
             float localHeightRatio = heightRatio / g.DpiY;
@@ -1678,12 +1678,12 @@ namespace ObteDex.Sticker
                 // the barcode. Barcode must get the RectangleF that is mapped to the visual control, else the numerics are out of 
                 // sync
 
-                phisicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
+                physicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
 
                 bool success = false;
                 string oTranslationCode = null;
                 List<string> oParamsList = null;
-                bc.DrawBars(phisicalGuiRectangle, g, "PrintPreview", pProxyBarcodeElement.ForegroundColor, bckgrndColor, pProxyBarcodeElement.Rotation, Position.CENTER, pProxyBarcodeElement.AdjustBarcodeSize, out success, out oTranslationCode, out oParamsList);
+                bc.DrawBars(physicalGuiRectangle, g, "PrintPreview", pProxyBarcodeElement.ForegroundColor, bckgrndColor, pProxyBarcodeElement.Rotation, Position.CENTER, pProxyBarcodeElement.AdjustBarcodeSize, out success, out oTranslationCode, out oParamsList);
                 // A failed draw is shown as a translated error message on the control and logged
                 // as a warning.
                 if (!success)

@@ -27,21 +27,21 @@ namespace ObteDex.Sticker
         /// <summary>
         /// Builds the class name from the enum value and resolves it through the string overload.
         /// </summary>
-        public static BarCode CreateDefaultBarCode_old(Enums.BarcodeStyle pSimbology, bool pSetDefaultData)
+        public static BarCode CreateDefaultBarCode_old(Enums.BarcodeStyle pSymbology, bool pSetDefaultData)
         {
             BarCode barCode = null;
 
             string barcodeTypePart1 = "VelmeRix_Barcode_Magician.Sticker.Barcode."; // setovanje projekta
 
             string barcodeTypePart2 = "";
-            switch (pSimbology)
+            switch (pSymbology)
             {
                 case Enums.BarcodeStyle.EAN13:
                 case Enums.BarcodeStyle.EAN8:
                 case Enums.BarcodeStyle.ISBN13:
                 case Enums.BarcodeStyle.UPCA:
                 case Enums.BarcodeStyle.UPCE:
-                    barcodeTypePart2 = pSimbology.ToString();
+                    barcodeTypePart2 = pSymbology.ToString();
                     break;
                 case Enums.BarcodeStyle.ISBN10: barcodeTypePart2 = "Bookland";
                     break;
@@ -67,7 +67,7 @@ namespace ObteDex.Sticker
                     break;
 
                 default:
-                    barcodeTypePart2 = pSimbology.ToString();
+                    barcodeTypePart2 = pSymbology.ToString();
                     // Keeps the first letter and lowercases the rest: CODABAR becomes "Codabar"
                     // and CODE39 becomes "Code39".
                     barcodeTypePart2 = barcodeTypePart2[0] + barcodeTypePart2.Substring(1).ToLower();
@@ -103,10 +103,10 @@ namespace ObteDex.Sticker
         /// Enum values without a case leave barCode null. That is returned as is, or throws
         /// NullReferenceException at the default-data step when pSetDefaultData is true.
         /// </summary>
-        public static BarCode CreateDefaultBarCode(Enums.BarcodeStyle pSimbology, bool pSetDefaultData)
+        public static BarCode CreateDefaultBarCode(Enums.BarcodeStyle pSymbology, bool pSetDefaultData)
         {
             BarCode barCode = null;
-            switch (pSimbology)
+            switch (pSymbology)
             {
                 case ObteDex.Enums.BarcodeStyle.CODABAR:
                     barCode = new Codabar();

@@ -27,7 +27,7 @@ namespace ObteDex.Sticker.Barcode
         void drawBarCodeText(
             Graphics g2d
             ,Rectangle barcodeArea
-            , Rectangle stickerSectionPhisicalDimension
+            , Rectangle stickerSectionPhysicalDimension
             , int pSingleLineWidth
             , int leftIndent
             , int topIndent
