@@ -904,8 +904,8 @@ namespace ObteDex.Sticker
                 int uvlaka_po_sirini = 0;
 
                 int uvlaka_po_visini = 0;
-                int donjaUvlaka = 0;
-                int gornjaUvlaka = 0;
+                int topIndent = 0;
+                int rightMargin = 0;
                 double visina_po_crtici = 90.0;
                 double line_width = getStripesNum();
 
@@ -920,15 +920,15 @@ namespace ObteDex.Sticker
                 }
 
                 double drawingAreaWidth = radAreaRects.Width;
-                double total_line_width_points = (visina_po_crtici * drawingAreaWidth) / (100 * line_width); // racuna koliko treba biti sirina 1 crtice
+                double singleLineWidth = (visina_po_crtici * drawingAreaWidth) / (100 * line_width); // racuna koliko treba biti sirina 1 crtice
                 double one_point_line_width = 100.0 / pG.DpiX;
-                double roundVal = total_line_width_points / one_point_line_width;
+                double roundVal = singleLineWidth / one_point_line_width;
                 roundVal = Math.Floor(roundVal);
-                total_line_width_points = roundVal * one_point_line_width;
-                total_line_width_points = getNominalSizeINCH() * 100;
+                singleLineWidth = roundVal * one_point_line_width;
+                singleLineWidth = getNominalSizeINCH() * 100;
                 // Only this last assignment is used; module width is XDimension, fitted when a
                 // step fits, in hundredths of an inch.
-                total_line_width_points = XDimension * 100;
+                singleLineWidth = XDimension * 100;
                 // new stuff for best fit
 
 
@@ -936,38 +936,38 @@ namespace ObteDex.Sticker
                 // drawing values from this point
 
                 // X coordinate
-                float currentxx = -1;
+                float currentX = -1;
                 // Y coordinate
-                float currentyy = -1;
+                float currentY = -1;
 
                 // barcode alignment: left, centered or right
-                int erm = 2;
+                int alignment = 2;
 
 
 
-                currentyy = radAreaRects.Y + donjaUvlaka;
-                switch (erm)
+                currentY = radAreaRects.Y + topIndent;
+                switch (alignment)
                 {
                     case 1:
-                        currentxx = radAreaRects.X + uvlaka_po_sirini;
+                        currentX = radAreaRects.X + uvlaka_po_sirini;
                         break;
                     case 2:
-                        currentxx = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - gornjaUvlaka - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
-                        currentxx = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - gornjaUvlaka - (OverallWidth) * 100) / 2);
+                        currentX = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
+                        currentX = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - rightMargin - (OverallWidth) * 100) / 2);
                         break;
                     case 3:
-                        currentxx = radAreaRects.X + radAreaRects.Width - gornjaUvlaka - (OverallWidth) * 100;
+                        currentX = radAreaRects.X + radAreaRects.Width - rightMargin - (OverallWidth) * 100;
                         break;
                 }
 
-                RectangleF barcodeArea = new RectangleF(currentxx, currentyy, (LeftQuietZone + Width + RightQuietZone) * 100, radAreaRects.Height - donjaUvlaka - uvlaka_po_visini);
+                RectangleF barcodeArea = new RectangleF(currentX, currentY, (LeftQuietZone + Width + RightQuietZone) * 100, radAreaRects.Height - topIndent - uvlaka_po_visini);
                 // End Best fit calculations
 
                 // ----------- PROVJERA STANE LI BARKOD
                 float l_barkod_prostor;
-                float total_barcode_width = getStripesNum() * Convert.ToSingle(total_line_width_points);
+                float total_barcode_width = getStripesNum() * Convert.ToSingle(singleLineWidth);
                 l_barkod_prostor = -1.0F;
-                l_barkod_prostor = radAreaRects.Width - uvlaka_po_sirini - gornjaUvlaka;
+                l_barkod_prostor = radAreaRects.Width - uvlaka_po_sirini - rightMargin;
                 if (total_barcode_width > l_barkod_prostor)
                 {
                     log.Error("Error: insufficent space to draw barcode: " + getBarcodeName() + "; data >" + getBarCodeString() + "<");
@@ -976,62 +976,62 @@ namespace ObteDex.Sticker
 
                 // --- draw font
 
-                Brush blue = new SolidBrush(pForegroundColor);
-                Brush red = new SolidBrush(pBackgroundColor);
+                Brush foregroundBrush = new SolidBrush(pForegroundColor);
+                Brush backgroundBrush = new SolidBrush(pBackgroundColor);
 
 
 
-                Brush current = color == pForegroundColor ? blue : red;
+                Brush current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
                 // whole barcode area with added quiet zone
                 // when printing quiet zones are ignored both on left and right side
-                pG.FillRectangle(red, radAreaRects.X, radAreaRects.Y, radAreaRects.Width, radAreaRects.Height);
+                pG.FillRectangle(backgroundBrush, radAreaRects.X, radAreaRects.Y, radAreaRects.Width, radAreaRects.Height);
 
                 // do the left and right quiet zone befor barcode has drawn
                 // thus prepared the surface for normal printing
                 // left quiet zone
                 // top y-coordinate is same as barcode.
-                float quiet_zone_with;
+                float fillWidth;
                 float barcode_height;
-                quiet_zone_with = LeftQuietZone * 100;
-                barcode_height = radAreaRects.Height - donjaUvlaka - uvlaka_po_visini;
+                fillWidth = LeftQuietZone * 100;
+                barcode_height = radAreaRects.Height - topIndent - uvlaka_po_visini;
 
                 // draw left margin (barcode scanner quiet zone) only when printing 
                 // when paiting the whole sticker this sticker sticker section border is entirely colored
                 // using background color
                 if (pDestination == "Panel")
                 {
-                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : red, currentxx, currentyy, quiet_zone_with, barcode_height);
+                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : backgroundBrush, currentX, currentY, fillWidth, barcode_height);
                 }
 
-                currentxx += quiet_zone_with;
+                currentX += fillWidth;
 
                 // draw the barcode
 
 
-                float lower_limit = 0;
+                float labelHeight = 0;
                 for (int stripeIndex = 0; stripeIndex < lineWidths.Length; stripeIndex++)
                 {
-                    currentyy = radAreaRects.Y + donjaUvlaka;
+                    currentY = radAreaRects.Y + topIndent;
 
-                    lower_limit = ShowLabel ? Font.GetHeight() : 0;
+                    labelHeight = ShowLabel ? Font.GetHeight() : 0;
 
-                    quiet_zone_with = Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
-                    barcode_height = radAreaRects.Height - donjaUvlaka - uvlaka_po_visini;
+                    fillWidth = Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
+                    barcode_height = radAreaRects.Height - topIndent - uvlaka_po_visini;
 
                     if (!(isAddOn()) || stripeIndex < addOnStartIndex)
                     {
-                        barcode_height -= lower_limit;
+                        barcode_height -= labelHeight;
 
                         if (ShowLabelAbove)
                         {
-                            currentyy += lower_limit; // adjust starting y-coordinate
-                            barcode_height -= lower_limit; // and the height of the barcode accordingly
+                            currentY += labelHeight; // adjust starting y-coordinate
+                            barcode_height -= labelHeight; // and the height of the barcode accordingly
                         }
                     }
                     else if (isAddOn() && stripeIndex >= addOnStartIndex)
                     {
-                        currentyy += 2 * lower_limit;
-                        barcode_height -= 2 * lower_limit;
+                        currentY += 2 * labelHeight;
+                        barcode_height -= 2 * labelHeight;
                     }
 
                     // guard bars can be jutted below the 85% of height of the barcode
@@ -1042,28 +1042,28 @@ namespace ObteDex.Sticker
                         float jut = GuardBarJut * 100;
                         barcode_height += jut;
                     }
-                    if (current == blue)
+                    if (current == foregroundBrush)
                     {
-                        pG.FillRectangle(current, currentxx, currentyy, quiet_zone_with, barcode_height);
+                        pG.FillRectangle(current, currentX, currentY, fillWidth, barcode_height);
                     }
-                    currentxx += Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
+                    currentX += Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
 
                     // Toggles the colour for the next stripe so bars and spaces alternate.
                     color = color == pBackgroundColor ? pForegroundColor : pBackgroundColor;
-                    current = color == pForegroundColor ? blue : red;
+                    current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
                 }
-                currentyy = radAreaRects.Y + donjaUvlaka;
+                currentY = radAreaRects.Y + topIndent;
 
                 // nula nam je 0 u gornjem lijevom cosku
-                quiet_zone_with = RightQuietZone * 100;
-                barcode_height = radAreaRects.Height - donjaUvlaka - uvlaka_po_visini;
+                fillWidth = RightQuietZone * 100;
+                barcode_height = radAreaRects.Height - topIndent - uvlaka_po_visini;
                 if (pDestination == "Panel")
                 {
-                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : red, currentxx, currentyy, quiet_zone_with, barcode_height);
+                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : backgroundBrush, currentX, currentY, fillWidth, barcode_height);
                 }
-                blue.Dispose();
-                red.Dispose();
-                currentxx += quiet_zone_with;
+                foregroundBrush.Dispose();
+                backgroundBrush.Dispose();
+                currentX += fillWidth;
 
                 // outline of the barcode area, drawn on the panel only
                 if (pDestination == "Panel")
@@ -1077,18 +1077,18 @@ namespace ObteDex.Sticker
 
                 if (isAddOn())
                 {
-                    drawBarCodeAddOn(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), total_line_width_points, uvlaka_po_sirini, donjaUvlaka);
+                    drawBarCodeAddOn(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), singleLineWidth, uvlaka_po_sirini, topIndent);
                 }
 
-                bool err = true;
+                bool drawText = true;
                 {
-                    if (err)
+                    if (drawText)
                     {
-                        drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), total_line_width_points, uvlaka_po_sirini, donjaUvlaka, pForegroundColor);
+                        drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
                     }
                     if (ShowLabelAbove)
                     {
-                        drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), total_line_width_points, uvlaka_po_sirini, donjaUvlaka, pForegroundColor);
+                        drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
                     }
                     // Restores the transform saved at the start so rotation does not leak to later
                     // drawing.
@@ -1296,35 +1296,35 @@ namespace ObteDex.Sticker
             // One module (the narrowest bar) in drawing units; a stripe of width n is drawn n
             // times this wide. Example: XDimension 0.013 inch gives 1.3 units, so a 3-module bar
             // is 3.9 units wide.
-            double total_line_width_points = currentXDimension * 100;
+            double singleLineWidth = currentXDimension * 100;
 
             // new stuff for best fit
 
             // drawing values from this point
 
             // X coordinate, Y coordinate
-            float currentxx = -1;
-            float currentyy = -1;
+            float currentX = -1;
+            float currentY = -1;
 
-            currentyy = pBarcodeSpace.Y + topIndent;
+            currentY = pBarcodeSpace.Y + topIndent;
             switch (pPosition)
             {
                 case Position.LEFT:
-                    currentxx = pBarcodeSpace.X + leftIndent;
+                    currentX = pBarcodeSpace.X + leftIndent;
                     break;
                 case Position.CENTER:
                     // Centers the whole symbol, quiet zones included, in the space; OverallWidth
                     // is in inches so it is scaled by 100 to match the hundredths-of-inch drawing
                     // units. The second assignment supersedes the first with the same value.
-                    currentxx = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
-                    currentxx = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (OverallWidth) * 100) / 2);
+                    currentX = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
+                    currentX = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (OverallWidth) * 100) / 2);
                     break;
                 case Position.RIGHT:
-                    currentxx = (float)(pBarcodeSpace.X + pBarcodeSpace.Width - rightMargin - ((OverallWidth) * 100));
+                    currentX = (float)(pBarcodeSpace.X + pBarcodeSpace.Width - rightMargin - ((OverallWidth) * 100));
                     break;
             }
 
-            RectangleF barcodeArea = new RectangleF(currentxx, currentyy, (OverallWidth) * 100, pBarcodeSpace.Height - topIndent - topMargin);
+            RectangleF barcodeArea = new RectangleF(currentX, currentY, (OverallWidth) * 100, pBarcodeSpace.Height - topIndent - topMargin);
             // End Best fit calculations
 
             // ----------- PROVJERA STANE LI BARKOD
@@ -1348,21 +1348,21 @@ namespace ObteDex.Sticker
 
             // --- draw font
 
-            Brush blue = new SolidBrush(pForegroundColor);
-            Brush red = new SolidBrush(pBackgroundColor);
+            Brush foregroundBrush = new SolidBrush(pForegroundColor);
+            Brush backgroundBrush = new SolidBrush(pBackgroundColor);
 
 
 
-            Brush current = color == pForegroundColor ? blue : red;
+            Brush current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
             // whole barcode area with added quiet zone
             // when printing quiet zones are ignored both on left and right side
-            pG.FillRectangle(red, pBarcodeSpace.X, pBarcodeSpace.Y, pBarcodeSpace.Width, pBarcodeSpace.Height);
+            pG.FillRectangle(backgroundBrush, pBarcodeSpace.X, pBarcodeSpace.Y, pBarcodeSpace.Width, pBarcodeSpace.Height);
 
             // do the left and right quiet zone befor barcode has drawn
             // thus prepared the surface for normal printing
             // left quiet zone
             // top y-coordinate is same as barcode.
-            float quiet_zone_with;
+            float fillWidth;
             float barcode_height;
 
             // Scales the label font with magnification from the type's default size, not from the
@@ -1370,29 +1370,29 @@ namespace ObteDex.Sticker
             // percent gives 16.5.
             if (FontSizeProportional)
             {
-                float cde = GetDefaultFontSize();
-                cde = (float)Math.Round(cde * PercentMagnification / 100, 2);
+                float fontSize = GetDefaultFontSize();
+                fontSize = (float)Math.Round(fontSize * PercentMagnification / 100, 2);
                 // Replaces this.Font on every draw, so a font set by the caller keeps its family
                 // and style but loses its size when FontSizeProportional is true.
-                this.Font = new Font(this.Font.FontFamily, cde, this.Font.Style);
+                this.Font = new Font(this.Font.FontFamily, fontSize, this.Font.Style);
             }
 
 
-            quiet_zone_with = LeftQuietZone * 100;
+            fillWidth = LeftQuietZone * 100;
             barcode_height = pBarcodeSpace.Height - topIndent - topMargin;
 
 
 
-            currentxx += quiet_zone_with;
+            currentX += fillWidth;
             float labelHeight = 0;
             // draw the barcode
             for (int stripeIndex = 0; stripeIndex < lineWidths.Length; stripeIndex++)
             {
-                currentyy = pBarcodeSpace.Y + topIndent;
+                currentY = pBarcodeSpace.Y + topIndent;
 
                 labelHeight = Font.GetHeight();
 
-                quiet_zone_with = Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
+                fillWidth = Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
                 barcode_height = pBarcodeSpace.Height - topIndent - topMargin;
 
                 // Main-symbol stripes leave room for the label below and, if shown, for the text
@@ -1407,13 +1407,13 @@ namespace ObteDex.Sticker
 
                     if (ShowLabelAbove)
                     {
-                        currentyy += labelHeight; // adjust starting y-coordinate
+                        currentY += labelHeight; // adjust starting y-coordinate
                         barcode_height -= labelHeight; // and the height of the barcode accordingly
                     }
                 }
                 else if (isAddOn() && stripeIndex >= addOnStartIndex)
                 {
-                    currentyy += 2 * labelHeight;
+                    currentY += 2 * labelHeight;
                     barcode_height -= 2 * labelHeight;
                 }
 
@@ -1427,36 +1427,36 @@ namespace ObteDex.Sticker
                 }
                 // Only foreground stripes are filled; background stripes are left as painted by
                 // the initial fill.
-                if (current == blue)
+                if (current == foregroundBrush)
                 {
-                    pG.FillRectangle(current, currentxx, currentyy, quiet_zone_with, barcode_height);
+                    pG.FillRectangle(current, currentX, currentY, fillWidth, barcode_height);
                 }
-                currentxx += Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
+                currentX += Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
 
                 // Stripes alternate colour; the first one's colour comes from getStartWith, 0
                 // meaning the first stripe is a bar.
                 color = color == pBackgroundColor ? pForegroundColor : pBackgroundColor;
-                current = color == pForegroundColor ? blue : red;
+                current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
             }
-            blue.Dispose();
-            red.Dispose();
-            currentyy = pBarcodeSpace.Y + topIndent;
+            foregroundBrush.Dispose();
+            backgroundBrush.Dispose();
+            currentY = pBarcodeSpace.Y + topIndent;
 
             // nula nam je 0 u gornjem lijevom cosku
-            quiet_zone_with = RightQuietZone * 100;
+            fillWidth = RightQuietZone * 100;
             barcode_height = pBarcodeSpace.Height - topIndent - topMargin;
 
-            currentxx += quiet_zone_with;
+            currentX += fillWidth;
 
 
             if (ShowLabel)
             {
-                drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), total_line_width_points, leftIndent, topIndent, pForegroundColor);
+                drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, leftIndent, topIndent, pForegroundColor);
 
             }
             if (ShowLabelAbove)
             {
-                drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), total_line_width_points, leftIndent, topIndent, pForegroundColor);
+                drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, leftIndent, topIndent, pForegroundColor);
             }
             // Restores the transform so a rotation set here does not carry over to later drawing
             // on the same Graphics.
@@ -1485,7 +1485,7 @@ namespace ObteDex.Sticker
             heightRatio = pControl.DisplayRectangle.Height / pPhysicalRectangle.Height;
 
             // DrawBars works in hundredths of an inch, so the rectangle is multiplied by 100.
-            RectangleF visinska_jedinica = new RectangleF(pPhysicalRectangle.X * 100, pPhysicalRectangle.Y * 100, pPhysicalRectangle.Width * 100, pPhysicalRectangle.Height * 100);
+            RectangleF barcodeSpace = new RectangleF(pPhysicalRectangle.X * 100, pPhysicalRectangle.Y * 100, pPhysicalRectangle.Width * 100, pPhysicalRectangle.Height * 100);
 
             using (Graphics g2d = pControl.CreateGraphics())
             {
@@ -1512,7 +1512,7 @@ namespace ObteDex.Sticker
                 string unused1; // translation code
                 List<string> unused2; // parameter list
 
-                DrawBars(visinska_jedinica, g2d, "Preview", Color.Black, Color.White, pUgaoRotacije, Position.CENTER, false, out dummy, out unused1, out unused2);
+                DrawBars(barcodeSpace, g2d, "Preview", Color.Black, Color.White, pUgaoRotacije, Position.CENTER, false, out dummy, out unused1, out unused2);
             }
         }
 
@@ -1579,11 +1579,11 @@ namespace ObteDex.Sticker
             // information needed to deal withg Barcode units of measure
 
             // The idea is to calculate everything in Inchs, but if the user wants, give him a millimetre option
-            bool localMeasurementUnit = pMeasurementUnit == Enums.MeasurementUnit.Inch;
+            bool isInch = pMeasurementUnit == Enums.MeasurementUnit.Inch;
 
             // Millimetres are converted to inches by dividing by 25.4; the result is then
             // multiplied by 100 into the hundredths of an inch that DrawBars works in.
-            float coef = localMeasurementUnit ? 1 : 1 / 25.4f;
+            float coef = isInch ? 1 : 1 / 25.4f;
             float pozx = 0;
             float pozy = 0;
 
