@@ -882,8 +882,7 @@ namespace ObteDex.Sticker
                 PointF stp = pBarcodeSpace.Location;
                 PointF rotationPoint = new PointF(stp.X + pBarcodeSpace.Size.Width / 2, pBarcodeSpace.Location.Y + pBarcodeSpace.Size.Height / 2);
 
-                float rotationAngle = pUgaoRotacije;
-                mtx.RotateAt(rotationAngle, rotationPoint);
+                mtx.RotateAt(pUgaoRotacije, rotationPoint);
                 pG.Transform = mtx;
 
             }
@@ -900,7 +899,6 @@ namespace ObteDex.Sticker
 
 
 
-                RectangleF radAreaRects = pBarcodeSpace;
                 int uvlaka_po_sirini = 0;
 
                 int uvlaka_po_visini = 0;
@@ -913,13 +911,13 @@ namespace ObteDex.Sticker
 
                 // The space is converted to inches for the fitting search; a result of 0 leaves
                 // XDimension unchanged.
-                float currentXDimension = FindBestFitXDimension(new SizeF(radAreaRects.Size.Width / 100, radAreaRects.Size.Height / 100));
+                float currentXDimension = FindBestFitXDimension(new SizeF(pBarcodeSpace.Size.Width / 100, pBarcodeSpace.Size.Height / 100));
                 if (currentXDimension != 0)
                 {
                     XDimension = currentXDimension;
                 }
 
-                double drawingAreaWidth = radAreaRects.Width;
+                double drawingAreaWidth = pBarcodeSpace.Width;
                 double singleLineWidth = (visina_po_crtici * drawingAreaWidth) / (100 * line_width); // racuna koliko treba biti sirina 1 crtice
                 double one_point_line_width = 100.0 / pG.DpiX;
                 double roundVal = singleLineWidth / one_point_line_width;
@@ -945,29 +943,29 @@ namespace ObteDex.Sticker
 
 
 
-                currentY = radAreaRects.Y + topIndent;
+                currentY = pBarcodeSpace.Y + topIndent;
                 switch (alignment)
                 {
                     case 1:
-                        currentX = radAreaRects.X + uvlaka_po_sirini;
+                        currentX = pBarcodeSpace.X + uvlaka_po_sirini;
                         break;
                     case 2:
-                        currentX = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
-                        currentX = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - rightMargin - (OverallWidth) * 100) / 2);
+                        currentX = pBarcodeSpace.X + uvlaka_po_sirini + ((pBarcodeSpace.Width - uvlaka_po_sirini - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
+                        currentX = pBarcodeSpace.X + uvlaka_po_sirini + ((pBarcodeSpace.Width - uvlaka_po_sirini - rightMargin - (OverallWidth) * 100) / 2);
                         break;
                     case 3:
-                        currentX = radAreaRects.X + radAreaRects.Width - rightMargin - (OverallWidth) * 100;
+                        currentX = pBarcodeSpace.X + pBarcodeSpace.Width - rightMargin - (OverallWidth) * 100;
                         break;
                 }
 
-                RectangleF barcodeArea = new RectangleF(currentX, currentY, (LeftQuietZone + Width + RightQuietZone) * 100, radAreaRects.Height - topIndent - uvlaka_po_visini);
+                RectangleF barcodeArea = new RectangleF(currentX, currentY, (LeftQuietZone + Width + RightQuietZone) * 100, pBarcodeSpace.Height - topIndent - uvlaka_po_visini);
                 // End Best fit calculations
 
                 // ----------- PROVJERA STANE LI BARKOD
                 float l_barkod_prostor;
                 float total_barcode_width = getStripesNum() * Convert.ToSingle(singleLineWidth);
                 l_barkod_prostor = -1.0F;
-                l_barkod_prostor = radAreaRects.Width - uvlaka_po_sirini - rightMargin;
+                l_barkod_prostor = pBarcodeSpace.Width - uvlaka_po_sirini - rightMargin;
                 if (total_barcode_width > l_barkod_prostor)
                 {
                     log.Error("Error: insufficent space to draw barcode: " + getBarcodeName() + "; data >" + getBarCodeString() + "<");
@@ -984,7 +982,7 @@ namespace ObteDex.Sticker
                 Brush current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
                 // whole barcode area with added quiet zone
                 // when printing quiet zones are ignored both on left and right side
-                pG.FillRectangle(backgroundBrush, radAreaRects.X, radAreaRects.Y, radAreaRects.Width, radAreaRects.Height);
+                pG.FillRectangle(backgroundBrush, pBarcodeSpace.X, pBarcodeSpace.Y, pBarcodeSpace.Width, pBarcodeSpace.Height);
 
                 // do the left and right quiet zone befor barcode has drawn
                 // thus prepared the surface for normal printing
@@ -993,7 +991,7 @@ namespace ObteDex.Sticker
                 float fillWidth;
                 float barcode_height;
                 fillWidth = LeftQuietZone * 100;
-                barcode_height = radAreaRects.Height - topIndent - uvlaka_po_visini;
+                barcode_height = pBarcodeSpace.Height - topIndent - uvlaka_po_visini;
 
                 // draw left margin (barcode scanner quiet zone) only when printing 
                 // when paiting the whole sticker this sticker sticker section border is entirely colored
@@ -1011,12 +1009,12 @@ namespace ObteDex.Sticker
                 float labelHeight = 0;
                 for (int stripeIndex = 0; stripeIndex < lineWidths.Length; stripeIndex++)
                 {
-                    currentY = radAreaRects.Y + topIndent;
+                    currentY = pBarcodeSpace.Y + topIndent;
 
                     labelHeight = ShowLabel ? Font.GetHeight() : 0;
 
                     fillWidth = Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
-                    barcode_height = radAreaRects.Height - topIndent - uvlaka_po_visini;
+                    barcode_height = pBarcodeSpace.Height - topIndent - uvlaka_po_visini;
 
                     if (!(isAddOn()) || stripeIndex < addOnStartIndex)
                     {
@@ -1052,11 +1050,11 @@ namespace ObteDex.Sticker
                     color = color == pBackgroundColor ? pForegroundColor : pBackgroundColor;
                     current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
                 }
-                currentY = radAreaRects.Y + topIndent;
+                currentY = pBarcodeSpace.Y + topIndent;
 
                 // nula nam je 0 u gornjem lijevom cosku
                 fillWidth = RightQuietZone * 100;
-                barcode_height = radAreaRects.Height - topIndent - uvlaka_po_visini;
+                barcode_height = pBarcodeSpace.Height - topIndent - uvlaka_po_visini;
                 if (pDestination == "Panel")
                 {
                     pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : backgroundBrush, currentX, currentY, fillWidth, barcode_height);
@@ -1077,18 +1075,18 @@ namespace ObteDex.Sticker
 
                 if (isAddOn())
                 {
-                    drawBarCodeAddOn(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), singleLineWidth, uvlaka_po_sirini, topIndent);
+                    drawBarCodeAddOn(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, uvlaka_po_sirini, topIndent);
                 }
 
                 bool drawText = true;
                 {
                     if (drawText)
                     {
-                        drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
+                        drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
                     }
                     if (ShowLabelAbove)
                     {
-                        drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
+                        drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
                     }
                     // Restores the transform saved at the start so rotation does not leak to later
                     // drawing.
@@ -1114,13 +1112,12 @@ namespace ObteDex.Sticker
         {
 
 
-            string addOnBarcodeString = pAddOnBarcodeString;
             // The first 60 stripes are taken as the main symbol and the rest as the add-on; the
             // add-on text is centered over the stripes after index 59.
             IEnumerable<int> tempQuery = stripes.Where((n, index) => index <= 59);
             int sum = tempQuery.Sum();
 
-            SizeF stringsize = g2d.MeasureString(addOnBarcodeString, Font);
+            SizeF stringsize = g2d.MeasureString(pAddOnBarcodeString, Font);
 
             float xCoord = barcodeArea.X + (LeftQuietZone * 100);
             xCoord = xCoord + XDimension * sum * 100;
@@ -1135,7 +1132,7 @@ namespace ObteDex.Sticker
             float yCoord = barcodeArea.Y + topIndent + Font.GetHeight();
             using (Brush drawBrush = new SolidBrush(pTextColor))
             {
-                g2d.DrawString(addOnBarcodeString, Font, drawBrush, new PointF(xCoord, yCoord));
+                g2d.DrawString(pAddOnBarcodeString, Font, drawBrush, new PointF(xCoord, yCoord));
             }
         }
 
@@ -1249,8 +1246,7 @@ namespace ObteDex.Sticker
                 PointF stp = pBarcodeSpace.Location;
                 PointF rotationPoint = new PointF(stp.X + pBarcodeSpace.Size.Width / 2, pBarcodeSpace.Location.Y + pBarcodeSpace.Size.Height / 2);
 
-                float rotationAngle = pUgaoRotacije;
-                mtx.RotateAt(rotationAngle, rotationPoint);
+                mtx.RotateAt(pUgaoRotacije, rotationPoint);
                 pG.Transform = mtx;
 
             }

@@ -13,10 +13,9 @@ namespace ObteDex.Sticker
         {
             BarCode barCode;
             Type barCodeType = Type.GetType(pBarCodeTypeName);
-            object y = Activator.CreateInstance(barCodeType);
             // The type needs a public parameterless constructor and must derive from BarCode, or
             // the cast throws InvalidCastException.
-            barCode = (BarCode)y;
+            barCode = (BarCode)Activator.CreateInstance(barCodeType);
 
             // Loads the class's own sample value so a new barcode can be drawn at once.
             if (pSetDefaultData) barCode.setBarCodeString(barCode.DefaultData);
@@ -90,9 +89,7 @@ namespace ObteDex.Sticker
         {
             BarCode barCode;
 
-            Type barCodeType = pBarCodeType;
-            object y = Activator.CreateInstance(barCodeType);
-            barCode = (BarCode)y;
+            barCode = (BarCode)Activator.CreateInstance(pBarCodeType);
 
             if (pSetDefaultData) barCode.setBarCodeString(barCode.DefaultData);
 
