@@ -133,16 +133,16 @@ namespace ObteDex.Sticker.Barcode
 			int len = barCodeString.Length;
 			// ElementAt(0) throws on an empty string, so the input needs at least one character.
 			string barcodechar = "" + barCodeString.ElementAt(0);
-			int index1 = characters.IndexOf(barcodechar);
+			int firstIndex = characters.IndexOf(barcodechar);
 			barcodechar = "" + barCodeString.ElementAt(len - 1);
-			int index2 = characters.IndexOf(barcodechar);
+			int lastIndex = characters.IndexOf(barcodechar);
 			// Indexes 16 to 19 are the start/stop letters A to D. A value of -1 (unknown
 			// character) also passes the <= 15 test, so an unknown end character gets an "A" added
 			// and becomes an inner character, which the loop below then rejects.
-			if (index1 <= 15 || index2 <= 15)
+			if (firstIndex <= 15 || lastIndex <= 15)
 			{
-				barCodeString = (index1 <= 15 ? "A" + barCodeString : barCodeString);
-				barCodeString = (index2 <= 15 ? barCodeString + "A" : barCodeString);
+				barCodeString = (firstIndex <= 15 ? "A" + barCodeString : barCodeString);
+				barCodeString = (lastIndex <= 15 ? barCodeString + "A" : barCodeString);
 			}
 			len = barCodeString.Length;
 			// Only inner characters are checked here. The first and last are start/stop letters at
@@ -150,10 +150,10 @@ namespace ObteDex.Sticker.Barcode
 			for (int index = 1; index < len - 1; index++)
 			{
 				barcodechar = "" + barCodeString.ElementAt(index);
-				int index3 = characters.IndexOf(barcodechar);
+				int charIndex = characters.IndexOf(barcodechar);
 				// Inner characters must be data characters (index 0 to 15). A start/stop letter in
 				// the middle is rejected.
-				if (index3 == -1 || index3 >= 16)
+				if (charIndex == -1 || charIndex >= 16)
 				{
 					setBarcodeErrorMessage("error.902");
 					setBarCodeStringValid(false);

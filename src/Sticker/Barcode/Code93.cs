@@ -70,13 +70,13 @@ namespace ObteDex.Sticker.Barcode
             fillIn(rslt, stripes, stripeindex);
             /////////////////////////////////////////////////////////////////////
             // Data ( +check chars)
-            int chunk_size = getBarCodeString().Length;
-            String this_one = getBarCodeString();
-            for (i = 0; i < chunk_size; i++)
+            int string_length = getBarCodeString().Length;
+            String barstring = getBarCodeString();
+            for (i = 0; i < string_length; i++)
             {
                 // Characters not found in the table are skipped without advancing stripeindex,
                 // leaving unused zero widths at the end of stripes.
-                String this_char = "" + (this_one.ElementAt(i));
+                String this_char = "" + (barstring.ElementAt(i));
                 int index = characters.IndexOf(this_char);
                 if (index >= 0)
                 {
@@ -110,7 +110,7 @@ namespace ObteDex.Sticker.Barcode
         {
             // taken from http://barcode.tec-it.com/en/Code93ForBarcodeFont?data=TEST93%20&unit=Fit
             int check_sum = 0;
-            String check_char_k;
+            String check_chars;
             String barstring = getBarCodeString();
             int count = 0;
             for (int index = barstring.Length - 1; index >= 0; index--)
@@ -131,9 +131,9 @@ namespace ObteDex.Sticker.Barcode
             // chosen as a check character.
             int check_val = check_sum % 47;
 
-            check_char_k = characters[check_val] == null ? "" : characters[check_val];
+            check_chars = characters[check_val] == null ? "" : characters[check_val];
             // C is appended first because the K sum has to include it.
-            barstring += check_char_k;
+            barstring += check_chars;
             check_sum = 0;
             count = 0;
             for (int index = barstring.Length - 1; index >= 0; index--)
@@ -149,10 +149,10 @@ namespace ObteDex.Sticker.Barcode
                 }
             }
             check_val = check_sum % 47;
-            check_char_k += characters[check_val];
+            check_chars += characters[check_val];
                        
 
-            return check_char_k;
+            return check_chars;
         }
 
         /// <summary>
@@ -342,25 +342,25 @@ namespace ObteDex.Sticker.Barcode
         {
             // ElementAt(0) throws on an empty string, so this method requires at least one
             // character.
-            int i = barCodeString.Length;
+            int length = barCodeString.Length;
             
             // strip a leading or trailing start/stop character.
             String this_char = "" + (barCodeString.ElementAt(0));
             int val1 = characters.IndexOf(this_char);
 
-            this_char = "" + (barCodeString.ElementAt(i - 1));
+            this_char = "" + (barCodeString.ElementAt(length - 1));
             int val2 = characters.IndexOf(this_char);
             // A leading or trailing "*" is stripped once; any "*" still inside, or any character
             // not in the table, marks the value invalid with error.902. A lone "*" is kept, so it
             // is refused too.
-            if (val1 == characters.Count - 1 && i > 1)
+            if (val1 == characters.Count - 1 && length > 1)
                 barCodeString = barCodeString.Substring(1);
 
-            if (val2 == characters.Count - 1 && i > 1)
+            if (val2 == characters.Count - 1 && length > 1)
                 barCodeString = barCodeString.Substring(0, barCodeString.Length - 1);
 
-            i = barCodeString.Length;
-            for (int index = 0; index < i; index++)
+            length = barCodeString.Length;
+            for (int index = 0; index < length; index++)
             {
                 this_char = "" + (barCodeString.ElementAt(index));
                 val1 = characters.IndexOf(this_char);

@@ -109,10 +109,10 @@ namespace ObteDex.Sticker.Barcode
             int length = this.getBarCodeString().Length;
 
             //Start Character
-            string BarCode = this.getBarCodeString();
+            string barCodeText = this.getBarCodeString();
             // The start and stop lookups do not check for -1. Run validateBarCodeString first, or
             // an unknown first or last character makes barcodes[-1] throw.
-            string charStr = "" + BarCode.ElementAt(0);
+            string charStr = "" + barCodeText.ElementAt(0);
             int charNr = this.characters.IndexOf(charStr);
             int[] codeStripes = this.convertString(this.barcodes[charNr] + "1");
             int reference = 0;
@@ -121,7 +121,7 @@ namespace ObteDex.Sticker.Barcode
             //For loop through the string(Exept first and last)
             for (int i = 1; i < length - 1; i++)
             {
-                charStr = "" + BarCode.ElementAt(i);
+                charStr = "" + barCodeText.ElementAt(i);
                 charNr = this.characters.IndexOf(charStr);
                 // A body character not in the table is skipped without moving reference. Its 8
                 // stripes stay 0 at the end of the array.
@@ -135,7 +135,7 @@ namespace ObteDex.Sticker.Barcode
             }
             //End Character
             reference += 8;
-            charStr = "" + BarCode.ElementAt(length - 1);
+            charStr = "" + barCodeText.ElementAt(length - 1);
             charNr = this.characters.IndexOf(charStr);
             // No "1" is added here, because the stop character ends the symbol and its 7 stripes
             // fill the array exactly.
