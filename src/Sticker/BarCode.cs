@@ -290,7 +290,7 @@ namespace ObteDex.Sticker
             
             // for some reason starting fontsize for some fonts must be
             // less than size fot the font specified in designer
-            newfontSize = (float)((double)rectangleWidth / (double)g2d.MeasureString(tekst, font).Width * (double)font.Size);            
+            newfontSize = (float)(rectangleWidth / (double)g2d.MeasureString(tekst, font).Width * (double)font.Size);            
             fontSize = newfontSize;
 
             Font f2 = new Font(font.Name, newfontSize, font.Style);
@@ -656,14 +656,12 @@ namespace ObteDex.Sticker
 
         protected virtual float GetDefaultFontSize()
         {
-            float result = 11.0f;
-            return result;
+            return 11.0f;
         }
 
         protected virtual string GetDefaultFontName()
         {
-            string result = "Calibri";
-            return result;
+            return "Calibri";
         }
 
         public bool HasGuardBars
@@ -884,8 +882,7 @@ namespace ObteDex.Sticker
                 PointF stp = pBarcodeSpace.Location;
                 PointF rotationPoint = new PointF(stp.X + pBarcodeSpace.Size.Width / 2, pBarcodeSpace.Location.Y + pBarcodeSpace.Size.Height / 2);
 
-                float rotationAngle = pUgaoRotacije;
-                mtx.RotateAt(rotationAngle, rotationPoint);
+                mtx.RotateAt(pUgaoRotacije, rotationPoint);
                 pG.Transform = mtx;
 
             }
@@ -902,12 +899,11 @@ namespace ObteDex.Sticker
 
 
 
-                RectangleF radAreaRects = pBarcodeSpace;
                 int uvlaka_po_sirini = 0;
 
                 int uvlaka_po_visini = 0;
-                int donjaUvlaka = 0;
-                int gornjaUvlaka = 0;
+                int topIndent = 0;
+                int rightMargin = 0;
                 double visina_po_crtici = 90.0;
                 double line_width = getStripesNum();
 
@@ -915,22 +911,22 @@ namespace ObteDex.Sticker
 
                 // The space is converted to inches for the fitting search; a result of 0 leaves
                 // XDimension unchanged.
-                float currentXDimension = FindBestFitXDimension(new SizeF(radAreaRects.Size.Width / 100, radAreaRects.Size.Height / 100));
+                float currentXDimension = FindBestFitXDimension(new SizeF(pBarcodeSpace.Size.Width / 100, pBarcodeSpace.Size.Height / 100));
                 if (currentXDimension != 0)
                 {
                     XDimension = currentXDimension;
                 }
 
-                double drawingAreaWidth = radAreaRects.Width;
-                double total_line_width_points = (visina_po_crtici * drawingAreaWidth) / (100 * line_width); // racuna koliko treba biti sirina 1 crtice
+                double drawingAreaWidth = pBarcodeSpace.Width;
+                double singleLineWidth = (visina_po_crtici * drawingAreaWidth) / (100 * line_width); // racuna koliko treba biti sirina 1 crtice
                 double one_point_line_width = 100.0 / pG.DpiX;
-                double roundVal = total_line_width_points / one_point_line_width;
+                double roundVal = singleLineWidth / one_point_line_width;
                 roundVal = Math.Floor(roundVal);
-                total_line_width_points = roundVal * one_point_line_width;
-                total_line_width_points = getNominalSizeINCH() * 100;
+                singleLineWidth = roundVal * one_point_line_width;
+                singleLineWidth = getNominalSizeINCH() * 100;
                 // Only this last assignment is used; module width is XDimension, fitted when a
                 // step fits, in hundredths of an inch.
-                total_line_width_points = XDimension * 100;
+                singleLineWidth = XDimension * 100;
                 // new stuff for best fit
 
 
@@ -938,38 +934,38 @@ namespace ObteDex.Sticker
                 // drawing values from this point
 
                 // X coordinate
-                float currentxx = -1;
+                float currentX = -1;
                 // Y coordinate
-                float currentyy = -1;
+                float currentY = -1;
 
                 // barcode alignment: left, centered or right
-                int erm = 2;
+                int alignment = 2;
 
 
 
-                currentyy = radAreaRects.Y + donjaUvlaka;
-                switch (erm)
+                currentY = pBarcodeSpace.Y + topIndent;
+                switch (alignment)
                 {
                     case 1:
-                        currentxx = radAreaRects.X + uvlaka_po_sirini;
+                        currentX = pBarcodeSpace.X + uvlaka_po_sirini;
                         break;
                     case 2:
-                        currentxx = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - gornjaUvlaka - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
-                        currentxx = radAreaRects.X + uvlaka_po_sirini + ((radAreaRects.Width - uvlaka_po_sirini - gornjaUvlaka - (OverallWidth) * 100) / 2);
+                        currentX = pBarcodeSpace.X + uvlaka_po_sirini + ((pBarcodeSpace.Width - uvlaka_po_sirini - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
+                        currentX = pBarcodeSpace.X + uvlaka_po_sirini + ((pBarcodeSpace.Width - uvlaka_po_sirini - rightMargin - (OverallWidth) * 100) / 2);
                         break;
                     case 3:
-                        currentxx = radAreaRects.X + radAreaRects.Width - gornjaUvlaka - (OverallWidth) * 100;
+                        currentX = pBarcodeSpace.X + pBarcodeSpace.Width - rightMargin - (OverallWidth) * 100;
                         break;
                 }
 
-                RectangleF barcodeArea = new RectangleF(currentxx, currentyy, (LeftQuietZone + Width + RightQuietZone) * 100, radAreaRects.Height - donjaUvlaka - uvlaka_po_visini);
+                RectangleF barcodeArea = new RectangleF(currentX, currentY, (LeftQuietZone + Width + RightQuietZone) * 100, pBarcodeSpace.Height - topIndent - uvlaka_po_visini);
                 // End Best fit calculations
 
                 // ----------- PROVJERA STANE LI BARKOD
                 float l_barkod_prostor;
-                float total_barcode_width = getStripesNum() * Convert.ToSingle(total_line_width_points);
+                float total_barcode_width = getStripesNum() * Convert.ToSingle(singleLineWidth);
                 l_barkod_prostor = -1.0F;
-                l_barkod_prostor = radAreaRects.Width - uvlaka_po_sirini - gornjaUvlaka;
+                l_barkod_prostor = pBarcodeSpace.Width - uvlaka_po_sirini - rightMargin;
                 if (total_barcode_width > l_barkod_prostor)
                 {
                     log.Error("Error: insufficent space to draw barcode: " + getBarcodeName() + "; data >" + getBarCodeString() + "<");
@@ -978,62 +974,62 @@ namespace ObteDex.Sticker
 
                 // --- draw font
 
-                Brush blue = new SolidBrush(pForegroundColor);
-                Brush red = new SolidBrush(pBackgroundColor);
+                Brush foregroundBrush = new SolidBrush(pForegroundColor);
+                Brush backgroundBrush = new SolidBrush(pBackgroundColor);
 
 
 
-                Brush current = color == pForegroundColor ? blue : red;
+                Brush current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
                 // whole barcode area with added quiet zone
                 // when printing quiet zones are ignored both on left and right side
-                pG.FillRectangle(red, radAreaRects.X, radAreaRects.Y, radAreaRects.Width, radAreaRects.Height);
+                pG.FillRectangle(backgroundBrush, pBarcodeSpace.X, pBarcodeSpace.Y, pBarcodeSpace.Width, pBarcodeSpace.Height);
 
                 // do the left and right quiet zone befor barcode has drawn
                 // thus prepared the surface for normal printing
                 // left quiet zone
                 // top y-coordinate is same as barcode.
-                float quiet_zone_with;
+                float fillWidth;
                 float barcode_height;
-                quiet_zone_with = LeftQuietZone * 100;
-                barcode_height = radAreaRects.Height - donjaUvlaka - uvlaka_po_visini;
+                fillWidth = LeftQuietZone * 100;
+                barcode_height = pBarcodeSpace.Height - topIndent - uvlaka_po_visini;
 
                 // draw left margin (barcode scanner quiet zone) only when printing 
                 // when paiting the whole sticker this sticker sticker section border is entirely colored
                 // using background color
                 if (pDestination == "Panel")
                 {
-                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : red, currentxx, currentyy, quiet_zone_with, barcode_height);
+                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : backgroundBrush, currentX, currentY, fillWidth, barcode_height);
                 }
 
-                currentxx += quiet_zone_with;
+                currentX += fillWidth;
 
                 // draw the barcode
 
 
-                float lower_limit = 0;
+                float labelHeight = 0;
                 for (int stripeIndex = 0; stripeIndex < lineWidths.Length; stripeIndex++)
                 {
-                    currentyy = radAreaRects.Y + donjaUvlaka;
+                    currentY = pBarcodeSpace.Y + topIndent;
 
-                    lower_limit = ShowLabel ? Font.GetHeight() : 0;
+                    labelHeight = ShowLabel ? Font.GetHeight() : 0;
 
-                    quiet_zone_with = Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
-                    barcode_height = radAreaRects.Height - donjaUvlaka - uvlaka_po_visini;
+                    fillWidth = Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
+                    barcode_height = pBarcodeSpace.Height - topIndent - uvlaka_po_visini;
 
                     if (!(isAddOn()) || stripeIndex < addOnStartIndex)
                     {
-                        barcode_height -= lower_limit;
+                        barcode_height -= labelHeight;
 
                         if (ShowLabelAbove)
                         {
-                            currentyy += lower_limit; // adjust starting y-coordinate
-                            barcode_height -= lower_limit; // and the height of the barcode accordingly
+                            currentY += labelHeight; // adjust starting y-coordinate
+                            barcode_height -= labelHeight; // and the height of the barcode accordingly
                         }
                     }
                     else if (isAddOn() && stripeIndex >= addOnStartIndex)
                     {
-                        currentyy += 2 * lower_limit;
-                        barcode_height -= 2 * lower_limit;
+                        currentY += 2 * labelHeight;
+                        barcode_height -= 2 * labelHeight;
                     }
 
                     // guard bars can be jutted below the 85% of height of the barcode
@@ -1044,28 +1040,28 @@ namespace ObteDex.Sticker
                         float jut = GuardBarJut * 100;
                         barcode_height += jut;
                     }
-                    if (current == blue)
+                    if (current == foregroundBrush)
                     {
-                        pG.FillRectangle(current, currentxx, currentyy, quiet_zone_with, barcode_height);
+                        pG.FillRectangle(current, currentX, currentY, fillWidth, barcode_height);
                     }
-                    currentxx += Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
+                    currentX += Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
 
                     // Toggles the colour for the next stripe so bars and spaces alternate.
                     color = color == pBackgroundColor ? pForegroundColor : pBackgroundColor;
-                    current = color == pForegroundColor ? blue : red;
+                    current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
                 }
-                currentyy = radAreaRects.Y + donjaUvlaka;
+                currentY = pBarcodeSpace.Y + topIndent;
 
                 // nula nam je 0 u gornjem lijevom cosku
-                quiet_zone_with = RightQuietZone * 100;
-                barcode_height = radAreaRects.Height - donjaUvlaka - uvlaka_po_visini;
+                fillWidth = RightQuietZone * 100;
+                barcode_height = pBarcodeSpace.Height - topIndent - uvlaka_po_visini;
                 if (pDestination == "Panel")
                 {
-                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : red, currentxx, currentyy, quiet_zone_with, barcode_height);
+                    pG.FillRectangle(pDestination == "Panel" ? Brushes.Yellow : backgroundBrush, currentX, currentY, fillWidth, barcode_height);
                 }
-                blue.Dispose();
-                red.Dispose();
-                currentxx += quiet_zone_with;
+                foregroundBrush.Dispose();
+                backgroundBrush.Dispose();
+                currentX += fillWidth;
 
                 // outline of the barcode area, drawn on the panel only
                 if (pDestination == "Panel")
@@ -1079,18 +1075,18 @@ namespace ObteDex.Sticker
 
                 if (isAddOn())
                 {
-                    drawBarCodeAddOn(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), total_line_width_points, uvlaka_po_sirini, donjaUvlaka);
+                    drawBarCodeAddOn(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, uvlaka_po_sirini, topIndent);
                 }
 
-                bool err = true;
+                bool drawText = true;
                 {
-                    if (err)
+                    if (drawText)
                     {
-                        drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), total_line_width_points, uvlaka_po_sirini, donjaUvlaka, pForegroundColor);
+                        drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
                     }
                     if (ShowLabelAbove)
                     {
-                        drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(radAreaRects), total_line_width_points, uvlaka_po_sirini, donjaUvlaka, pForegroundColor);
+                        drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, uvlaka_po_sirini, topIndent, pForegroundColor);
                     }
                     // Restores the transform saved at the start so rotation does not leak to later
                     // drawing.
@@ -1116,13 +1112,12 @@ namespace ObteDex.Sticker
         {
 
 
-            string addOnBarcodeString = pAddOnBarcodeString;
             // The first 60 stripes are taken as the main symbol and the rest as the add-on; the
             // add-on text is centered over the stripes after index 59.
             IEnumerable<int> tempQuery = stripes.Where((n, index) => index <= 59);
             int sum = tempQuery.Sum();
 
-            SizeF stringsize = g2d.MeasureString(addOnBarcodeString, Font);
+            SizeF stringsize = g2d.MeasureString(pAddOnBarcodeString, Font);
 
             float xCoord = barcodeArea.X + (LeftQuietZone * 100);
             xCoord = xCoord + XDimension * sum * 100;
@@ -1137,7 +1132,7 @@ namespace ObteDex.Sticker
             float yCoord = barcodeArea.Y + topIndent + Font.GetHeight();
             using (Brush drawBrush = new SolidBrush(pTextColor))
             {
-                g2d.DrawString(addOnBarcodeString, Font, drawBrush, new PointF(xCoord, yCoord));
+                g2d.DrawString(pAddOnBarcodeString, Font, drawBrush, new PointF(xCoord, yCoord));
             }
         }
 
@@ -1251,8 +1246,7 @@ namespace ObteDex.Sticker
                 PointF stp = pBarcodeSpace.Location;
                 PointF rotationPoint = new PointF(stp.X + pBarcodeSpace.Size.Width / 2, pBarcodeSpace.Location.Y + pBarcodeSpace.Size.Height / 2);
 
-                float rotationAngle = pUgaoRotacije;
-                mtx.RotateAt(rotationAngle, rotationPoint);
+                mtx.RotateAt(pUgaoRotacije, rotationPoint);
                 pG.Transform = mtx;
 
             }
@@ -1298,35 +1292,35 @@ namespace ObteDex.Sticker
             // One module (the narrowest bar) in drawing units; a stripe of width n is drawn n
             // times this wide. Example: XDimension 0.013 inch gives 1.3 units, so a 3-module bar
             // is 3.9 units wide.
-            double total_line_width_points = currentXDimension * 100;
+            double singleLineWidth = currentXDimension * 100;
 
             // new stuff for best fit
 
             // drawing values from this point
 
             // X coordinate, Y coordinate
-            float currentxx = -1;
-            float currentyy = -1;
+            float currentX = -1;
+            float currentY = -1;
 
-            currentyy = pBarcodeSpace.Y + topIndent;
+            currentY = pBarcodeSpace.Y + topIndent;
             switch (pPosition)
             {
                 case Position.LEFT:
-                    currentxx = pBarcodeSpace.X + leftIndent;
+                    currentX = pBarcodeSpace.X + leftIndent;
                     break;
                 case Position.CENTER:
                     // Centers the whole symbol, quiet zones included, in the space; OverallWidth
                     // is in inches so it is scaled by 100 to match the hundredths-of-inch drawing
                     // units. The second assignment supersedes the first with the same value.
-                    currentxx = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
-                    currentxx = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (OverallWidth) * 100) / 2);
+                    currentX = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (LeftQuietZone + Width + RightQuietZone) * 100) / 2);
+                    currentX = pBarcodeSpace.X + leftIndent + ((pBarcodeSpace.Width - leftIndent - rightMargin - (OverallWidth) * 100) / 2);
                     break;
                 case Position.RIGHT:
-                    currentxx = (float)(pBarcodeSpace.X + pBarcodeSpace.Width - rightMargin - ((OverallWidth) * 100));
+                    currentX = (float)(pBarcodeSpace.X + pBarcodeSpace.Width - rightMargin - ((OverallWidth) * 100));
                     break;
             }
 
-            RectangleF barcodeArea = new RectangleF(currentxx, currentyy, (OverallWidth) * 100, pBarcodeSpace.Height - topIndent - topMargin);
+            RectangleF barcodeArea = new RectangleF(currentX, currentY, (OverallWidth) * 100, pBarcodeSpace.Height - topIndent - topMargin);
             // End Best fit calculations
 
             // ----------- PROVJERA STANE LI BARKOD
@@ -1350,21 +1344,21 @@ namespace ObteDex.Sticker
 
             // --- draw font
 
-            Brush blue = new SolidBrush(pForegroundColor);
-            Brush red = new SolidBrush(pBackgroundColor);
+            Brush foregroundBrush = new SolidBrush(pForegroundColor);
+            Brush backgroundBrush = new SolidBrush(pBackgroundColor);
 
 
 
-            Brush current = color == pForegroundColor ? blue : red;
+            Brush current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
             // whole barcode area with added quiet zone
             // when printing quiet zones are ignored both on left and right side
-            pG.FillRectangle(red, pBarcodeSpace.X, pBarcodeSpace.Y, pBarcodeSpace.Width, pBarcodeSpace.Height);
+            pG.FillRectangle(backgroundBrush, pBarcodeSpace.X, pBarcodeSpace.Y, pBarcodeSpace.Width, pBarcodeSpace.Height);
 
             // do the left and right quiet zone befor barcode has drawn
             // thus prepared the surface for normal printing
             // left quiet zone
             // top y-coordinate is same as barcode.
-            float quiet_zone_with;
+            float fillWidth;
             float barcode_height;
 
             // Scales the label font with magnification from the type's default size, not from the
@@ -1372,29 +1366,29 @@ namespace ObteDex.Sticker
             // percent gives 16.5.
             if (FontSizeProportional)
             {
-                float cde = GetDefaultFontSize();
-                cde = (float)Math.Round(cde * PercentMagnification / 100, 2);
+                float fontSize = GetDefaultFontSize();
+                fontSize = (float)Math.Round(fontSize * PercentMagnification / 100, 2);
                 // Replaces this.Font on every draw, so a font set by the caller keeps its family
                 // and style but loses its size when FontSizeProportional is true.
-                this.Font = new Font(this.Font.FontFamily, cde, this.Font.Style);
+                this.Font = new Font(this.Font.FontFamily, fontSize, this.Font.Style);
             }
 
 
-            quiet_zone_with = LeftQuietZone * 100;
+            fillWidth = LeftQuietZone * 100;
             barcode_height = pBarcodeSpace.Height - topIndent - topMargin;
 
 
 
-            currentxx += quiet_zone_with;
+            currentX += fillWidth;
             float labelHeight = 0;
             // draw the barcode
             for (int stripeIndex = 0; stripeIndex < lineWidths.Length; stripeIndex++)
             {
-                currentyy = pBarcodeSpace.Y + topIndent;
+                currentY = pBarcodeSpace.Y + topIndent;
 
                 labelHeight = Font.GetHeight();
 
-                quiet_zone_with = Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
+                fillWidth = Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
                 barcode_height = pBarcodeSpace.Height - topIndent - topMargin;
 
                 // Main-symbol stripes leave room for the label below and, if shown, for the text
@@ -1409,13 +1403,13 @@ namespace ObteDex.Sticker
 
                     if (ShowLabelAbove)
                     {
-                        currentyy += labelHeight; // adjust starting y-coordinate
+                        currentY += labelHeight; // adjust starting y-coordinate
                         barcode_height -= labelHeight; // and the height of the barcode accordingly
                     }
                 }
                 else if (isAddOn() && stripeIndex >= addOnStartIndex)
                 {
-                    currentyy += 2 * labelHeight;
+                    currentY += 2 * labelHeight;
                     barcode_height -= 2 * labelHeight;
                 }
 
@@ -1429,36 +1423,36 @@ namespace ObteDex.Sticker
                 }
                 // Only foreground stripes are filled; background stripes are left as painted by
                 // the initial fill.
-                if (current == blue)
+                if (current == foregroundBrush)
                 {
-                    pG.FillRectangle(current, currentxx, currentyy, quiet_zone_with, barcode_height);
+                    pG.FillRectangle(current, currentX, currentY, fillWidth, barcode_height);
                 }
-                currentxx += Convert.ToSingle(lineWidths[stripeIndex] * total_line_width_points);
+                currentX += Convert.ToSingle(lineWidths[stripeIndex] * singleLineWidth);
 
                 // Stripes alternate colour; the first one's colour comes from getStartWith, 0
                 // meaning the first stripe is a bar.
                 color = color == pBackgroundColor ? pForegroundColor : pBackgroundColor;
-                current = color == pForegroundColor ? blue : red;
+                current = color == pForegroundColor ? foregroundBrush : backgroundBrush;
             }
-            blue.Dispose();
-            red.Dispose();
-            currentyy = pBarcodeSpace.Y + topIndent;
+            foregroundBrush.Dispose();
+            backgroundBrush.Dispose();
+            currentY = pBarcodeSpace.Y + topIndent;
 
             // nula nam je 0 u gornjem lijevom cosku
-            quiet_zone_with = RightQuietZone * 100;
+            fillWidth = RightQuietZone * 100;
             barcode_height = pBarcodeSpace.Height - topIndent - topMargin;
 
-            currentxx += quiet_zone_with;
+            currentX += fillWidth;
 
 
             if (ShowLabel)
             {
-                drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), total_line_width_points, leftIndent, topIndent, pForegroundColor);
+                drawBarCodeText(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, leftIndent, topIndent, pForegroundColor);
 
             }
             if (ShowLabelAbove)
             {
-                drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), total_line_width_points, leftIndent, topIndent, pForegroundColor);
+                drawBarCodeTextAbove(pG, Rectangle.Truncate(barcodeArea), Rectangle.Truncate(pBarcodeSpace), singleLineWidth, leftIndent, topIndent, pForegroundColor);
             }
             // Restores the transform so a rotation set here does not carry over to later drawing
             // on the same Graphics.
@@ -1469,7 +1463,7 @@ namespace ObteDex.Sticker
         /// Draws barcode into a UserControl the user can see on the applications gui
         /// </summary>
         /// <param name="pUgaoRotacije">Barcode rotary angle</param>
-        public void DrawBarsOnControl(Control pControl, RectangleF pPhisicalRectangle, float pUgaoRotacije)
+        public void DrawBarsOnControl(Control pControl, RectangleF pPhysicalRectangle, float pUgaoRotacije)
         {
 
             float width;
@@ -1483,11 +1477,11 @@ namespace ObteDex.Sticker
             height = pControl.DisplayRectangle.Height;
 
             // Calculate coversion coefficients that point each pixel on the graphics passed to one point in barcode unit of measure
-            widthRatio = width / pPhisicalRectangle.Width;
-            heightRatio = pControl.DisplayRectangle.Height / pPhisicalRectangle.Height;
+            widthRatio = width / pPhysicalRectangle.Width;
+            heightRatio = pControl.DisplayRectangle.Height / pPhysicalRectangle.Height;
 
             // DrawBars works in hundredths of an inch, so the rectangle is multiplied by 100.
-            RectangleF visinska_jedinica = new RectangleF(pPhisicalRectangle.X * 100, pPhisicalRectangle.Y * 100, pPhisicalRectangle.Width * 100, pPhisicalRectangle.Height * 100);
+            RectangleF barcodeSpace = new RectangleF(pPhysicalRectangle.X * 100, pPhysicalRectangle.Y * 100, pPhysicalRectangle.Width * 100, pPhysicalRectangle.Height * 100);
 
             using (Graphics g2d = pControl.CreateGraphics())
             {
@@ -1497,11 +1491,11 @@ namespace ObteDex.Sticker
                 localWidthRatio = widthRatio / g2d.DpiX;
                 localHeightRatio = heightRatio / g2d.DpiY;
 
-                float final_dpix = g2d.DpiX / (float)100;
+                float final_dpix = g2d.DpiX / 100;
                 final_dpix = final_dpix * localWidthRatio;
 
 
-                float final_dpiy = g2d.DpiY / (float)100;
+                float final_dpiy = g2d.DpiY / 100;
                 final_dpiy = final_dpiy * localHeightRatio;
 
                 using (Matrix myMatrix = new Matrix())
@@ -1514,7 +1508,7 @@ namespace ObteDex.Sticker
                 string unused1; // translation code
                 List<string> unused2; // parameter list
 
-                DrawBars(visinska_jedinica, g2d, "Preview", Color.Black, Color.White, pUgaoRotacije, Position.CENTER, false, out dummy, out unused1, out unused2);
+                DrawBars(barcodeSpace, g2d, "Preview", Color.Black, Color.White, pUgaoRotacije, Position.CENTER, false, out dummy, out unused1, out unused2);
             }
         }
 
@@ -1572,7 +1566,7 @@ namespace ObteDex.Sticker
         /// <param name="pMeasurementUnit">Measurement unit from gui measurement unit to translate it to the barcode inch measurement unit</param>
         /// <param name="g">The graphical tool used for barcode drawing. In case it is printer graphics it is used to pump drawing instructions
         /// into PrintDrawInstructions list. Else is is control graphics used to display barcode in the gui.</param>
-        public static void DrawBrasOnControl(ControlProxyBarcode pProxyBarcodeElement, Enums.MeasurementUnit pMeasurementUnit, Graphics g)
+        public static void DrawBarsOnControl(ControlProxyBarcode pProxyBarcodeElement, Enums.MeasurementUnit pMeasurementUnit, Graphics g)
         {
 
             // The method works in 'Inches' as measurement unit
@@ -1581,11 +1575,11 @@ namespace ObteDex.Sticker
             // information needed to deal withg Barcode units of measure
 
             // The idea is to calculate everything in Inchs, but if the user wants, give him a millimetre option
-            bool localMeasurementUnit = pMeasurementUnit == Enums.MeasurementUnit.Inch;
+            bool isInch = pMeasurementUnit == Enums.MeasurementUnit.Inch;
 
             // Millimetres are converted to inches by dividing by 25.4; the result is then
             // multiplied by 100 into the hundredths of an inch that DrawBars works in.
-            float coef = localMeasurementUnit ? 1 : 1 / 25.4f;
+            float coef = isInch ? 1 : 1 / 25.4f;
             float pozx = 0;
             float pozy = 0;
 
@@ -1595,7 +1589,7 @@ namespace ObteDex.Sticker
             float width = elementSize.Width * 100 * coef;
             float height = pProxyBarcodeElement.ElementSize.Height * 100 * coef;
 
-            RectangleF phisicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
+            RectangleF physicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
 
             // ****** Create physical rectangle in inches - gui
             // Create barcode proxy and dispatch properties to it instead of world_label
@@ -1605,18 +1599,18 @@ namespace ObteDex.Sticker
 
             // Panel pixels per inch of the element; combined with Dpi it yields a scale from
             // hundredths of an inch to panel pixels.
-            float widthRatio = panelWidth / (phisicalGuiRectangle.Width / 100);
-            float heightRatio = panel.DisplayRectangle.Height / (phisicalGuiRectangle.Height / 100);
+            float widthRatio = panelWidth / (physicalGuiRectangle.Width / 100);
+            float heightRatio = panel.DisplayRectangle.Height / (physicalGuiRectangle.Height / 100);
 
             float localWidthRatio = widthRatio / g.DpiX;
             float localHeightRatio = heightRatio / g.DpiY;
 
-            float final_dpix = g.DpiX / (float)100;
+            float final_dpix = g.DpiX / 100;
 
             final_dpix = final_dpix * localWidthRatio;
 
 
-            float final_dpiy = g.DpiY / (float)100;
+            float final_dpiy = g.DpiY / 100;
             final_dpiy = final_dpiy * localHeightRatio;
 
             {
@@ -1680,12 +1674,12 @@ namespace ObteDex.Sticker
                 // the barcode. Barcode must get the RectangleF that is mapped to the visual control, else the numerics are out of 
                 // sync
 
-                phisicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
+                physicalGuiRectangle = new RectangleF(pozx, pozy, width, height);
 
                 bool success = false;
                 string oTranslationCode = null;
                 List<string> oParamsList = null;
-                bc.DrawBars(phisicalGuiRectangle, g, "PrintPreview", pProxyBarcodeElement.ForegroundColor, bckgrndColor, pProxyBarcodeElement.Rotation, Position.CENTER, pProxyBarcodeElement.AdjustBarcodeSize, out success, out oTranslationCode, out oParamsList);
+                bc.DrawBars(physicalGuiRectangle, g, "PrintPreview", pProxyBarcodeElement.ForegroundColor, bckgrndColor, pProxyBarcodeElement.Rotation, Position.CENTER, pProxyBarcodeElement.AdjustBarcodeSize, out success, out oTranslationCode, out oParamsList);
                 // A failed draw is shown as a translated error message on the control and logged
                 // as a warning.
                 if (!success)
