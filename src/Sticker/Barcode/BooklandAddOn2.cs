@@ -64,7 +64,7 @@ namespace ObteDex.Sticker.Barcode
 			{
 				// Subtracting 48 turns an ASCII digit into its numeric value, so '7' becomes 7.
 				// This relies on validation having confirmed the add-on is numeric.
-				int intChar = (int) barCodeAdd.ElementAt(i) - 48;
+				int intChar = barCodeAdd.ElementAt(i) - 48;
 				string code = EAN13.eanCharacterSet[intChar][indicatingParityTable[i]];
 				binary = convertString(code);
 				fillIn(binary, startArray, offset);

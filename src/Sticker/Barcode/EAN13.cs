@@ -181,8 +181,7 @@ namespace ObteDex.Sticker.Barcode
             sum = evenSum + oddSum;
 
             // A sum that is a multiple of 10 gives 0 rather than 10.
-            var result2 = 10 - sum % 10 == 10 ? 0 : 10 - sum % 10;                                      
-            return result2;
+            return 10 - sum % 10 == 10 ? 0 : 10 - sum % 10;
         }
 
         public override void validateBarCodeString()
@@ -325,14 +324,12 @@ namespace ObteDex.Sticker.Barcode
 
         protected override float GetDefaultFontSize()
         {
-            float returnMethodResult = 10F;
-            return returnMethodResult;
+            return 10F;
         }
 
         protected override string GetDefaultFontName()
         {
-            string returnMethodResult = "OCR A Extended";
-            return returnMethodResult;
+            return "OCR A Extended";
         }
 
         protected override bool GetHasGuardBars()

@@ -47,8 +47,7 @@ namespace ObteDex.Sticker.Barcode
             // Subtracting 48 turns ASCII digits into values, with weight 3 at positions 0, 2, 4
             // and 9 at 1, 3. For "40599": 3×(4+5+9) + 9×(0+9) = 135, so the check digit is 5.
             int checkDigitSum = 3 * (addOnString.ElementAt(0) + addOnString.ElementAt(2) + addOnString.ElementAt(4) - 3 * 48) + 9 * (addOnString.ElementAt(1) + addOnString.ElementAt(3) - 2 * 48);
-            int Y = checkDigitSum % 10;
-            int checkDigit = Y;
+            int checkDigit = checkDigitSum % 10;
             int[] cheatMatrix0 = new int[] { 1, 1, 0, 0, 0 };
             int[] cheatMatrix1 = new int[] { 1, 0, 1, 0, 0 };
             int[] cheatMatrix2 = new int[] { 1, 0, 0, 1, 0 };

@@ -139,9 +139,7 @@ namespace ObteDex.Sticker.Barcode
 	        }
 	        int temp = even + odd;
 	        // Maps a remainder of 0 to check digit 0 instead of 10.
-	        int k = (10 - temp % 10) == 10 ? 0 : (10 - temp % 10);
-
-	        return k;
+	        return (10 - temp % 10) == 10 ? 0 : (10 - temp % 10);
 	    }
 
 	    override public void validateBarCodeString() {
@@ -389,15 +387,13 @@ namespace ObteDex.Sticker.Barcode
 
         protected override float GetDefaultFontSize()
         {
-            float defaultFontSize = 10.0f;
-            return defaultFontSize;
+            return 10.0f;
         }
 
 
         protected override string GetDefaultFontName()
         {
-            string defaultFontName = "OCR A Extended";
-            return defaultFontName;
+            return "OCR A Extended";
         }
 		
         protected override bool GetHasGuardBars()
