@@ -29,7 +29,7 @@ namespace ObteDex.Sticker.Barcode
         /// The centre guard has five one-module elements, starting with a space, so the right half
         /// begins with a space.
         /// </summary>
-        private static string LEFT_BAR_CODE = "11111";
+        private static string CENTER_CODE = "11111";
 
         #endregion
 
@@ -120,14 +120,14 @@ namespace ObteDex.Sticker.Barcode
             // digit's map.
             for (var i = 0; i < 6; i++)
             {
-                var pos2 = barcodeString.ElementAt(i +1) - 48;
-                code = eanCharacterSet[pos2][map[i]];
+                var digit = barcodeString.ElementAt(i +1) - 48;
+                code = eanCharacterSet[digit][map[i]];
                 stripe = convertString(code);
                 fillIn(stripe, stripes, pos);
                 pos = pos + 4;
             }
 
-            stripe = convertString(LEFT_BAR_CODE);
+            stripe = convertString(CENTER_CODE);
             fillIn(stripe, stripes, pos);
             pos = pos + 5;
 
@@ -135,8 +135,8 @@ namespace ObteDex.Sticker.Barcode
             // elements 32-55.
             for (var i = 6; i < 12; i++)
             {
-                var pos2 = barcodeString.ElementAt(i + 1) - 48;
-                code = eanCharacterSet[pos2][2];
+                var digit = barcodeString.ElementAt(i + 1) - 48;
+                code = eanCharacterSet[digit][2];
                 stripe = convertString(code);
                 fillIn(stripe, stripes, pos);
                 pos = pos + 4;
@@ -156,25 +156,25 @@ namespace ObteDex.Sticker.Barcode
         /// </summary>
         public int getCheckDigit()
         {
-            Int32 sL;
+            Int32 i;
             
             var digitString = getBarCodeString().Length == 12 ? getBarCodeString() : getBarCodeString().Substring(0, 12);
 
-            int[] stripe;
-            stripe = convertString(digitString);
+            int[] digits;
+            digits = convertString(digitString);
 
             var evenSum = 0;
-            for (sL = 11; sL > 0; sL = sL - 2)
+            for (i = 11; i > 0; i = i - 2)
             {
-                evenSum = evenSum + stripe[sL];
+                evenSum = evenSum + digits[i];
 
             }
 
             evenSum = evenSum * 3;
             var oddSum = 0;
-            for (sL = 10; sL >= 0; sL = sL - 2)
+            for (i = 10; i >= 0; i = i - 2)
             {
-                oddSum = oddSum + stripe[sL];
+                oddSum = oddSum + digits[i];
             }
 
             int sum;
