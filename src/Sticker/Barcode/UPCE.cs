@@ -67,10 +67,10 @@ namespace ObteDex.Sticker.Barcode
 		/// </summary>
 		override public void determineBarCode() {
             startWith = 0;
-            int singlesePrintingSpace = 33;
+            int stripeLength = 33;
             // 33 elements = 3 start + 6 digits x 4 + 5 + 1. Indices 0-2 are the start guard, 3-26
             // the digits and 27-32 the closing bars.
-            stripes = new int[singlesePrintingSpace];
+            stripes = new int[stripeLength];
 
             int[] numberArr = convertString(START_CODE);
 
@@ -124,9 +124,9 @@ namespace ObteDex.Sticker.Barcode
 	    /// (0+2+0+0+5+6)x3 = 39, plus 4+1+0+0+2 = 7, total 46, check digit 4.
 	    /// </summary>
 	    public int getCheckDigit() {
-	        String _str55 = getBarCodeString().Length == 11 ? getBarCodeString() : getBarCodeString().Substring(0, 11);
+	        String digitString = getBarCodeString().Length == 11 ? getBarCodeString() : getBarCodeString().Substring(0, 11);
 
-	        int[] digits = convertString(_str55);
+	        int[] digits = convertString(digitString);
 	        int even = 0;
 	        // Indices 10, 8, ... 0 are weighted by 3.
 	        for (int i = 10; i >= 0; i = i - 2) {
@@ -137,9 +137,9 @@ namespace ObteDex.Sticker.Barcode
 	        for (int i = 9; i > 0; i = i - 2) {
 	            odd = odd + digits[i];
 	        }
-	        int temp = even + odd;
+	        int sum = even + odd;
 	        // Maps a remainder of 0 to check digit 0 instead of 10.
-	        return (10 - temp % 10) == 10 ? 0 : (10 - temp % 10);
+	        return (10 - sum % 10) == 10 ? 0 : (10 - sum % 10);
 	    }
 
 	    override public void validateBarCodeString() {
@@ -325,38 +325,38 @@ namespace ObteDex.Sticker.Barcode
 		/// </summary>
 		public static string expandToUPCA(string upceStr) {
 	        string upcaStr;
-			string eightDigits = upceStr.Substring (1, 6);
-	        int c = Convert.ToChar(eightDigits.ElementAt(5)) - 48;
-	        string str1 = null;
-	        string str2 = null;
+			string sixDigits = upceStr.Substring (1, 6);
+	        int c = Convert.ToChar(sixDigits.ElementAt(5)) - 48;
+	        string leftHand = null;
+	        string rightHand = null;
 	        switch (c) {
 	            case 0:
-	                str1 = eightDigits.Substring(0, 2) + eightDigits.Substring(5) + "00";
-	                str2 = "00" + eightDigits.Substring(2, 3);
+	                leftHand = sixDigits.Substring(0, 2) + sixDigits.Substring(5) + "00";
+	                rightHand = "00" + sixDigits.Substring(2, 3);
 	                break;
 	            case 1:
-	                str1 = eightDigits.Substring(0, 2) + eightDigits.Substring(5) + "00";
-	                str2 = "00" + eightDigits.Substring(2, 3);
+	                leftHand = sixDigits.Substring(0, 2) + sixDigits.Substring(5) + "00";
+	                rightHand = "00" + sixDigits.Substring(2, 3);
 	                break;
 	            case 2:
-	                str1 = eightDigits.Substring(0, 2) + eightDigits.Substring(5) + "00";
-	                str2 = "00" + eightDigits.Substring(2, 3);
+	                leftHand = sixDigits.Substring(0, 2) + sixDigits.Substring(5) + "00";
+	                rightHand = "00" + sixDigits.Substring(2, 3);
 	                break;
 	            case 3:
-	                str1 = eightDigits.Substring(0, 3) + "00";
-	                str2 = "000" + eightDigits.Substring(3, 2);
+	                leftHand = sixDigits.Substring(0, 3) + "00";
+	                rightHand = "000" + sixDigits.Substring(3, 2);
 	                break;
 	            case 4:
-	                str1 = eightDigits.Substring(0, 4) + "0";
-	                str2 = "0000" + eightDigits.Substring(4, 1);
+	                leftHand = sixDigits.Substring(0, 4) + "0";
+	                rightHand = "0000" + sixDigits.Substring(4, 1);
 	                break;
 	            default:
-	                str1 = eightDigits.Substring(0, 5);
-	                str2 = "0000" + eightDigits.Substring(5, 1);
+	                leftHand = sixDigits.Substring(0, 5);
+	                rightHand = "0000" + sixDigits.Substring(5, 1);
 	                break;
 	        }
 			// Substring(7) appends the check digit if present, or nothing for a 7-digit input.
-			upcaStr = upceStr.Substring (0, 1) + str1 + str2 + upceStr.Substring(7);
+			upcaStr = upceStr.Substring (0, 1) + leftHand + rightHand + upceStr.Substring(7);
 
 	        return upcaStr;
 	    }
@@ -422,16 +422,16 @@ namespace ObteDex.Sticker.Barcode
 		public override void drawBarCodeText (Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             //draw number char before 
-            String char_string1 = barCodeString.Substring (0, 1);
-			String char_string2 = barCodeString.Substring (1, 6);
-            String char_string3 = barCodeString.Substring (7, 1);
+            String numberSystemDigit = barCodeString.Substring (0, 1);
+			String dataDigits = barCodeString.Substring (1, 6);
+            String checkDigit = barCodeString.Substring (7, 1);
 
 	            // Number-system and check digits are drawn at 80% size, outside the bars.
 	            Font smallerFont = new System.Drawing.Font(this.Font.Name, 0.8f * this.Font.SizeInPoints);
 
             float x;
             float y;
-            SizeF textSize = g2d.MeasureString(char_string1, smallerFont);
+            SizeF textSize = g2d.MeasureString(numberSystemDigit, smallerFont);
             float textWidth = textSize.Width;
             // Right-aligns the number-system digit against the start of the bars, inside the left
             // quiet zone.
@@ -440,32 +440,32 @@ namespace ObteDex.Sticker.Barcode
 
             using (Brush textBrush = new SolidBrush(pTextColor))
             {
-                g2d.DrawString(char_string1, smallerFont, textBrush, new PointF(x, y));
+                g2d.DrawString(numberSystemDigit, smallerFont, textBrush, new PointF(x, y));
 
                 // after
-                int widthOfStripest1To3 = stripes.Where((pElement, pIndex) => pIndex <= 2).Sum();
+                int widthOfStartGuard = stripes.Where((pElement, pIndex) => pIndex <= 2).Sum();
                 // Skips the 3 start-guard elements before placing the data digits.
-                x = barcodeArea.X + this.LeftQuietZone * 100 + widthOfStripest1To3 * XDimension * 100;
+                x = barcodeArea.X + this.LeftQuietZone * 100 + widthOfStartGuard * XDimension * 100;
 
                 // Width of the six digit characters, indices 3-27, used to centre the six digits
                 // under them.
-                int widthOfStripesLastchar34To56 = stripes.Where((pElement, pIndex) => 2 < pIndex && pIndex < 28).Sum();
+                int widthOfDataStripes = stripes.Where((pElement, pIndex) => 2 < pIndex && pIndex < 28).Sum();
 
-                textSize = g2d.MeasureString(char_string2, Font);
+                textSize = g2d.MeasureString(dataDigits, Font);
                 textWidth = textSize.Width;
-                x = x + ((widthOfStripesLastchar34To56 * XDimension * 100 - textWidth)) / 2;
+                x = x + ((widthOfDataStripes * XDimension * 100 - textWidth)) / 2;
 
 				y = barcodeArea.Y + (barcodeArea.Height - Font.GetHeight());
-                g2d.DrawString (char_string2, Font, textBrush, new PointF (x, y));
+                g2d.DrawString (dataDigits, Font, textBrush, new PointF (x, y));
 
                 //after
                 x = barcodeArea.X + this.LeftQuietZone * 100;
                 // Sums all 33 elements, so the check digit starts just after the last bar.
-                int widthOfBarcodeWithoutlastStripe = stripes.Where((pElement, pIndex) => pIndex <= 32).Sum();
-                x = x + XDimension * widthOfBarcodeWithoutlastStripe * 100;
+                int widthOfAllStripes = stripes.Where((pElement, pIndex) => pIndex <= 32).Sum();
+                x = x + XDimension * widthOfAllStripes * 100;
                 y = barcodeArea.Y + (barcodeArea.Height - smallerFont.GetHeight());
 
-                g2d.DrawString (char_string3, smallerFont, textBrush, new PointF (x, y));
+                g2d.DrawString (checkDigit, smallerFont, textBrush, new PointF (x, y));
             }
             smallerFont.Dispose();
             
