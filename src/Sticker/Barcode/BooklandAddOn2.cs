@@ -48,10 +48,9 @@ namespace ObteDex.Sticker.Barcode
 			stripesNum+=4;
 			offset +=3;
 			
-			String barCodeAdd = addOnBarcodeString;
 			// The add-on value modulo 4 picks the parity pattern. For example, "34" gives 34 % 4 =
 			// 2, which is pattern {1,0}.
-			int checkNumb = Convert.ToInt32(barCodeAdd)%4;
+			int checkNumb = Convert.ToInt32(addOnBarcodeString)%4;
 			int[][] booklandParityTable =
 			{
 				new int[] {0,0},
@@ -64,7 +63,7 @@ namespace ObteDex.Sticker.Barcode
 			{
 				// Subtracting 48 turns an ASCII digit into its numeric value, so '7' becomes 7.
 				// This relies on validation having confirmed the add-on is numeric.
-				int intChar = barCodeAdd.ElementAt(i) - 48;
+				int intChar = addOnBarcodeString.ElementAt(i) - 48;
 				string code = EAN13.eanCharacterSet[intChar][indicatingParityTable[i]];
 				binary = convertString(code);
 				fillIn(binary, startArray, offset);

@@ -49,13 +49,12 @@ namespace ObteDex.Sticker.Barcode
             pos += 3;
 
 
-            var countryCode = addOnBarcodeString;
             Int32 value;
 
 
             // This is the add-on checksum: digits 1, 3 and 5 weighted 3 and digits 2 and 4
             // weighted 9, mod 10. For 51299, 3*(5+2+9) + 9*(1+9) = 138, which gives 8.
-            value = 3 * (countryCode.ElementAt(0) + countryCode.ElementAt(2) + countryCode.ElementAt(4) - 3 * 48) + 9 * (countryCode.ElementAt(1) + countryCode.ElementAt(3) - 2 * 48);      
+            value = 3 * (addOnBarcodeString.ElementAt(0) + addOnBarcodeString.ElementAt(2) + addOnBarcodeString.ElementAt(4) - 3 * 48) + 9 * (addOnBarcodeString.ElementAt(1) + addOnBarcodeString.ElementAt(3) - 2 * 48);      
             value = value % 10;
 
 
@@ -70,7 +69,7 @@ namespace ObteDex.Sticker.Barcode
 
             for (var i = 0; i < 5; i++)
             {
-                charPos = countryCode.ElementAt(i) - 48;
+                charPos = addOnBarcodeString.ElementAt(i) - 48;
                 c = eanCharacterSet[charPos][mapping[i]];
                 stripe = convertString(c);
                 fillIn(stripe, temp, pos);

@@ -58,12 +58,11 @@ namespace ObteDex.Sticker.Barcode
             pos += 3;
 
 
-            var countryCode = addOnBarcodeString;
             Int32 value;
 
             // The add-on value mod 4 selects the parity of the two digits. For "01", 1 % 4 = 1,
             // which gives {odd, even}.
-            value = (Convert.ToInt32(countryCode)) % 4;
+            value = (Convert.ToInt32(addOnBarcodeString)) % 4;
 
            
 
@@ -79,7 +78,7 @@ namespace ObteDex.Sticker.Barcode
 
             for (var i = 0; i < 2; i++)
             {
-                charPos = countryCode.ElementAt(i) - 48;
+                charPos = addOnBarcodeString.ElementAt(i) - 48;
                 c = eanCharacterSet[charPos][mapping[i]];
                 stripe = convertString(c);
                 fillIn(stripe, temp, pos);

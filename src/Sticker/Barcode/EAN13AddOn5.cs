@@ -43,10 +43,9 @@ namespace ObteDex.Sticker.Barcode
             startIndex += 3; // start code = 3 places
 
             // generate code section
-            String addOnString = addOnBarcodeString;
             // Subtracting 48 turns ASCII digits into values, with weight 3 at positions 0, 2, 4
             // and 9 at 1, 3. For "40599": 3×(4+5+9) + 9×(0+9) = 135, so the check digit is 5.
-            int checkDigitSum = 3 * (addOnString.ElementAt(0) + addOnString.ElementAt(2) + addOnString.ElementAt(4) - 3 * 48) + 9 * (addOnString.ElementAt(1) + addOnString.ElementAt(3) - 2 * 48);
+            int checkDigitSum = 3 * (addOnBarcodeString.ElementAt(0) + addOnBarcodeString.ElementAt(2) + addOnBarcodeString.ElementAt(4) - 3 * 48) + 9 * (addOnBarcodeString.ElementAt(1) + addOnBarcodeString.ElementAt(3) - 2 * 48);
             int checkDigit = checkDigitSum % 10;
             int[] cheatMatrix0 = new int[] { 1, 1, 0, 0, 0 };
             int[] cheatMatrix1 = new int[] { 1, 0, 1, 0, 0 };
@@ -65,7 +64,7 @@ namespace ObteDex.Sticker.Barcode
             int[] cheatCode = cheatMatrix[checkDigit];
             for (int n = 0; n < 5; n++) 
             {
-                int currentDigit = addOnString.ElementAt(n) - 48;
+                int currentDigit = addOnBarcodeString.ElementAt(n) - 48;
                 String currentCode = EAN13.eanCharacterSet[currentDigit][cheatCode[n]];
                 entryConverted = convertString(currentCode);
                 fillIn(entryConverted, addOnStripes, startIndex);

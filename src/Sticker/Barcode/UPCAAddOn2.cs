@@ -80,16 +80,15 @@ namespace ObteDex.Sticker.Barcode
             stripesNum += 4;
             additionStripesPosition += 3;
 
-            String addOnString = addOnBarcodeString;
             // The add-on value modulo 4 selects the column for each digit. For "34", 34 % 4 = 2
             // gives {1, 0}: the first digit uses column 1 and the second uses column 0.
-            int rule = Convert.ToInt32(addOnString) % 4;
+            int rule = Convert.ToInt32(addOnBarcodeString) % 4;
             int[][] addOnRules = new int[][] { new int[] { 0, 0 }, new int[] { 0, 1 }, new int[] { 1, 0 }, new int[] { 1, 1 } };
             int[] addOnRule = addOnRules[rule];
             for (int i = 0; i < 2; i++)
             {
                 // Subtracting '0' turns a digit character into its index in eanCharacterSet.
-                int digit = addOnString.ElementAt(i) - '0';
+                int digit = addOnBarcodeString.ElementAt(i) - '0';
                 String code = eanCharacterSet[digit][addOnRule[i]];
                 preAdditionStripes = convertString(code);
                 fillIn(preAdditionStripes, tempStripes, additionStripesPosition);

@@ -82,14 +82,12 @@ namespace ObteDex.Sticker.Barcode
             String barCodeWithoutCheckDigit = barCodeString;
             int BarCodeWithoutCheckDigitLength = barCodeWithoutCheckDigit.Length;
 
-            String wordString = barCodeString;
-
 		    // Subtracting 48 turns an ASCII digit character into its value.
 		    int firstDigit = System.Convert.ToChar (barCodeString.ElementAt(0)) - 48;
             int[] numberSystemMap = null;
             // Substring(7) is the check digit; it is not encoded as a character but selects the
             // parity pattern of the six data digits.
-            int lastDigit = System.Convert.ToInt32(wordString.Substring(7));
+            int lastDigit = System.Convert.ToInt32(barCodeString.Substring(7));
             // Only number systems 0 and 1 have a parity map, so the first digit must be one of
             // them before this method runs.
             if (firstDigit == 0) {
@@ -103,7 +101,7 @@ namespace ObteDex.Sticker.Barcode
             // Digits 1-6 of the string; the number-system digit and the check digit are carried
             // only by parity.
             for (int j = 0; j < 6; j++) {//Initial 6 digits after START_CODE
-            	int digit = System.Convert.ToChar(wordString.ElementAt(j+1)) - 48;
+            	int digit = System.Convert.ToChar(barCodeString.ElementAt(j+1)) - 48;
                 String characterCode = eanCharacterSet[digit][numberSystemMap[j]];
                 numberArr = convertString(characterCode);
                 fillIn(numberArr, stripes, stripeIndex);
@@ -324,7 +322,6 @@ namespace ObteDex.Sticker.Barcode
 		/// the rule. Example 04252614: digit 1 gives 42100 + 00526, so 042100005264.
 		/// </summary>
 		public static string expandToUPCA(string upceStr) {
-	        string upcaStr;
 			string sixDigits = upceStr.Substring (1, 6);
 	        int c = Convert.ToChar(sixDigits.ElementAt(5)) - 48;
 	        string leftHand = null;
@@ -356,9 +353,7 @@ namespace ObteDex.Sticker.Barcode
 	                break;
 	        }
 			// Substring(7) appends the check digit if present, or nothing for a 7-digit input.
-			upcaStr = upceStr.Substring (0, 1) + leftHand + rightHand + upceStr.Substring(7);
-
-	        return upcaStr;
+			return upceStr.Substring (0, 1) + leftHand + rightHand + upceStr.Substring(7);
 	    }
 	    
 	    
