@@ -47,25 +47,25 @@ namespace ObteDex.Sticker.Barcode
             // and 9 at 1, 3. For "40599": 3×(4+5+9) + 9×(0+9) = 135, so the check digit is 5.
             int checkDigitSum = 3 * (addOnBarcodeString.ElementAt(0) + addOnBarcodeString.ElementAt(2) + addOnBarcodeString.ElementAt(4) - 3 * 48) + 9 * (addOnBarcodeString.ElementAt(1) + addOnBarcodeString.ElementAt(3) - 2 * 48);
             int checkDigit = checkDigitSum % 10;
-            int[] cheatMatrix0 = new int[] { 1, 1, 0, 0, 0 };
-            int[] cheatMatrix1 = new int[] { 1, 0, 1, 0, 0 };
-            int[] cheatMatrix2 = new int[] { 1, 0, 0, 1, 0 };
-            int[] cheatMatrix3 = new int[] { 1, 0, 0, 0, 1 };
-            int[] cheatMatrix4 = new int[] { 0, 1, 1, 0, 0 };
-            int[] cheatMatrix5 = new int[] { 0, 0, 1, 1, 0 };
-            int[] cheatMatrix6 = new int[] { 0, 0, 0, 1, 1 };
-            int[] cheatMatrix7 = new int[] { 0, 1, 0, 1, 0 };
-            int[] cheatMatrix8 = new int[] { 0, 1, 0, 0, 1 };
-            int[] cheatMatrix9 = new int[] { 0, 0, 1, 0, 1 };
-            int[][] cheatMatrix = new int[][] { cheatMatrix0, cheatMatrix1, cheatMatrix2, cheatMatrix3, cheatMatrix4, cheatMatrix5, cheatMatrix6, cheatMatrix7, cheatMatrix8, cheatMatrix9 };
+            int[] parityRow0 = new int[] { 1, 1, 0, 0, 0 };
+            int[] parityRow1 = new int[] { 1, 0, 1, 0, 0 };
+            int[] parityRow2 = new int[] { 1, 0, 0, 1, 0 };
+            int[] parityRow3 = new int[] { 1, 0, 0, 0, 1 };
+            int[] parityRow4 = new int[] { 0, 1, 1, 0, 0 };
+            int[] parityRow5 = new int[] { 0, 0, 1, 1, 0 };
+            int[] parityRow6 = new int[] { 0, 0, 0, 1, 1 };
+            int[] parityRow7 = new int[] { 0, 1, 0, 1, 0 };
+            int[] parityRow8 = new int[] { 0, 1, 0, 0, 1 };
+            int[] parityRow9 = new int[] { 0, 0, 1, 0, 1 };
+            int[][] parityTable = new int[][] { parityRow0, parityRow1, parityRow2, parityRow3, parityRow4, parityRow5, parityRow6, parityRow7, parityRow8, parityRow9 };
             // The check digit itself is never drawn; its row picks, for each of the five digits,
             // which of the two EAN13.eanCharacterSet patterns is used. Each row holds exactly two
             // 1s.
-            int[] cheatCode = cheatMatrix[checkDigit];
+            int[] parity = parityTable[checkDigit];
             for (int n = 0; n < 5; n++) 
             {
                 int currentDigit = addOnBarcodeString.ElementAt(n) - 48;
-                String currentCode = EAN13.eanCharacterSet[currentDigit][cheatCode[n]];
+                String currentCode = EAN13.eanCharacterSet[currentDigit][parity[n]];
                 entryConverted = convertString(currentCode);
                 fillIn(entryConverted, addOnStripes, startIndex);
                 startIndex += 4; //4 bars/spaces
