@@ -104,11 +104,11 @@ namespace ObteDex.Sticker.Barcode
             digitString = barCodeString.Substring(3, 9);
             Int32 weight = 2;
             int sum = 0;
-            int sL;
+            int i;
 
-            for (sL = digitString.Length - 1; sL >= 0; sL--)
+            for (i = digitString.Length - 1; i >= 0; i--)
             {
-                sum += (Convert.ToInt32(digitString.ElementAt(sL) - 48)) * weight;
+                sum += (Convert.ToInt32(digitString.ElementAt(i) - 48)) * weight;
                 weight++;
             }
 

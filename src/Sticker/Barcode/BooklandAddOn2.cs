@@ -38,13 +38,13 @@ namespace ObteDex.Sticker.Barcode
 			
 			// 3 modules for the start code, plus 4 per character for both characters, plus 2 for
 			// the separator gives 13.
-			int startArraySize = 13; // start code + 2 characters + separator
-			int[] startArray = new int[startArraySize];
+			int addOnStripesLength = 13; // start code + 2 characters + separator
+			int[] addOnStripes = new int[addOnStripesLength];
 			int [] binary;
 			int offset = 0;
 			
 			binary = convertString(START_CODE);
-			fillIn(binary, startArray, offset);
+			fillIn(binary, addOnStripes, offset);
 			stripesNum+=4;
 			offset +=3;
 			
@@ -66,7 +66,7 @@ namespace ObteDex.Sticker.Barcode
 				int intChar = addOnBarcodeString.ElementAt(i) - 48;
 				string code = EAN13.eanCharacterSet[intChar][indicatingParityTable[i]];
 				binary = convertString(code);
-				fillIn(binary, startArray, offset);
+				fillIn(binary, addOnStripes, offset);
 				offset+=4;
 				stripesNum+=7;
 
@@ -74,14 +74,14 @@ namespace ObteDex.Sticker.Barcode
 				if (i < 1)
 				{
 					binary = convertString(CHARACTER_SEPARATOR);
-					fillIn(binary, startArray, offset);
+					fillIn(binary, addOnStripes, offset);
 					offset+=2;
 					stripesNum+=2;
 				}
 			}
 			
 			// The extra slot holds the gap between the main symbol and the add-on.
-			int[] temp = new int[stripes.Length + startArray.Length + 1];
+			int[] temp = new int[stripes.Length + addOnStripes.Length + 1];
 			for (int i=0; i<stripes.Length; i++)
 			{
 				temp[i] = stripes[i];
@@ -90,9 +90,9 @@ namespace ObteDex.Sticker.Barcode
 			temp[stripes.Length] = getNominalRightMargin() * 2;
 			// Marks where the add-on bars begin, just after the gap slot.
 			setAddOnStartIndex(stripes.Length+1);
-			for (int i=0; i<startArray.Length; i++)
+			for (int i=0; i<addOnStripes.Length; i++)
 			{
-				temp[stripes.Length+i+1] = startArray[i];
+				temp[stripes.Length+i+1] = addOnStripes[i];
 			}
 			stripes = temp;
 		}

@@ -25,8 +25,8 @@ namespace ObteDex.Sticker.Barcode
             float y = barcodeArea.Y;
             string wholeNumberStr = LabelTextAbove;
 
-            var fontSizeMultiplicator = 0.8f;
-            using (var font = new System.Drawing.Font(Font.FontFamily, fontSizeMultiplicator * Font.SizeInPoints))
+            var fontSizeMultiplier = 0.8f;
+            using (var font = new System.Drawing.Font(Font.FontFamily, fontSizeMultiplier * Font.SizeInPoints))
             {
                 using (Brush brush = new SolidBrush(pTextColor))
                 {
