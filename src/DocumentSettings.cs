@@ -239,8 +239,8 @@ namespace ObteDex
 
             // For example, Inch keeps 4 digits (8.26771 becomes 8.2677) and MM keeps 2 (209.996
             // becomes 210).
-            int pZaokruzenje = MeasurementUnit == ObteDex.Enums.MeasurementUnit.Inch ? ZaokruzenjeIN : ZaokruzenjeMM;
-            double result = Math.Round(pValue, pZaokruzenje);
+            int roundingDigits = MeasurementUnit == ObteDex.Enums.MeasurementUnit.Inch ? ZaokruzenjeIN : ZaokruzenjeMM;
+            double result = Math.Round(pValue, roundingDigits);
 
             return result;
         }
