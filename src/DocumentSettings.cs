@@ -156,7 +156,7 @@ namespace ObteDex
 
         public override string ToString()
         {
-            string result = "PageSettings: " +
+            return "PageSettings: " +
                 "\r\n" +
                 "IdList1         = " + IdList1 + "\r\n" +
                 "IdList2         = " + IdList2 + "\r\n" +
@@ -172,8 +172,6 @@ namespace ObteDex
                 "LabelRows       = " + LabelRows + "\r\n" +
                 "LabelColumns    = " + LabelColumns + "\r\n" +
                 "Orientation     = " + Orientation + "\r\n";
-
-            return result;
         }
 
         public void ToggleMeasurmentUnit()
@@ -240,9 +238,7 @@ namespace ObteDex
             // For example, Inch keeps 4 digits (8.26771 becomes 8.2677) and MM keeps 2 (209.996
             // becomes 210).
             int roundingDigits = MeasurementUnit == ObteDex.Enums.MeasurementUnit.Inch ? ZaokruzenjeIN : ZaokruzenjeMM;
-            double result = Math.Round(pValue, roundingDigits);
-
-            return result;
+            return Math.Round(pValue, roundingDigits);
         }
     }
 }
