@@ -256,7 +256,7 @@ namespace ObteDex
 					{
 						// Produces, for example, "Name (210 × 297) mm". Any unit other than
 						// millimetres is shown as "inch".
-						listItem.Name = listItem.Name+" ("+(listItem.PageWidth)+" × "+(listItem.PageHeight)+")"+" "+(listItem.MeasurmentUnit==Enums.MeasurementUnit.Milimeter ?"mm" : "inch");
+						listItem.Name = listItem.Name+" ("+(listItem.PageWidth)+" × "+(listItem.PageHeight)+")"+" "+(listItem.MeasurementUnit==Enums.MeasurementUnit.Milimeter ?"mm" : "inch");
 					}
 
 					retVal.Add(new DisplayItem(listItem.Name, listItem));
@@ -470,7 +470,7 @@ namespace ObteDex
             {
                 id1 = selItemGeneralValue.Id;
                 id2 = selItemSpecificValue.Id;
-                measurementUnit = selItemGeneralValue.MeasurmentUnit;
+                measurementUnit = selItemGeneralValue.MeasurementUnit;
                 pageWidth = selItemGeneralValue.PageWidth;
                 pageHeight = selItemGeneralValue.PageHeight;
                 topMargin = selItemGeneralValue.TopMargin;
@@ -492,7 +492,7 @@ namespace ObteDex
                 id1 = selItemGeneralValue.Id;
                 id2 = selItemSpecificValue.Id;
 
-                measurementUnit = selItemSpecificValue.MeasurmentUnit;
+                measurementUnit = selItemSpecificValue.MeasurementUnit;
                 pageWidth = selItemSpecificValue.PageWidth;
                 pageHeight = selItemSpecificValue.PageHeight;
                 topMargin = selItemSpecificValue.TopMargin;

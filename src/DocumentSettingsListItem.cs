@@ -20,7 +20,7 @@ namespace ObteDex
             Index = pIndex;
             Selectable = pSelectable;
         }
-        public DocumentSettingsListItem(string pId, string pName, string pType, string pIndex, string pSelectable, string pMeasurmentUnit, string pPageWidth,
+        public DocumentSettingsListItem(string pId, string pName, string pType, string pIndex, string pSelectable, string pMeasurementUnit, string pPageWidth,
                                         string pPageHeight, string pTopMargin, string pBottomMargin, string pLeftMargin, string pRightMargin, string pLabelWidth,
                                         string pLabelHeight, string pLabelRows, string pLabelColumns, string pLocalized, string pLocalizedText, string pAppendNameWithDimension)
         {
@@ -34,7 +34,7 @@ namespace ObteDex
             // gives false.
             Selectable = (pSelectable.ToLower() == "true") ? true : false;
             // Unit code 1 means Inch. Every other number, not only 2, falls back to Milimeter.
-            MeasurmentUnit = (Convert.ToInt32(pMeasurmentUnit) == 1) ? Enums.MeasurementUnit.Inch : Enums.MeasurementUnit.Milimeter;
+            MeasurementUnit = (Convert.ToInt32(pMeasurementUnit) == 1) ? Enums.MeasurementUnit.Inch : Enums.MeasurementUnit.Milimeter;
             PageWidth = Convert.ToDouble(pPageWidth);
             PageHeight = Convert.ToDouble(pPageHeight);
             TopMargin = Convert.ToDouble(pTopMargin);
@@ -58,7 +58,7 @@ namespace ObteDex
         public ItemType Type { get; set; }
         public string Index { get; set; }
         public bool Selectable { get; set; }
-        public Enums.MeasurementUnit MeasurmentUnit { get; set; }
+        public Enums.MeasurementUnit MeasurementUnit { get; set; }
         public double PageWidth { get; set; }
         public double PageHeight { get; set; }
         public double TopMargin { get; set; }
