@@ -18,16 +18,16 @@ namespace ObteDex.Utility
         public static System.Collections.Generic.IDictionary<string, string> LoadFileToDictionary(string pFilename, string pSeparator, 
             bool pFirstElementKey, bool pToSort, string pCommentIndicator)
         {
-            System.Collections.Generic.IDictionary<string, string> IDictionary = null;
+            System.Collections.Generic.IDictionary<string, string> dictionary = null;
 
             if (pToSort)
             {
                 // Keys come out in the default string comparer's order.
-                IDictionary = new System.Collections.Generic.SortedDictionary<string, string>();
+                dictionary = new System.Collections.Generic.SortedDictionary<string, string>();
             }
             else
             {
-                IDictionary = new System.Collections.Generic.Dictionary<string, string>();
+                dictionary = new System.Collections.Generic.Dictionary<string, string>();
             }
 
             int i = 0;
@@ -63,7 +63,7 @@ namespace ObteDex.Utility
                                 {
                                     // For a duplicate key the first entry is kept and the later
                                     // one is only logged.
-                                    IDictionary.Add(split[key], split[value]);
+                                    dictionary.Add(split[key], split[value]);
                                 }
                                 catch (System.ArgumentException argEx)
                                 {
@@ -85,7 +85,7 @@ namespace ObteDex.Utility
                 }
             }
 
-            return IDictionary;
+            return dictionary;
         }
     }
 }
