@@ -478,9 +478,9 @@ namespace ObteDex
                 leftMargin = selItemGeneralValue.LeftMargin;
                 rightMargin = selItemGeneralValue.RightMargin;
                 
-                labelWidth = (selItemGeneralValue.PageWidth - selItemGeneralValue.LeftMargin - selItemGeneralValue.RightMargin) / (double)selItemSpecificValue.LabelColumns;
+                labelWidth = (selItemGeneralValue.PageWidth - selItemGeneralValue.LeftMargin - selItemGeneralValue.RightMargin) / selItemSpecificValue.LabelColumns;
                 labelWidth = Math.Round(labelWidth, DECIMALE_ZAOKRUZENJE_LABEL);
-                labelHeight = (selItemGeneralValue.PageHeight - selItemGeneralValue.TopMargin - selItemGeneralValue.BottomMargin) / (double)selItemSpecificValue.LabelRows;
+                labelHeight = (selItemGeneralValue.PageHeight - selItemGeneralValue.TopMargin - selItemGeneralValue.BottomMargin) / selItemSpecificValue.LabelRows;
                 labelHeight = Math.Round(labelHeight, DECIMALE_ZAOKRUZENJE_LABEL);
                 rows = selItemSpecificValue.LabelRows;
                 columns = selItemSpecificValue.LabelColumns;
