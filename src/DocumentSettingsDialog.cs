@@ -402,8 +402,7 @@ namespace ObteDex
 				// First throws InvalidOperationException when no item has the id. That exception
 				// is caught below, so a missing id only logs and returns false. Setting
 				// SelectedItem raises the list's SelectedIndexChanged.
-				DisplayItem lookingForItem = allItems.First(displayItem => ((DocumentSettingsListItem) displayItem.Value).Id == pIdLookingFor); 
-				pListBox.SelectedItem = lookingForItem;
+				pListBox.SelectedItem = allItems.First(displayItem => ((DocumentSettingsListItem) displayItem.Value).Id == pIdLookingFor); 
 				retVal = true;
 
 			}
@@ -599,7 +598,7 @@ namespace ObteDex
 			DocumentSettingsListItem selItemSpecificValue= (DocumentSettingsListItem)selItemSpecific.Value;
 
 
-			DocumentSettings retVal = new DocumentSettings(selItemGeneralValue.Id,
+			return new DocumentSettings(selItemGeneralValue.Id,
 			                                       selItemSpecificValue.Id,
 			                                       mmMeasurementUnitRadioButton.Checked ? Enums.MeasurementUnit.Milimeter : Enums.MeasurementUnit.Inch,
 			                                       Convert.ToDouble(pageWidthTextBox.Text),
@@ -614,7 +613,6 @@ namespace ObteDex
 			                                       Convert.ToInt32(labelColumnsUpDown.Value),
 			                                       paperOrientationComboBox.SelectedIndex == 0 ? Enums.Orientation.Portrait : Enums.Orientation.Landscape 
 			                                       );
-			return retVal;
 		}
 
 		private void ProcessTextChanged(object sender, EventArgs e)
