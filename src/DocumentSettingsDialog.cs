@@ -140,14 +140,14 @@ namespace ObteDex
 					FindAndSelectListBoxItem(predefinedPagesListBox, DEFAULT_ID_STANDARD_PAGE);
 				}
 
-				bool preferredMeasurmentUnitIsMM = mAppSettings.DefaultMeasurementUnit== Enums.MeasurementUnit.Milimeter;
+				bool preferredMeasurementUnitIsMM = mAppSettings.DefaultMeasurementUnit== Enums.MeasurementUnit.Milimeter;
 				// Only a user's choice in the list switches to the preferred unit; a selection the
 				// dialog makes itself (mDontPopulateControls set) keeps the unit of its settings.
 				// Changing the radio button raises its CheckedChanged handler. That handler
 				// converts mTempDocSettings to the other unit unless mStopTextChangedEvent is set.
-				if (!mDontPopulateControls && ((!mmMeasurementUnitRadioButton.Checked && preferredMeasurmentUnitIsMM) || (mmMeasurementUnitRadioButton.Checked &&  !preferredMeasurmentUnitIsMM)))
+				if (!mDontPopulateControls && ((!mmMeasurementUnitRadioButton.Checked && preferredMeasurementUnitIsMM) || (mmMeasurementUnitRadioButton.Checked &&  !preferredMeasurementUnitIsMM)))
 				{
-					mmMeasurementUnitRadioButton.Checked = preferredMeasurmentUnitIsMM;
+					mmMeasurementUnitRadioButton.Checked = preferredMeasurementUnitIsMM;
 				}
 			}
 			catch(KeyNotFoundException)
@@ -293,7 +293,7 @@ namespace ObteDex
 		}
 
 
-		private void ListBoxsDrawItem(Object sender, System.Windows.Forms.DrawItemEventArgs e)
+		private void ListBoxesDrawItem(Object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
 			ListBox lb = (ListBox) sender;
 			
@@ -323,7 +323,7 @@ namespace ObteDex
 
 		private void standardsOrPagesListBox_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
-			ListBoxsDrawItem( sender,  e);
+			ListBoxesDrawItem( sender,  e);
 	
 		}
 	
@@ -424,7 +424,7 @@ namespace ObteDex
 
 		private void predefinedPagesListBox_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
-			ListBoxsDrawItem(sender, e);
+			ListBoxesDrawItem(sender, e);
 		}
 
 		private void predefinedPagesListBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -890,7 +890,7 @@ namespace ObteDex
 			oScalingFactor = scalingFactor;
 		}
 
-		public void MainDrawing(Graphics pG, double pScalingFactor, DocumentSettings pDocumenSettings)
+		public void MainDrawing(Graphics pG, double pScalingFactor, DocumentSettings pDocumentSettings)
 		{
 			float pixelSizeX = -1;
 			float pixelSizeY = -1;
@@ -922,28 +922,28 @@ namespace ObteDex
 				// Leftover printable width is spread over columns-1 gaps, and a single column has
 				// no gap. For example, 190 printable with 3 labels of 60 gives a 5 mm gap, which
 				// is 19.685 units.
-				if (pDocumenSettings.LabelColumns>1)
+				if (pDocumentSettings.LabelColumns>1)
 				{
-					gapH = (pDocumenSettings.PageWidth - pDocumenSettings.LeftMargin - pDocumenSettings.RightMargin - (pDocumenSettings.LabelWidth*pDocumenSettings.LabelColumns))/(pDocumenSettings.LabelColumns-1);
+					gapH = (pDocumentSettings.PageWidth - pDocumentSettings.LeftMargin - pDocumentSettings.RightMargin - (pDocumentSettings.LabelWidth*pDocumentSettings.LabelColumns))/(pDocumentSettings.LabelColumns-1);
 				}
 				
 				double gapV = 0;
-				if (pDocumenSettings.LabelRows>1)
+				if (pDocumentSettings.LabelRows>1)
 				{
-					gapV = (pDocumenSettings.PageHeight - pDocumenSettings.TopMargin - pDocumenSettings.BottomMargin - (pDocumenSettings.LabelHeight*pDocumenSettings.LabelRows))/(pDocumenSettings.LabelRows-1);
+					gapV = (pDocumentSettings.PageHeight - pDocumentSettings.TopMargin - pDocumentSettings.BottomMargin - (pDocumentSettings.LabelHeight*pDocumentSettings.LabelRows))/(pDocumentSettings.LabelRows-1);
 				}
 
 				RectangleF r2 = RectangleF.Empty;
 					
 				// Millimetres times 1/25.4 gives inches. The ×100 below turns inches into
 				// hundredths.
-				double measurementFactor = pDocumenSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter? 0.03937007874015748 : 1; 
+				double measurementFactor = pDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter? 0.03937007874015748 : 1; 
 				
 				// Each offset and size is reduced by two pixels' worth of units.
-				double plavo = pDocumenSettings.LeftMargin*measurementFactor*100-2*onePixel;
-				double narančasto = pDocumenSettings.LabelWidth*measurementFactor*100-2*onePixel;
-				double zeleno = pDocumenSettings.TopMargin*measurementFactor*100-2*onePixel;
-				double ljubičasto = pDocumenSettings.LabelHeight*measurementFactor*100-2*onePixel;
+				double plavo = pDocumentSettings.LeftMargin*measurementFactor*100-2*onePixel;
+				double narančasto = pDocumentSettings.LabelWidth*measurementFactor*100-2*onePixel;
+				double zeleno = pDocumentSettings.TopMargin*measurementFactor*100-2*onePixel;
+				double ljubičasto = pDocumentSettings.LabelHeight*measurementFactor*100-2*onePixel;
 				
 				gapH *= measurementFactor*100;
 				gapV *= measurementFactor*100;
@@ -963,9 +963,9 @@ namespace ObteDex
 
 				float locX = -1;
 				float locY = -1;
-				for (int i=0; i<pDocumenSettings.LabelRows; i++)
+				for (int i=0; i<pDocumentSettings.LabelRows; i++)
 				{
-					for (int q=0; q<pDocumenSettings.LabelColumns; q++)
+					for (int q=0; q<pDocumentSettings.LabelColumns; q++)
 					{
 						locX = (float)(plavo+q*(narančasto+gapH));
 						locY = (float)(zeleno+i*(ljubičasto+gapV));  
