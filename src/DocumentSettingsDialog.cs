@@ -906,7 +906,7 @@ namespace ObteDex
 			pixelSizeY =	pixelSizeY *scalePercent/100;
 			
 
-			using (Matrix mMatrix = new Matrix())
+			using (Matrix matrix = new Matrix())
             using (Pen myPen = new Pen(System.Drawing.Brushes.Gray, 0))
 			{
 				myPen.DashStyle = DashStyle.Custom;
@@ -915,8 +915,8 @@ namespace ObteDex
 				
 				double onePixel = 1d/pG.DpiX*100; // 1 pixel, nekompletna formula
 				
-				mMatrix.Scale(pixelSizeX, pixelSizeY); 
-				pG.Transform = mMatrix;
+				matrix.Scale(pixelSizeX, pixelSizeY); 
+				pG.Transform = matrix;
 				RectangleF r1 = new RectangleF(0,0,550, 850);
 				double gapH = 0;
 				// Leftover printable width is spread over columns-1 gaps, and a single column has
@@ -940,10 +940,10 @@ namespace ObteDex
 				double measurementFactor = pDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter? 0.03937007874015748 : 1; 
 				
 				// Each offset and size is reduced by two pixels' worth of units.
-				double plavo = pDocumentSettings.LeftMargin*measurementFactor*100-2*onePixel;
-				double narančasto = pDocumentSettings.LabelWidth*measurementFactor*100-2*onePixel;
-				double zeleno = pDocumentSettings.TopMargin*measurementFactor*100-2*onePixel;
-				double ljubičasto = pDocumentSettings.LabelHeight*measurementFactor*100-2*onePixel;
+				double leftOffset = pDocumentSettings.LeftMargin*measurementFactor*100-2*onePixel;
+				double labelWidth = pDocumentSettings.LabelWidth*measurementFactor*100-2*onePixel;
+				double topOffset = pDocumentSettings.TopMargin*measurementFactor*100-2*onePixel;
+				double labelHeight = pDocumentSettings.LabelHeight*measurementFactor*100-2*onePixel;
 				
 				gapH *= measurementFactor*100;
 				gapV *= measurementFactor*100;
@@ -967,9 +967,9 @@ namespace ObteDex
 				{
 					for (int q=0; q<pDocumentSettings.LabelColumns; q++)
 					{
-						locX = (float)(plavo+q*(narančasto+gapH));
-						locY = (float)(zeleno+i*(ljubičasto+gapV));  
-						pG.DrawRectangle(myPen, locX, locY, (float)narančasto, (float)ljubičasto);
+						locX = (float)(leftOffset+q*(labelWidth+gapH));
+						locY = (float)(topOffset+i*(labelHeight+gapV));  
+						pG.DrawRectangle(myPen, locX, locY, (float)labelWidth, (float)labelHeight);
 					}
 				}
 			}
