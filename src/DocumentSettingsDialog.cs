@@ -1040,9 +1040,9 @@ namespace ObteDex
 				{
 					using (Font f1 = new Font("Arial", 8))
 					{
-						AdjustableArrowCap widget =  new AdjustableArrowCap(6, 6, false);
-						p.CustomStartCap = widget;
-						p.CustomEndCap = widget;
+						AdjustableArrowCap arrowCap =  new AdjustableArrowCap(6, 6, false);
+						p.CustomStartCap = arrowCap;
+						p.CustomEndCap = arrowCap;
 
 						Point gore1 = new Point(panelPreviewPage.Location.X, panelPreviewPage.Location.Y-offsetV);
 						Point gore2 = new Point(panelPreviewPage.Location.X+panelPreviewPageRectangle.Width, panelPreviewPage.Location.Y-offsetV);
@@ -1051,12 +1051,12 @@ namespace ObteDex
 						Point desno2 = new Point(panelPreviewPage.Location.X+panelPreviewPageRectangle.Width+offsetH, panelPreviewPage.Location.Y+panelPreviewPageRectangle.Height);
 						g.DrawLine(p, desno1, desno2);
 						string velicinaGore = mTempDocSettings.PageWidth+(mTempDocSettings.MeasurementUnit==Enums.MeasurementUnit.Inch?"\"":"mm");
-						System.Drawing.SizeF ss = g.MeasureString(velicinaGore, f1);
-						PointF prikazGore = new PointF(panelPreviewPage.Location.X+(panelPreviewPageRectangle.Width-ss.Width)/2f, panelPreviewPage.Location.Y-offsetV-f1.GetHeight());
+						System.Drawing.SizeF textSize = g.MeasureString(velicinaGore, f1);
+						PointF prikazGore = new PointF(panelPreviewPage.Location.X+(panelPreviewPageRectangle.Width-textSize.Width)/2f, panelPreviewPage.Location.Y-offsetV-f1.GetHeight());
 						g.DrawString(velicinaGore, f1, System.Drawing.Brushes.Blue, prikazGore);
 						string velicinaDesno = mTempDocSettings.PageHeight+(mTempDocSettings.MeasurementUnit==Enums.MeasurementUnit.Inch?"\"":"mm");
-						ss = g.MeasureString(velicinaDesno, f1);
-						PointF prikazDesno = new PointF(panelPreviewPage.Location.X+panelPreviewPage.Width+offsetH+0.8f*ss.Height, panelPreviewPage.Location.Y+(panelPreviewPageRectangle.Height-ss.Width)/2);
+						textSize = g.MeasureString(velicinaDesno, f1);
+						PointF prikazDesno = new PointF(panelPreviewPage.Location.X+panelPreviewPage.Width+offsetH+0.8f*textSize.Height, panelPreviewPage.Location.Y+(panelPreviewPageRectangle.Height-textSize.Width)/2);
 						Matrix matrix = new Matrix();
 						matrix.Translate(prikazDesno.X, prikazDesno.Y);
 						// The height text is rotated 90° around its anchor. The transform ends
@@ -1065,7 +1065,7 @@ namespace ObteDex
 						g.Transform = matrix;
 						g.DrawString(velicinaDesno, f1, System.Drawing.Brushes.Blue, new Point(0,0));
 						matrix.Dispose();
-						widget.Dispose();
+						arrowCap.Dispose();
 					}
 				}
 			}
