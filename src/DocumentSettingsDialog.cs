@@ -203,8 +203,8 @@ namespace ObteDex
 				// Enumeration stops at the first key that does not contain the Id key name. Only
 				// Id entries reached before any other key produce items, so the dictionary's
 				// enumeration order decides what is loaded.
-				int navadKljuca = entry.Key.IndexOf(k_pageSettingIdKeyName);
-				if (navadKljuca==-1)
+				int idKeyIndex = entry.Key.IndexOf(k_pageSettingIdKeyName);
+				if (idKeyIndex==-1)
 				{
 					break;
 				}
