@@ -711,10 +711,10 @@ namespace ObteDex
 		/// </summary>
 		public void CheckAndChangeSelectedItem(Fields pWhichControl)
 		{
-			bool aktivirajInteligentaActivation = false;
-			bool spustiLiSamoPredeftiniranuListu = false;
+			bool selectCustomGeneralItem = false;
+			bool selectSpecificItem = false;
 
-			int predeftiniranaListaGeneralnaId = ID_CUSTOM_LIST2;
+			int specificIdToSelect = ID_CUSTOM_LIST2;
 			
 			DisplayItem selItemGeneral= (DisplayItem)standardsOrPagesListBox.SelectedItem;
 			DocumentSettingsListItem.ItemType generalType =
@@ -728,35 +728,35 @@ namespace ObteDex
 
 			if (generalType==DocumentSettingsListItem.ItemType.PREDIFINED_STANDARD)
 			{
-				aktivirajInteligentaActivation = true;
-				spustiLiSamoPredeftiniranuListu = true;
+				selectCustomGeneralItem = true;
+				selectSpecificItem = true;
 			}
 
 			if (generalType==DocumentSettingsListItem.ItemType.STANDARD_PAGE)
 			{
 				if (pWhichControl==Fields.PageWidth || pWhichControl==Fields.PageHeight)
 				{
-					aktivirajInteligentaActivation = true;
-					predeftiniranaListaGeneralnaId=specificId;
-					spustiLiSamoPredeftiniranuListu = true;
+					selectCustomGeneralItem = true;
+					specificIdToSelect=specificId;
+					selectSpecificItem = true;
 				}
 			}
 
 			if (pWhichControl==Fields.LabelWidth || pWhichControl==Fields.LabelHeight || pWhichControl==Fields.LabelRows || pWhichControl==Fields.LabelColumns)
 			{
-				spustiLiSamoPredeftiniranuListu = true;
+				selectSpecificItem = true;
 			}
 				
 			mDontPopulateControls = true;
-			if (aktivirajInteligentaActivation)
+			if (selectCustomGeneralItem)
 			{
 				// When the id is absent from the refilled second list, FindAndSelectListBoxItem
 				// only logs and returns false.
 				FindAndSelectListBoxItem(standardsOrPagesListBox, ID_CUSTOM_LIST1);
 			}
-			if (spustiLiSamoPredeftiniranuListu)
+			if (selectSpecificItem)
 			{
-				FindAndSelectListBoxItem(predefinedPagesListBox, predeftiniranaListaGeneralnaId);				
+				FindAndSelectListBoxItem(predefinedPagesListBox, specificIdToSelect);				
 			}
 			mDontPopulateControls = false;
 
