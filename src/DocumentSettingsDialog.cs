@@ -140,14 +140,14 @@ namespace ObteDex
 					FindAndSelectListBoxItem(predefinedPagesListBox, DEFAULT_ID_STANDARD_PAGE);
 				}
 
-				bool preferredMeasurmentUnitIsMM = mAppSettings.DefaultMeasurementUnit== Enums.MeasurementUnit.Milimeter;
+				bool preferredMeasurementUnitIsMM = mAppSettings.DefaultMeasurementUnit== Enums.MeasurementUnit.Milimeter;
 				// Only a user's choice in the list switches to the preferred unit; a selection the
 				// dialog makes itself (mDontPopulateControls set) keeps the unit of its settings.
 				// Changing the radio button raises its CheckedChanged handler. That handler
 				// converts mTempDocSettings to the other unit unless mStopTextChangedEvent is set.
-				if (!mDontPopulateControls && ((!mmMeasurementUnitRadioButton.Checked && preferredMeasurmentUnitIsMM) || (mmMeasurementUnitRadioButton.Checked &&  !preferredMeasurmentUnitIsMM)))
+				if (!mDontPopulateControls && ((!mmMeasurementUnitRadioButton.Checked && preferredMeasurementUnitIsMM) || (mmMeasurementUnitRadioButton.Checked &&  !preferredMeasurementUnitIsMM)))
 				{
-					mmMeasurementUnitRadioButton.Checked = preferredMeasurmentUnitIsMM;
+					mmMeasurementUnitRadioButton.Checked = preferredMeasurementUnitIsMM;
 				}
 			}
 			catch(KeyNotFoundException)
@@ -203,8 +203,8 @@ namespace ObteDex
 				// Enumeration stops at the first key that does not contain the Id key name. Only
 				// Id entries reached before any other key produce items, so the dictionary's
 				// enumeration order decides what is loaded.
-				int navadKljuca = entry.Key.IndexOf(k_pageSettingIdKeyName);
-				if (navadKljuca==-1)
+				int idKeyIndex = entry.Key.IndexOf(k_pageSettingIdKeyName);
+				if (idKeyIndex==-1)
 				{
 					break;
 				}
@@ -256,7 +256,7 @@ namespace ObteDex
 					{
 						// Produces, for example, "Name (210 × 297) mm". Any unit other than
 						// millimetres is shown as "inch".
-						listItem.Name = listItem.Name+" ("+(listItem.PageWidth)+" × "+(listItem.PageHeight)+")"+" "+(listItem.MeasurmentUnit==Enums.MeasurementUnit.Milimeter ?"mm" : "inch");
+						listItem.Name = listItem.Name+" ("+(listItem.PageWidth)+" × "+(listItem.PageHeight)+")"+" "+(listItem.MeasurementUnit==Enums.MeasurementUnit.Milimeter ?"mm" : "inch");
 					}
 
 					retVal.Add(new DisplayItem(listItem.Name, listItem));
@@ -293,7 +293,7 @@ namespace ObteDex
 		}
 
 
-		private void ListBoxsDrawItem(Object sender, System.Windows.Forms.DrawItemEventArgs e)
+		private void ListBoxesDrawItem(Object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
 			ListBox lb = (ListBox) sender;
 			
@@ -323,7 +323,7 @@ namespace ObteDex
 
 		private void standardsOrPagesListBox_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
-			ListBoxsDrawItem( sender,  e);
+			ListBoxesDrawItem( sender,  e);
 	
 		}
 	
@@ -402,8 +402,7 @@ namespace ObteDex
 				// First throws InvalidOperationException when no item has the id. That exception
 				// is caught below, so a missing id only logs and returns false. Setting
 				// SelectedItem raises the list's SelectedIndexChanged.
-				DisplayItem lookingForItem = allItems.First(displayItem => ((DocumentSettingsListItem) displayItem.Value).Id == pIdLookingFor); 
-				pListBox.SelectedItem = lookingForItem;
+				pListBox.SelectedItem = allItems.First(displayItem => ((DocumentSettingsListItem) displayItem.Value).Id == pIdLookingFor); 
 				retVal = true;
 
 			}
@@ -425,7 +424,7 @@ namespace ObteDex
 
 		private void predefinedPagesListBox_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
-			ListBoxsDrawItem(sender, e);
+			ListBoxesDrawItem(sender, e);
 		}
 
 		private void predefinedPagesListBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -470,7 +469,7 @@ namespace ObteDex
             {
                 id1 = selItemGeneralValue.Id;
                 id2 = selItemSpecificValue.Id;
-                measurementUnit = selItemGeneralValue.MeasurmentUnit;
+                measurementUnit = selItemGeneralValue.MeasurementUnit;
                 pageWidth = selItemGeneralValue.PageWidth;
                 pageHeight = selItemGeneralValue.PageHeight;
                 topMargin = selItemGeneralValue.TopMargin;
@@ -478,9 +477,9 @@ namespace ObteDex
                 leftMargin = selItemGeneralValue.LeftMargin;
                 rightMargin = selItemGeneralValue.RightMargin;
                 
-                labelWidth = (selItemGeneralValue.PageWidth - selItemGeneralValue.LeftMargin - selItemGeneralValue.RightMargin) / (double)selItemSpecificValue.LabelColumns;
+                labelWidth = (selItemGeneralValue.PageWidth - selItemGeneralValue.LeftMargin - selItemGeneralValue.RightMargin) / selItemSpecificValue.LabelColumns;
                 labelWidth = Math.Round(labelWidth, DECIMALE_ZAOKRUZENJE_LABEL);
-                labelHeight = (selItemGeneralValue.PageHeight - selItemGeneralValue.TopMargin - selItemGeneralValue.BottomMargin) / (double)selItemSpecificValue.LabelRows;
+                labelHeight = (selItemGeneralValue.PageHeight - selItemGeneralValue.TopMargin - selItemGeneralValue.BottomMargin) / selItemSpecificValue.LabelRows;
                 labelHeight = Math.Round(labelHeight, DECIMALE_ZAOKRUZENJE_LABEL);
                 rows = selItemSpecificValue.LabelRows;
                 columns = selItemSpecificValue.LabelColumns;
@@ -492,7 +491,7 @@ namespace ObteDex
                 id1 = selItemGeneralValue.Id;
                 id2 = selItemSpecificValue.Id;
 
-                measurementUnit = selItemSpecificValue.MeasurmentUnit;
+                measurementUnit = selItemSpecificValue.MeasurementUnit;
                 pageWidth = selItemSpecificValue.PageWidth;
                 pageHeight = selItemSpecificValue.PageHeight;
                 topMargin = selItemSpecificValue.TopMargin;
@@ -599,7 +598,7 @@ namespace ObteDex
 			DocumentSettingsListItem selItemSpecificValue= (DocumentSettingsListItem)selItemSpecific.Value;
 
 
-			DocumentSettings retVal = new DocumentSettings(selItemGeneralValue.Id,
+			return new DocumentSettings(selItemGeneralValue.Id,
 			                                       selItemSpecificValue.Id,
 			                                       mmMeasurementUnitRadioButton.Checked ? Enums.MeasurementUnit.Milimeter : Enums.MeasurementUnit.Inch,
 			                                       Convert.ToDouble(pageWidthTextBox.Text),
@@ -614,7 +613,6 @@ namespace ObteDex
 			                                       Convert.ToInt32(labelColumnsUpDown.Value),
 			                                       paperOrientationComboBox.SelectedIndex == 0 ? Enums.Orientation.Portrait : Enums.Orientation.Landscape 
 			                                       );
-			return retVal;
 		}
 
 		private void ProcessTextChanged(object sender, EventArgs e)
@@ -713,10 +711,10 @@ namespace ObteDex
 		/// </summary>
 		public void CheckAndChangeSelectedItem(Fields pWhichControl)
 		{
-			bool aktivirajInteligentaActivation = false;
-			bool spustiLiSamoPredeftiniranuListu = false;
+			bool selectCustomGeneralItem = false;
+			bool selectSpecificItem = false;
 
-			int predeftiniranaListaGeneralnaId = ID_CUSTOM_LIST2;
+			int specificIdToSelect = ID_CUSTOM_LIST2;
 			
 			DisplayItem selItemGeneral= (DisplayItem)standardsOrPagesListBox.SelectedItem;
 			DocumentSettingsListItem.ItemType generalType =
@@ -730,35 +728,35 @@ namespace ObteDex
 
 			if (generalType==DocumentSettingsListItem.ItemType.PREDIFINED_STANDARD)
 			{
-				aktivirajInteligentaActivation = true;
-				spustiLiSamoPredeftiniranuListu = true;
+				selectCustomGeneralItem = true;
+				selectSpecificItem = true;
 			}
 
 			if (generalType==DocumentSettingsListItem.ItemType.STANDARD_PAGE)
 			{
 				if (pWhichControl==Fields.PageWidth || pWhichControl==Fields.PageHeight)
 				{
-					aktivirajInteligentaActivation = true;
-					predeftiniranaListaGeneralnaId=specificId;
-					spustiLiSamoPredeftiniranuListu = true;
+					selectCustomGeneralItem = true;
+					specificIdToSelect=specificId;
+					selectSpecificItem = true;
 				}
 			}
 
 			if (pWhichControl==Fields.LabelWidth || pWhichControl==Fields.LabelHeight || pWhichControl==Fields.LabelRows || pWhichControl==Fields.LabelColumns)
 			{
-				spustiLiSamoPredeftiniranuListu = true;
+				selectSpecificItem = true;
 			}
 				
 			mDontPopulateControls = true;
-			if (aktivirajInteligentaActivation)
+			if (selectCustomGeneralItem)
 			{
 				// When the id is absent from the refilled second list, FindAndSelectListBoxItem
 				// only logs and returns false.
 				FindAndSelectListBoxItem(standardsOrPagesListBox, ID_CUSTOM_LIST1);
 			}
-			if (spustiLiSamoPredeftiniranuListu)
+			if (selectSpecificItem)
 			{
-				FindAndSelectListBoxItem(predefinedPagesListBox, predeftiniranaListaGeneralnaId);				
+				FindAndSelectListBoxItem(predefinedPagesListBox, specificIdToSelect);				
 			}
 			mDontPopulateControls = false;
 
@@ -892,7 +890,7 @@ namespace ObteDex
 			oScalingFactor = scalingFactor;
 		}
 
-		public void MainDrawing(Graphics pG, double pScalingFactor, DocumentSettings pDocumenSettings)
+		public void MainDrawing(Graphics pG, double pScalingFactor, DocumentSettings pDocumentSettings)
 		{
 			float pixelSizeX = -1;
 			float pixelSizeY = -1;
@@ -908,7 +906,7 @@ namespace ObteDex
 			pixelSizeY =	pixelSizeY *scalePercent/100;
 			
 
-			using (Matrix mMatrix = new Matrix())
+			using (Matrix matrix = new Matrix())
             using (Pen myPen = new Pen(System.Drawing.Brushes.Gray, 0))
 			{
 				myPen.DashStyle = DashStyle.Custom;
@@ -917,35 +915,35 @@ namespace ObteDex
 				
 				double onePixel = 1d/pG.DpiX*100; // 1 pixel, nekompletna formula
 				
-				mMatrix.Scale(pixelSizeX, pixelSizeY); 
-				pG.Transform = mMatrix;
+				matrix.Scale(pixelSizeX, pixelSizeY); 
+				pG.Transform = matrix;
 				RectangleF r1 = new RectangleF(0,0,550, 850);
 				double gapH = 0;
 				// Leftover printable width is spread over columns-1 gaps, and a single column has
 				// no gap. For example, 190 printable with 3 labels of 60 gives a 5 mm gap, which
 				// is 19.685 units.
-				if (pDocumenSettings.LabelColumns>1)
+				if (pDocumentSettings.LabelColumns>1)
 				{
-					gapH = (pDocumenSettings.PageWidth - pDocumenSettings.LeftMargin - pDocumenSettings.RightMargin - (pDocumenSettings.LabelWidth*pDocumenSettings.LabelColumns))/(pDocumenSettings.LabelColumns-1);
+					gapH = (pDocumentSettings.PageWidth - pDocumentSettings.LeftMargin - pDocumentSettings.RightMargin - (pDocumentSettings.LabelWidth*pDocumentSettings.LabelColumns))/(pDocumentSettings.LabelColumns-1);
 				}
 				
 				double gapV = 0;
-				if (pDocumenSettings.LabelRows>1)
+				if (pDocumentSettings.LabelRows>1)
 				{
-					gapV = (pDocumenSettings.PageHeight - pDocumenSettings.TopMargin - pDocumenSettings.BottomMargin - (pDocumenSettings.LabelHeight*pDocumenSettings.LabelRows))/(pDocumenSettings.LabelRows-1);
+					gapV = (pDocumentSettings.PageHeight - pDocumentSettings.TopMargin - pDocumentSettings.BottomMargin - (pDocumentSettings.LabelHeight*pDocumentSettings.LabelRows))/(pDocumentSettings.LabelRows-1);
 				}
 
 				RectangleF r2 = RectangleF.Empty;
 					
 				// Millimetres times 1/25.4 gives inches. The ×100 below turns inches into
 				// hundredths.
-				double measurementFactor = pDocumenSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter? 0.03937007874015748 : 1; 
+				double measurementFactor = pDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter? 0.03937007874015748 : 1; 
 				
 				// Each offset and size is reduced by two pixels' worth of units.
-				double plavo = pDocumenSettings.LeftMargin*measurementFactor*100-2*onePixel;
-				double narančasto = pDocumenSettings.LabelWidth*measurementFactor*100-2*onePixel;
-				double zeleno = pDocumenSettings.TopMargin*measurementFactor*100-2*onePixel;
-				double ljubičasto = pDocumenSettings.LabelHeight*measurementFactor*100-2*onePixel;
+				double leftOffset = pDocumentSettings.LeftMargin*measurementFactor*100-2*onePixel;
+				double labelWidth = pDocumentSettings.LabelWidth*measurementFactor*100-2*onePixel;
+				double topOffset = pDocumentSettings.TopMargin*measurementFactor*100-2*onePixel;
+				double labelHeight = pDocumentSettings.LabelHeight*measurementFactor*100-2*onePixel;
 				
 				gapH *= measurementFactor*100;
 				gapV *= measurementFactor*100;
@@ -965,13 +963,13 @@ namespace ObteDex
 
 				float locX = -1;
 				float locY = -1;
-				for (int i=0; i<pDocumenSettings.LabelRows; i++)
+				for (int i=0; i<pDocumentSettings.LabelRows; i++)
 				{
-					for (int q=0; q<pDocumenSettings.LabelColumns; q++)
+					for (int q=0; q<pDocumentSettings.LabelColumns; q++)
 					{
-						locX = (float)(plavo+q*(narančasto+gapH));
-						locY = (float)(zeleno+i*(ljubičasto+gapV));  
-						pG.DrawRectangle(myPen, locX, locY, (float)narančasto, (float)ljubičasto);
+						locX = (float)(leftOffset+q*(labelWidth+gapH));
+						locY = (float)(topOffset+i*(labelHeight+gapV));  
+						pG.DrawRectangle(myPen, locX, locY, (float)labelWidth, (float)labelHeight);
 					}
 				}
 			}
@@ -1042,9 +1040,9 @@ namespace ObteDex
 				{
 					using (Font f1 = new Font("Arial", 8))
 					{
-						AdjustableArrowCap widget =  new AdjustableArrowCap(6, 6, false);
-						p.CustomStartCap = widget;
-						p.CustomEndCap = widget;
+						AdjustableArrowCap arrowCap =  new AdjustableArrowCap(6, 6, false);
+						p.CustomStartCap = arrowCap;
+						p.CustomEndCap = arrowCap;
 
 						Point gore1 = new Point(panelPreviewPage.Location.X, panelPreviewPage.Location.Y-offsetV);
 						Point gore2 = new Point(panelPreviewPage.Location.X+panelPreviewPageRectangle.Width, panelPreviewPage.Location.Y-offsetV);
@@ -1053,12 +1051,12 @@ namespace ObteDex
 						Point desno2 = new Point(panelPreviewPage.Location.X+panelPreviewPageRectangle.Width+offsetH, panelPreviewPage.Location.Y+panelPreviewPageRectangle.Height);
 						g.DrawLine(p, desno1, desno2);
 						string velicinaGore = mTempDocSettings.PageWidth+(mTempDocSettings.MeasurementUnit==Enums.MeasurementUnit.Inch?"\"":"mm");
-						System.Drawing.SizeF ss = g.MeasureString(velicinaGore, f1);
-						PointF prikazGore = new PointF(panelPreviewPage.Location.X+(panelPreviewPageRectangle.Width-ss.Width)/2f, panelPreviewPage.Location.Y-offsetV-f1.GetHeight());
+						System.Drawing.SizeF textSize = g.MeasureString(velicinaGore, f1);
+						PointF prikazGore = new PointF(panelPreviewPage.Location.X+(panelPreviewPageRectangle.Width-textSize.Width)/2f, panelPreviewPage.Location.Y-offsetV-f1.GetHeight());
 						g.DrawString(velicinaGore, f1, System.Drawing.Brushes.Blue, prikazGore);
 						string velicinaDesno = mTempDocSettings.PageHeight+(mTempDocSettings.MeasurementUnit==Enums.MeasurementUnit.Inch?"\"":"mm");
-						ss = g.MeasureString(velicinaDesno, f1);
-						PointF prikazDesno = new PointF(panelPreviewPage.Location.X+panelPreviewPage.Width+offsetH+0.8f*ss.Height, panelPreviewPage.Location.Y+(panelPreviewPageRectangle.Height-ss.Width)/2);
+						textSize = g.MeasureString(velicinaDesno, f1);
+						PointF prikazDesno = new PointF(panelPreviewPage.Location.X+panelPreviewPage.Width+offsetH+0.8f*textSize.Height, panelPreviewPage.Location.Y+(panelPreviewPageRectangle.Height-textSize.Width)/2);
 						Matrix matrix = new Matrix();
 						matrix.Translate(prikazDesno.X, prikazDesno.Y);
 						// The height text is rotated 90° around its anchor. The transform ends
@@ -1067,7 +1065,7 @@ namespace ObteDex
 						g.Transform = matrix;
 						g.DrawString(velicinaDesno, f1, System.Drawing.Brushes.Blue, new Point(0,0));
 						matrix.Dispose();
-						widget.Dispose();
+						arrowCap.Dispose();
 					}
 				}
 			}
