@@ -10,7 +10,7 @@ namespace ObteDex
     /// </summary>
     public class DatabaseLogon : System.Windows.Forms.Form
     {
-        public DatabaseWorker dibcina;
+        public DatabaseWorker worker;
 
         private System.ComponentModel.IContainer components;
         internal GroupBox groupBox1;
@@ -23,21 +23,21 @@ namespace ObteDex
 
         public DatabaseLogon(DatabaseWorker pWorker)
         {
-            dibcina = pWorker;
+            worker = pWorker;
             InitializeComponent();
         }
 
         private void DatabaseLogon_Load(object sender, EventArgs e)
         {
-            if (dibcina.Username != null)
-                txtUserID.Text = dibcina.Username;
+            if (worker.Username != null)
+                txtUserID.Text = worker.Username;
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            dibcina.Username = txtUserID.Text;
-            dibcina.Password = txtPassword.Text;
-            dibcina.PrepareConnectionString();
+            worker.Username = txtUserID.Text;
+            worker.Password = txtPassword.Text;
+            worker.PrepareConnectionString();
         }
 
         #region Designer

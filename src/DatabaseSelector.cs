@@ -20,7 +20,7 @@ namespace ObteDex
         /// Choices are written into this object on Next and on Test, not on OK, so they stay set
         /// even if the dialog is cancelled.
         /// </summary>
-        public DatabaseWorker dibcina;
+        public DatabaseWorker worker;
 
         //Flags for recognizing is loaded or not
         public bool loadCompleted;
@@ -82,10 +82,10 @@ namespace ObteDex
         //**************************************************
         //***************       LOAD      ******************
         #region Load & Init
-        public DatabaseSelector(DatabaseWorker pdibcina)
+        public DatabaseSelector(DatabaseWorker pWorker)
 		{
             loadCompleted = false;
-            dibcina = pdibcina;
+            worker = pWorker;
             InitializeComponent();
 		}
 
@@ -104,7 +104,7 @@ namespace ObteDex
                 DataTable table = new DataTable();
                 table.Columns.Add("Name");
                 table.Columns.Add("NameVal");
-                foreach (DataRow dr in dibcina.GetDataProviders.Rows)
+                foreach (DataRow dr in worker.GetDataProviders.Rows)
                 {
                     // Only Jet and ACE providers are offered for Excel and Access. The match
                     // ignores case, on the provider name in column 0.
@@ -124,7 +124,7 @@ namespace ObteDex
 
 
                 //Read list of DSN
-                DataTable tableDSN = dibcina.GetDSNList();
+                DataTable tableDSN = worker.GetDSNList();
                 comboBoxDSNSelector.DataSource = tableDSN;
                 comboBoxDSNSelector.DisplayMember = "DSNNameDecription";
                 comboBoxDSNSelector.ValueMember = "DSNName";
@@ -170,7 +170,7 @@ namespace ObteDex
 
                 // With nothing chosen yet, the dialog opens on the welcome tab with Excel
                 // preselected.
-                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.NoDatabaseSelected)
+                if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.NoDatabaseSelected)
                 {
                     tabControl.TabPages[0].Select();
                     tabControl.SelectedIndex = 0;
@@ -179,7 +179,7 @@ namespace ObteDex
                 }
 
                 //******************* Select Excel by default *********************
-                if(dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.Excel)
+                if(worker.SelectedDatabaseType == Enums.SelectedDatabaseType.Excel)
                 {
                     try
                     {
@@ -187,26 +187,26 @@ namespace ObteDex
                         radioButtonExcel.Checked = true;
                         tabControl.TabPages[1].Select();
                         tabControl.SelectedIndex = 1;
-                        if (dibcina.ExcelVerString.Length > 0)
-                            textBoxExcelVersion.Text = dibcina.ExcelVerString;
-                        checkBoxFirstRowColumn.Checked = dibcina.ExcelFirstRowColumns;
+                        if (worker.ExcelVerString.Length > 0)
+                            textBoxExcelVersion.Text = worker.ExcelVerString;
+                        checkBoxFirstRowColumn.Checked = worker.ExcelFirstRowColumns;
                         
                         //Select Excel Provider
                         try
                         {
                             // A saved provider that is missing from the list leaves the selection
                             // unchanged. Any exception from the assignment is ignored.
-                            if (dibcina.ProviderString.Length > 0)
-                                comboBoxProvidersExcel.SelectedValue = dibcina.ProviderString;
+                            if (worker.ProviderString.Length > 0)
+                                comboBoxProvidersExcel.SelectedValue = worker.ProviderString;
                         }
                         catch (Exception) { }
 
-                        if (dibcina.SelectedFilename.Length > 0)
+                        if (worker.SelectedFilename.Length > 0)
                         {
-                            txtExcelDBname.Text = dibcina.SelectedFilename;
-                            if (!System.IO.File.Exists(dibcina.SelectedFilename))
+                            txtExcelDBname.Text = worker.SelectedFilename;
+                            if (!System.IO.File.Exists(worker.SelectedFilename))
                             {
-                                MessageBox.Show("Excel file not found! " + dibcina.SelectedFilename, "Error",
+                                MessageBox.Show("Excel file not found! " + worker.SelectedFilename, "Error",
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 buttonOK.Enabled = false;
                             }
@@ -214,7 +214,7 @@ namespace ObteDex
                             {
                                 // For Excel, OK also needs a version string and a provider, not
                                 // just an existing file.
-                                if (dibcina.ExcelVerString.Length > 0 
+                                if (worker.ExcelVerString.Length > 0 
                                     && comboBoxProvidersExcel.SelectedValue != null)
                                     buttonOK.Enabled = true;
                             }
@@ -227,7 +227,7 @@ namespace ObteDex
                 }
 
                 //******************* Select Access by default *********************
-                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.Access)
+                if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.Access)
                 {
                     radioButtonAccess.Checked = true;
                     tabControl.TabPages[2].Select();
@@ -237,23 +237,23 @@ namespace ObteDex
                         //Select Provider
                         try
                         {
-                            if (dibcina.ProviderString.Length > 0)
-                                comboBoxProvidersAccess.SelectedValue = dibcina.ProviderString;
+                            if (worker.ProviderString.Length > 0)
+                                comboBoxProvidersAccess.SelectedValue = worker.ProviderString;
                         }
                         catch (Exception) { }
 
-                        if (dibcina.Username != null && dibcina.Username.Length > 0)
-                            txtAccessUserID.Text = dibcina.Username;
+                        if (worker.Username != null && worker.Username.Length > 0)
+                            txtAccessUserID.Text = worker.Username;
 
-                        if (dibcina.Password != null && dibcina.Password.Length > 0)
-                            txtAccessPassword.Text = dibcina.Password;
+                        if (worker.Password != null && worker.Password.Length > 0)
+                            txtAccessPassword.Text = worker.Password;
 
-                        if (dibcina.SelectedFilename.Length > 0)
+                        if (worker.SelectedFilename.Length > 0)
                         {
-                            txtAccessDBname.Text = dibcina.SelectedFilename;
-                            if (!System.IO.File.Exists(dibcina.SelectedFilename))
+                            txtAccessDBname.Text = worker.SelectedFilename;
+                            if (!System.IO.File.Exists(worker.SelectedFilename))
                             {
-                                MessageBox.Show("Access file not found! " + dibcina.SelectedFilename, "Error",
+                                MessageBox.Show("Access file not found! " + worker.SelectedFilename, "Error",
                                     MessageBoxButtons.OK,MessageBoxIcon.Error);
                                 buttonOK.Enabled = false;
                             }
@@ -270,7 +270,7 @@ namespace ObteDex
                 }
 
                 //******************* Select ODBC DSN by default *********************
-                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.ODBCDSN)
+                if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.ODBCDSN)
                 {
                     // ODBC and typed strings share tab 3. Here only the radio button and the tab
                     // are restored.
@@ -278,7 +278,7 @@ namespace ObteDex
                     tabControl.TabPages[3].Select();
                     tabControl.SelectedIndex = 3;
                 }
-                else if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.ManualyEnteredString)
+                else if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.ManualyEnteredString)
                 {
                     radioButtonManualConnString.Checked = true;
                     tabControl.TabPages[3].Select();
@@ -308,14 +308,14 @@ namespace ObteDex
             {
                 tabControl.TabPages[1].Select();
                 tabControl.SelectedIndex = 1;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
                 return;
             }
             if (radioButtonAccess.Checked)
             {
                 tabControl.TabPages[2].Select();
                 tabControl.SelectedIndex = 2;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
                 return;
             }
 
@@ -323,7 +323,7 @@ namespace ObteDex
             {
                 tabControl.TabPages[3].Select();
                 tabControl.SelectedIndex = 3;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
                 // ODBC shows the DSN list. The fallthrough case below is the typed string, which
                 // shows the OLE DB provider list instead.
                 SetupDSNProviders(false);
@@ -332,7 +332,7 @@ namespace ObteDex
 
             tabControl.TabPages[3].Select();
             tabControl.SelectedIndex = 3;
-            dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
+            worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
             SetupDSNProviders(true);
             textBoxDSNConnString.Focus();
         }
@@ -391,7 +391,7 @@ namespace ObteDex
             if (tabControl.SelectedIndex == 1) //Excel
             {
                 radioButtonExcel.Checked = true;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
 
                 // A name shorter than 4 characters counts as no file selected.
                 if (txtExcelDBname.Text.Length < 4)
@@ -406,24 +406,24 @@ namespace ObteDex
                 {
                     // SelectedValue is the NameVal string. If reading it fails, the fallback takes
                     // column 1 of the row, which is the same NameVal column.
-                    dibcina.ProviderString = comboBoxProvidersExcel.GetItemText(comboBoxProvidersExcel.SelectedValue);
+                    worker.ProviderString = comboBoxProvidersExcel.GetItemText(comboBoxProvidersExcel.SelectedValue);
                 }
                 catch (Exception)
                 {
                     var dr = (DataRowView)comboBoxProvidersExcel.SelectedItem;
-                    dibcina.ProviderString = dr[1].ToString();
+                    worker.ProviderString = dr[1].ToString();
                 }
 
                 // Excel never logs on, and the Excel tab has no credential fields.
-                dibcina.RequireLogon = false;
-                dibcina.SelectedFilename = txtExcelDBname.Text.Trim();
+                worker.RequireLogon = false;
+                worker.SelectedFilename = txtExcelDBname.Text.Trim();
 
-                dibcina.ExcelFirstRowColumns = checkBoxFirstRowColumn.Checked;
-                dibcina.ExcelVerString = textBoxExcelVersion.Text;
+                worker.ExcelFirstRowColumns = checkBoxFirstRowColumn.Checked;
+                worker.ExcelVerString = textBoxExcelVersion.Text;
 
                 try
                 {
-                    dibcina.TestDatabaseConnection();
+                    worker.TestDatabaseConnection();
                     buttonOK.Enabled = true;
 
                 }
@@ -441,7 +441,7 @@ namespace ObteDex
             } else if(tabControl.SelectedIndex == 2) //Access
             {
                 radioButtonAccess.Checked = true;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
 
                 if (txtAccessDBname.Text.Length < 4)
                 {
@@ -451,28 +451,28 @@ namespace ObteDex
                     return;
                 }
 
-                dibcina.SelectedFilename = txtAccessDBname.Text.Trim();
+                worker.SelectedFilename = txtAccessDBname.Text.Trim();
                 try
                 {
-                    dibcina.ProviderString = comboBoxProvidersAccess.GetItemText(comboBoxProvidersAccess.SelectedValue);
+                    worker.ProviderString = comboBoxProvidersAccess.GetItemText(comboBoxProvidersAccess.SelectedValue);
                 } catch (Exception)
                 {
                     var dr = (DataRowView)comboBoxProvidersAccess.SelectedItem;
-                    dibcina.ProviderString = dr[1].ToString();
+                    worker.ProviderString = dr[1].ToString();
                 }
 
-                dibcina.Username = txtAccessUserID.Text;
-                dibcina.Password = txtAccessPassword.Text;
+                worker.Username = txtAccessUserID.Text;
+                worker.Password = txtAccessPassword.Text;
 
                 // Entering either a user name or a password alone is enough to require logon.
-                if (dibcina.Username.Length > 0 || dibcina.Password.Length > 0)
-                    dibcina.RequireLogon = true;
+                if (worker.Username.Length > 0 || worker.Password.Length > 0)
+                    worker.RequireLogon = true;
                 else
-                    dibcina.RequireLogon = false;
+                    worker.RequireLogon = false;
 
                 try
                 {
-                    dibcina.TestDatabaseConnection();
+                    worker.TestDatabaseConnection();
                     buttonOK.Enabled = true;
                 }
                 catch (Exception ex)
@@ -488,13 +488,13 @@ namespace ObteDex
             //************** otherwise ODBC ***************
             else if (tabControl.SelectedIndex == 3)
             {
-                dibcina.Username = textDSNUSer.Text;
-                dibcina.Password = textBoxDSNPassword.Text;
+                worker.Username = textDSNUSer.Text;
+                worker.Password = textBoxDSNPassword.Text;
 
-                if (dibcina.Username.Length > 0 || dibcina.Password.Length > 0)
-                    dibcina.RequireLogon = true;
+                if (worker.Username.Length > 0 || worker.Password.Length > 0)
+                    worker.RequireLogon = true;
                 else
-                    dibcina.RequireLogon = false;
+                    worker.RequireLogon = false;
 
                 string dbprefix = "";
                 // The list mode is read back from the button caption set in SetupDSNProviders.
@@ -504,26 +504,26 @@ namespace ObteDex
                 if(!buttonDataProviders.Text.Contains("Show Data"))
                 {
                     dbprefix = "Connect String ";
-                    dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
+                    worker.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
                     // The connect string is stored exactly as typed, including any
                     // #USERNAME#/#PASSWORD# markers. User name and password are stored separately
                     // above.
-                    dibcina.ConnString = this.textBoxDSNConnString.Text;
-                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
+                    worker.ConnString = this.textBoxDSNConnString.Text;
+                    worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
                     radioButtonManualConnString.Checked = true;
                 }
                 else
                 {
                     dbprefix = "OLEDB/ODBC ";
-                    dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
-                    dibcina.ConnString = this.textBoxDSNConnString.Text;
-                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
+                    worker.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
+                    worker.ConnString = this.textBoxDSNConnString.Text;
+                    worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
                     radioButtonODBC.Checked = true;
                 }
                 
                 try
                 {
-                    dibcina.TestDatabaseConnection();
+                    worker.TestDatabaseConnection();
                     buttonOK.Enabled = true;
                 }
                 catch (Exception ex)
@@ -679,7 +679,7 @@ namespace ObteDex
             {
                 this.DSNLabel.Text = "Data Providers:";
                 this.buttonDataProviders.Text = "Show ODBC DSN-s";
-                comboBoxDSNSelector.DataSource = dibcina.GetDataProviders;
+                comboBoxDSNSelector.DataSource = worker.GetDataProviders;
                 comboBoxDSNSelector.DisplayMember = "Description";
                 comboBoxDSNSelector.ValueMember = "Name";
                 // The radio button follows the list mode: providers mean a typed connection
@@ -691,7 +691,7 @@ namespace ObteDex
                 this.DSNLabel.Text = "ODBC DSN:";
                 this.buttonDataProviders.Text = "Show Data Providers";
 
-                DataTable dt = dibcina.GetDSNList();
+                DataTable dt = worker.GetDSNList();
                 comboBoxDSNSelector.DataSource = dt;
                 comboBoxDSNSelector.DisplayMember = "DSNNameDecription";
                 comboBoxDSNSelector.ValueMember = "DSNName";

@@ -13,7 +13,7 @@ namespace ObteDex
     /// </summary>
     public class DatabaseTableSelector : System.Windows.Forms.Form
     {
-        public DatabaseWorker dibcina;
+        public DatabaseWorker worker;
 
         private System.ComponentModel.IContainer components;
         internal GroupBox groupBox1;
@@ -29,7 +29,7 @@ namespace ObteDex
 
         public DatabaseTableSelector(DatabaseWorker pWorker)
         {
-            dibcina = pWorker;
+            worker = pWorker;
             InitializeComponent();
         }
 
@@ -39,21 +39,21 @@ namespace ObteDex
         /// </summary>
         private void DatabaseTableSelector_Load(object sender, EventArgs e)
         {
-            if (dibcina.RequireLogon && string.IsNullOrEmpty(dibcina.Username) && string.IsNullOrEmpty(dibcina.Password))
+            if (worker.RequireLogon && string.IsNullOrEmpty(worker.Username) && string.IsNullOrEmpty(worker.Password))
             {
-                if (dibcina.showDatabaseLogonDlg() != DialogResult.OK)
+                if (worker.showDatabaseLogonDlg() != DialogResult.OK)
                 {
                     this.DialogResult = DialogResult.Cancel;
                     return;
                 }
             }
-            if (dibcina.SelectedObjectType == Enums.SelectedDatabaseObjectType.View)
+            if (worker.SelectedObjectType == Enums.SelectedDatabaseObjectType.View)
                 radioButtonViews.Checked = true;
             else
                 radioButtonTables.Checked = true;
             FillObjectList();
-            comboBoxObjects.Text = dibcina.SelectedTable;
-            comboBoxOrderBy.Text = dibcina.OrderByColumn;
+            comboBoxObjects.Text = worker.SelectedTable;
+            comboBoxOrderBy.Text = worker.OrderByColumn;
         }
 
         private void FillObjectList()
@@ -63,7 +63,7 @@ namespace ObteDex
             lblInfo.Text = "";
             try
             {
-                DataTable list = radioButtonViews.Checked ? dibcina.GetViewList : dibcina.GetTableList;
+                DataTable list = radioButtonViews.Checked ? worker.GetViewList : worker.GetTableList;
                 foreach (DataRow r in list.Rows)
                     comboBoxObjects.Items.Add(r[2].ToString());
             }
@@ -91,7 +91,7 @@ namespace ObteDex
             {
                 try
                 {
-                    foreach (DataRow r in dibcina.GetColumnList(comboBoxObjects.Text.Trim()).Rows)
+                    foreach (DataRow r in worker.GetColumnList(comboBoxObjects.Text.Trim()).Rows)
                         comboBoxOrderBy.Items.Add(r[0].ToString());
                 }
                 catch (Exception ex)
@@ -117,7 +117,7 @@ namespace ObteDex
             DataTable columns = null;
             try
             {
-                columns = dibcina.GetColumnList(table);
+                columns = worker.GetColumnList(table);
             }
             catch (Exception ex)
             {
@@ -127,12 +127,12 @@ namespace ObteDex
             if (columns == null || columns.Rows.Count == 0)
                 return;
 
-            dibcina.SelectedTable = table;
-            dibcina.SelectedObjectType = radioButtonViews.Checked ? Enums.SelectedDatabaseObjectType.View
+            worker.SelectedTable = table;
+            worker.SelectedObjectType = radioButtonViews.Checked ? Enums.SelectedDatabaseObjectType.View
                                                                   : Enums.SelectedDatabaseObjectType.Table;
-            dibcina.OrderByColumn = comboBoxOrderBy.Text.Trim();
-            dibcina.PrepareDatabaseColumnList();
-            dibcina.DatabaseSetupCompleted = true;
+            worker.OrderByColumn = comboBoxOrderBy.Text.Trim();
+            worker.PrepareDatabaseColumnList();
+            worker.DatabaseSetupCompleted = true;
             this.DialogResult = DialogResult.OK;
         }
 
