@@ -124,8 +124,7 @@ namespace ObteDex
 
 
                 //Read list of DSN
-                DataTable tableDSN = worker.GetDSNList();
-                comboBoxDSNSelector.DataSource = tableDSN;
+                comboBoxDSNSelector.DataSource = worker.GetDSNList();
                 comboBoxDSNSelector.DisplayMember = "DSNNameDecription";
                 comboBoxDSNSelector.ValueMember = "DSNName";
 
@@ -691,8 +690,7 @@ namespace ObteDex
                 this.DSNLabel.Text = "ODBC DSN:";
                 this.buttonDataProviders.Text = "Show Data Providers";
 
-                DataTable dt = worker.GetDSNList();
-                comboBoxDSNSelector.DataSource = dt;
+                comboBoxDSNSelector.DataSource = worker.GetDSNList();
                 comboBoxDSNSelector.DisplayMember = "DSNNameDecription";
                 comboBoxDSNSelector.ValueMember = "DSNName";
                 // DSN list mode checks the ODBC radio button.
