@@ -30,9 +30,9 @@ namespace ObteDex
         private TabControl tabControl;
         private TabPage tabPageWelcome;
         private TabPage tabPageExcel;
-        internal Button btnAccessCancel;
+        internal Button btnCancel;
         internal Button btnTestConnection;
-        internal GroupBox gbxAccess4;
+        internal GroupBox gbxButtons;
         private TabPage tabPageAccess;
         private TabPage tabPageOthers;
         private DirectorySearcher directorySearcher1;
@@ -63,7 +63,7 @@ namespace ObteDex
         internal Button buttonOK;
         internal GroupBox groupBox5;
         internal TextBox textBoxDSNPassword;
-        internal TextBox textDSNUSer;
+        internal TextBox textDSNUser;
         internal Label label2;
         internal Label label5;
         internal GroupBox groupBox6;
@@ -487,7 +487,7 @@ namespace ObteDex
             //************** otherwise ODBC ***************
             else if (tabControl.SelectedIndex == 3)
             {
-                worker.Username = textDSNUSer.Text;
+                worker.Username = textDSNUser.Text;
                 worker.Password = textBoxDSNPassword.Text;
 
                 if (worker.Username.Length > 0 || worker.Password.Length > 0)
@@ -544,7 +544,7 @@ namespace ObteDex
 
         }
 
-        private void gbxAccess4_Enter(object sender, EventArgs e)
+        private void gbxButtons_Enter(object sender, EventArgs e)
         {
 
         }
@@ -761,7 +761,7 @@ namespace ObteDex
             this.tabPageOthers = new System.Windows.Forms.TabPage();
             this.groupBox5 = new System.Windows.Forms.GroupBox();
             this.textBoxDSNPassword = new System.Windows.Forms.TextBox();
-            this.textDSNUSer = new System.Windows.Forms.TextBox();
+            this.textDSNUser = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
@@ -770,9 +770,9 @@ namespace ObteDex
             this.label7 = new System.Windows.Forms.Label();
             this.comboBoxDSNSelector = new System.Windows.Forms.ComboBox();
             this.DSNLabel = new System.Windows.Forms.Label();
-            this.btnAccessCancel = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.btnTestConnection = new System.Windows.Forms.Button();
-            this.gbxAccess4 = new System.Windows.Forms.GroupBox();
+            this.gbxButtons = new System.Windows.Forms.GroupBox();
             this.buttonHelp = new System.Windows.Forms.Button();
             this.buttonOK = new System.Windows.Forms.Button();
             this.directorySearcher1 = new System.DirectoryServices.DirectorySearcher();
@@ -790,7 +790,7 @@ namespace ObteDex
             this.tabPageOthers.SuspendLayout();
             this.groupBox5.SuspendLayout();
             this.groupBox6.SuspendLayout();
-            this.gbxAccess4.SuspendLayout();
+            this.gbxButtons.SuspendLayout();
             this.SuspendLayout();
             // 
             // tabControl
@@ -1151,7 +1151,7 @@ namespace ObteDex
             // groupBox5
             // 
             this.groupBox5.Controls.Add(this.textBoxDSNPassword);
-            this.groupBox5.Controls.Add(this.textDSNUSer);
+            this.groupBox5.Controls.Add(this.textDSNUser);
             this.groupBox5.Controls.Add(this.label2);
             this.groupBox5.Controls.Add(this.label5);
             this.groupBox5.Location = new System.Drawing.Point(18, 212);
@@ -1169,12 +1169,12 @@ namespace ObteDex
             this.textBoxDSNPassword.Size = new System.Drawing.Size(200, 20);
             this.textBoxDSNPassword.TabIndex = 3;
             // 
-            // textDSNUSer
+            // textDSNUser
             // 
-            this.textDSNUSer.Location = new System.Drawing.Point(88, 24);
-            this.textDSNUSer.Name = "textDSNUSer";
-            this.textDSNUSer.Size = new System.Drawing.Size(200, 20);
-            this.textDSNUSer.TabIndex = 2;
+            this.textDSNUser.Location = new System.Drawing.Point(88, 24);
+            this.textDSNUser.Name = "textDSNUser";
+            this.textDSNUser.Size = new System.Drawing.Size(200, 20);
+            this.textDSNUser.TabIndex = 2;
             // 
             // label2
             // 
@@ -1252,14 +1252,14 @@ namespace ObteDex
             this.DSNLabel.TabIndex = 4;
             this.DSNLabel.Text = "DSN: ";
             // 
-            // btnAccessCancel
+            // btnCancel
             // 
-            this.btnAccessCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnAccessCancel.Location = new System.Drawing.Point(105, 19);
-            this.btnAccessCancel.Name = "btnAccessCancel";
-            this.btnAccessCancel.Size = new System.Drawing.Size(80, 23);
-            this.btnAccessCancel.TabIndex = 2;
-            this.btnAccessCancel.Text = "Cancel";
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(105, 19);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(80, 23);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Text = "Cancel";
             // 
             // btnTestConnection
             // 
@@ -1271,19 +1271,19 @@ namespace ObteDex
             this.btnTestConnection.Text = "Test";
             this.btnTestConnection.Click += new System.EventHandler(this.btnTestConnection_Click);
             // 
-            // gbxAccess4
+            // gbxButtons
             // 
-            this.gbxAccess4.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.gbxAccess4.Controls.Add(this.buttonHelp);
-            this.gbxAccess4.Controls.Add(this.buttonOK);
-            this.gbxAccess4.Controls.Add(this.btnAccessCancel);
-            this.gbxAccess4.Controls.Add(this.btnTestConnection);
-            this.gbxAccess4.Location = new System.Drawing.Point(12, 368);
-            this.gbxAccess4.Name = "gbxAccess4";
-            this.gbxAccess4.Size = new System.Drawing.Size(532, 48);
-            this.gbxAccess4.TabIndex = 21;
-            this.gbxAccess4.TabStop = false;
-            this.gbxAccess4.Enter += new System.EventHandler(this.gbxAccess4_Enter);
+            this.gbxButtons.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.gbxButtons.Controls.Add(this.buttonHelp);
+            this.gbxButtons.Controls.Add(this.buttonOK);
+            this.gbxButtons.Controls.Add(this.btnCancel);
+            this.gbxButtons.Controls.Add(this.btnTestConnection);
+            this.gbxButtons.Location = new System.Drawing.Point(12, 368);
+            this.gbxButtons.Name = "gbxButtons";
+            this.gbxButtons.Size = new System.Drawing.Size(532, 48);
+            this.gbxButtons.TabIndex = 21;
+            this.gbxButtons.TabStop = false;
+            this.gbxButtons.Enter += new System.EventHandler(this.gbxButtons_Enter);
             // 
             // buttonHelp
             // 
@@ -1316,7 +1316,7 @@ namespace ObteDex
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(560, 422);
-            this.Controls.Add(this.gbxAccess4);
+            this.Controls.Add(this.gbxButtons);
             this.Controls.Add(this.tabControl);
             this.Name = "DatabaseSelector";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -1344,7 +1344,7 @@ namespace ObteDex
             this.groupBox5.PerformLayout();
             this.groupBox6.ResumeLayout(false);
             this.groupBox6.PerformLayout();
-            this.gbxAccess4.ResumeLayout(false);
+            this.gbxButtons.ResumeLayout(false);
             this.ResumeLayout(false);
         }
         #endregion
