@@ -89,10 +89,10 @@ namespace ObteDex{
         #endregion
 
         #region ConnStringLocal
-        string mConnStringLocalLocal = "";
+        string mConnStringLocal = "";
         public string ConnStringLocal{
-            get { return mConnStringLocalLocal; }
-            set { mConnStringLocalLocal = value; }
+            get { return mConnStringLocal; }
+            set { mConnStringLocal = value; }
         }
         #endregion
         #region OrderByColumn
@@ -370,22 +370,22 @@ namespace ObteDex{
         #region showDatabaseTableSelector
         public DialogResult showDatabaseTableSelector(){
             if (disposed){ return DialogResult.Cancel; }
-            DatabaseTableSelector frm1 = new DatabaseTableSelector(this);
-            return frm1.ShowDialog();
+            DatabaseTableSelector dialog = new DatabaseTableSelector(this);
+            return dialog.ShowDialog();
         }
         #endregion
         #region showDatabaseSelector
         public DialogResult showDatabaseSelector(){
             if (disposed){ return DialogResult.Cancel;}
-            DatabaseSelector frm1 = new DatabaseSelector(this);
-            return frm1.ShowDialog();
+            DatabaseSelector dialog = new DatabaseSelector(this);
+            return dialog.ShowDialog();
         }
         #endregion
         #region showDatabaseLogonDlg
         public DialogResult showDatabaseLogonDlg(){
             if (disposed){ return DialogResult.Cancel; }
-            DatabaseLogon frm1 = new DatabaseLogon(this);
-            return frm1.ShowDialog();
+            DatabaseLogon dialog = new DatabaseLogon(this);
+            return dialog.ShowDialog();
         }
         #endregion
         #region Ordinary parameterless methods
@@ -396,20 +396,20 @@ namespace ObteDex{
             {
                 if (disposed){ return null; }
                 try{
-                    OleDbDataReader aR1 = System.Data.OleDb.OleDbEnumerator.GetRootEnumerator();
+                    OleDbDataReader aReader = System.Data.OleDb.OleDbEnumerator.GetRootEnumerator();
                     System.Data.DataTable aRetval = new System.Data.DataTable();
                     aRetval.Columns.Add("Name");
                     aRetval.Columns.Add("Description");
-                    while (aR1.Read()){
+                    while (aReader.Read()){
                         // Column 0 of the OLE DB root enumerator is the source name, and column 2
                         // is its description.
                         object[] aRow ={
-                                          aR1[0],
-                                          aR1[0] + " | " + aR1[2]
+                                          aReader[0],
+                                          aReader[0] + " | " + aReader[2]
                                       };
                         aRetval.Rows.Add(aRow);
                     }
-                    aR1.Close();
+                    aReader.Close();
                     aRetval.AcceptChanges();
                     return aRetval;
                 }
@@ -428,7 +428,7 @@ namespace ObteDex{
                     aRetval.Columns.Add("Owner");
                     aRetval.Columns.Add("TableName");
                     aRetval.Columns.Add("OwnerTable");
-                    System.Data.DataTable aTemp1;
+                    System.Data.DataTable aSchemaTable;
                     using (DbConnection aConn = factory.CreateConnection()){
                         aConn.ConnectionString = this.ConnStringLocal;
                         // The fourth restriction limits the result to the table type. Providers
@@ -440,10 +440,10 @@ namespace ObteDex{
                                              "Table"};
                         aConn.Open();
                         try{
-                            aTemp1 = aConn.GetSchema("Tables", aRestriction);
+                            aSchemaTable = aConn.GetSchema("Tables", aRestriction);
                         }
                         catch (Exception){
-                            aTemp1 = aConn.GetSchema("Tables");
+                            aSchemaTable = aConn.GetSchema("Tables");
                         }
                         // This marker means no catalog column was found.
                         string aCatalogName = "--CATALOG--";
@@ -453,29 +453,29 @@ namespace ObteDex{
                         // matched by substring. The else-if order matters: a name containing both
                         // TABLE and SCHEM is taken as the schema before the NAME test runs. The
                         // defaults above apply when nothing matches.
-                        foreach (System.Data.DataColumn aColl in aTemp1.Columns){
-                            if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("SCHEM")){
-                                aSchemaName = aColl.ColumnName;
+                        foreach (System.Data.DataColumn aColumn in aSchemaTable.Columns){
+                            if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("SCHEM")){
+                                aSchemaName = aColumn.ColumnName;
                             }
-                            else if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("NAME")){
-                                aTableName = aColl.ColumnName;
+                            else if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("NAME")){
+                                aTableName = aColumn.ColumnName;
                             }
-                            else if (aColl.ColumnName.ToUpper().Contains("CATALOG")){
-                                aCatalogName = aColl.ColumnName;
+                            else if (aColumn.ColumnName.ToUpper().Contains("CATALOG")){
+                                aCatalogName = aColumn.ColumnName;
                             }
                         }
                         string aTempCatalog = "";
-                        for (int i = 0; i < aTemp1.Rows.Count; i++){
+                        for (int i = 0; i < aSchemaTable.Rows.Count; i++){
                             object[] aRow ={
-                                               aTemp1.Rows[i][aSchemaName],
-                                               aTemp1.Rows[i][aTableName],
+                                               aSchemaTable.Rows[i][aSchemaName],
+                                               aSchemaTable.Rows[i][aTableName],
                                                null
                                            };
                             aTempCatalog = "";
                             // DBNull is not null, but its text is empty, so no catalog prefix or
                             // dot is added.
-                            if (!aCatalogName.Contains("--CATALOG--") && aTemp1.Rows[i][aCatalogName] != null){
-                                aTempCatalog = aTemp1.Rows[i][aCatalogName].ToString().Trim();
+                            if (!aCatalogName.Contains("--CATALOG--") && aSchemaTable.Rows[i][aCatalogName] != null){
+                                aTempCatalog = aSchemaTable.Rows[i][aCatalogName].ToString().Trim();
                                 if (aTempCatalog.Length > 0){
                                     aTempCatalog += ".";
                                 }
@@ -484,10 +484,10 @@ namespace ObteDex{
                             // dbo and table Orders give Sales.dbo.Orders; with no schema the
                             // result is Sales.Orders.
                             if (aRow[0].ToString().Length > 1){
-                                aRow[2] = aTempCatalog + aTemp1.Rows[i][aSchemaName] + "." + aTemp1.Rows[i][aTableName];
+                                aRow[2] = aTempCatalog + aSchemaTable.Rows[i][aSchemaName] + "." + aSchemaTable.Rows[i][aTableName];
                             }
                             else{
-                                aRow[2] = aTempCatalog + aTemp1.Rows[i][aTableName];
+                                aRow[2] = aTempCatalog + aSchemaTable.Rows[i][aTableName];
                             }
                             aRetval.Rows.Add(aRow);
 
@@ -510,7 +510,7 @@ namespace ObteDex{
                 aRetval.Columns.Add("Owner");
                 aRetval.Columns.Add("ViewName");
                 aRetval.Columns.Add("OwnerView");
-                System.Data.DataTable aTemp1;
+                System.Data.DataTable aSchemaTable;
                 // ODBC lists views through GetSchema. OLE DB uses the Tables schema rowset
                 // restricted to type VIEW; its restrictions are catalog, schema, name and type.
                 if (factory is System.Data.Odbc.OdbcFactory){
@@ -522,32 +522,32 @@ namespace ObteDex{
                                              "View"};
                         aConn.Open();
                         try{
-                            aTemp1 = aConn.GetSchema("Views", aRestriction);
+                            aSchemaTable = aConn.GetSchema("Views", aRestriction);
                         }
                         catch (Exception){
-                            aTemp1 = aConn.GetSchema(System.Data.Odbc.OdbcMetaDataCollectionNames.Views);
+                            aSchemaTable = aConn.GetSchema(System.Data.Odbc.OdbcMetaDataCollectionNames.Views);
                         }
                         string aSchemaName = "TABLE_SCHEMA";
                         string aTableName = "TABLE_NAME";
-                        foreach (System.Data.DataColumn aColl in aTemp1.Columns){
-                            if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("SCHEM")){
-                                aSchemaName = aColl.ColumnName;
+                        foreach (System.Data.DataColumn aColumn in aSchemaTable.Columns){
+                            if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("SCHEM")){
+                                aSchemaName = aColumn.ColumnName;
                             }
-                            if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("NAME")){
-                                aTableName = aColl.ColumnName;
+                            if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("NAME")){
+                                aTableName = aColumn.ColumnName;
                             }
                         }
-                        for (int i = 0; i < aTemp1.Rows.Count; i++){
+                        for (int i = 0; i < aSchemaTable.Rows.Count; i++){
                             object[] aRow ={
-                                               aTemp1.Rows[i][aSchemaName],
-                                               aTemp1.Rows[i][aTableName],
+                                               aSchemaTable.Rows[i][aSchemaName],
+                                               aSchemaTable.Rows[i][aTableName],
                                                null
                                            };
                             if (aRow[0].ToString().Length > 1){
-                                aRow[2] = aTemp1.Rows[i][aSchemaName] + "." + aTemp1.Rows[i][aTableName];
+                                aRow[2] = aSchemaTable.Rows[i][aSchemaName] + "." + aSchemaTable.Rows[i][aTableName];
                             }
                             else{
-                                aRow[2] = aTemp1.Rows[i][aTableName];
+                                aRow[2] = aSchemaTable.Rows[i][aTableName];
                             }
                             aRetval.Rows.Add(aRow);
 
@@ -558,23 +558,23 @@ namespace ObteDex{
                 else{
                     using (OleDbConnection aConn = new OleDbConnection(ConnStringLocal)){
                         aConn.Open();
-                        aTemp1 = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[]{ null, 
+                        aSchemaTable = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[]{ null, 
                                                                                                             null, 
                                                                                                             null, 
                                                                                                             "VIEW"
                                                                                                           }
                         );
-                        for (int i = 0; i < aTemp1.Rows.Count; i++){
+                        for (int i = 0; i < aSchemaTable.Rows.Count; i++){
                             object[] aRow ={
-                                               aTemp1.Rows[i]["TABLE_SCHEMA"],
-                                               aTemp1.Rows[i]["TABLE_NAME"],
+                                               aSchemaTable.Rows[i]["TABLE_SCHEMA"],
+                                               aSchemaTable.Rows[i]["TABLE_NAME"],
                                                null
                                            };
                             if (aRow[0].ToString().Length > 1){
-                                aRow[2] = aTemp1.Rows[i]["TABLE_SCHEMA"] + "." + aTemp1.Rows[i]["TABLE_NAME"];
+                                aRow[2] = aSchemaTable.Rows[i]["TABLE_SCHEMA"] + "." + aSchemaTable.Rows[i]["TABLE_NAME"];
                             }
                             else{
-                                aRow[2] = aTemp1.Rows[i]["TABLE_NAME"];
+                                aRow[2] = aSchemaTable.Rows[i]["TABLE_NAME"];
                             }
                             aRetval.Rows.Add(aRow);
 
@@ -658,13 +658,13 @@ namespace ObteDex{
                         // The restrictions are catalog, schema and table name. A name that matches
                         // nothing, such as one with a schema prefix, yields no rows and falls back
                         // to reading the layout of a SELECT.
-                        System.Data.DataTable aTemp1 = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Columns, new object[]{ null, 
+                        System.Data.DataTable aSchemaTable = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Columns, new object[]{ null, 
                                                                                                                                     null, 
                                                                                                                                     tblName
                                                                                                                                   }
                         );
-                        if (aTemp1.Rows.Count > 0){
-                            foreach (System.Data.DataRow r1 in aTemp1.Rows){
+                        if (aSchemaTable.Rows.Count > 0){
+                            foreach (System.Data.DataRow r1 in aSchemaTable.Rows){
                                 object[] aRow ={ r1["COLUMN_NAME"], 
                                                  r1["COLUMN_NAME"]
                                              };
@@ -720,9 +720,9 @@ namespace ObteDex{
                         if (aKey != null){
                             using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
-                                foreach (string aA in aKey.GetValueNames()){
-                                    object[] aRow ={ aA, 
-                                                 aA + " (System DSN)"
+                                foreach (string aDsnName in aKey.GetValueNames()){
+                                    object[] aRow ={ aDsnName, 
+                                                 aDsnName + " (System DSN)"
                                              };
                                     aRetval.Rows.Add(aRow);
                                 }
@@ -744,9 +744,9 @@ namespace ObteDex{
                         if (aKey != null){
                             using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
-                                foreach (string aA in aKey.GetValueNames()){
-                                    object[] aRow ={ aA, 
-                                                 aA + " (User DSN)"
+                                foreach (string aDsnName in aKey.GetValueNames()){
+                                    object[] aRow ={ aDsnName, 
+                                                 aDsnName + " (User DSN)"
                                              };
                                     aRetval.Rows.Add(aRow);
                                 }
@@ -1059,9 +1059,9 @@ namespace ObteDex{
                     anotherSelectFormat = anotherSelectFormat + " order by " + OrderByColumn.Trim();
                 }
 
-                string mysql = string.Format(selectFormat, SelectedTable);
+                string sql = string.Format(selectFormat, SelectedTable);
                 if (factory is System.Data.Odbc.OdbcFactory){
-                    using (System.Data.Odbc.OdbcCommand aCmd = new System.Data.Odbc.OdbcCommand(mysql, (System.Data.Odbc.OdbcConnection)mConnection)){
+                    using (System.Data.Odbc.OdbcCommand aCmd = new System.Data.Odbc.OdbcCommand(sql, (System.Data.Odbc.OdbcConnection)mConnection)){
                         try{
                             System.Data.Odbc.OdbcDataAdapter aAdapter = new System.Data.Odbc.OdbcDataAdapter();
                             aAdapter.SelectCommand = aCmd;
@@ -1076,7 +1076,7 @@ namespace ObteDex{
                             catch (Exception){
                                 // The first SELECT failed. Retry with the table name quoted by the
                                 // command builder and with the ORDER BY form that has no brackets.
-                                // mysql collects both statements so the message below shows
+                                // sql collects both statements so the message below shows
                                 // everything that was tried.
                                 aCmd.Cancel();
                                 // The retry is a SELECT statement, and ODBC takes no TableDirect.
@@ -1084,18 +1084,18 @@ namespace ObteDex{
                                 aCmd.ResetCommandTimeout();
                                 System.Data.Odbc.OdbcCommandBuilder aBuilder = new System.Data.Odbc.OdbcCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));
-                                mysql = mysql + "\r\n" + aCmd.CommandText;
+                                sql = sql + "\r\n" + aCmd.CommandText;
                                 aAdapter.Fill(mDataSet, mCurrentIndex, mPageSize, SelectedTable);
 
                             }
                         }
                         catch (Exception exx){
-                            MessageBox.Show(exx.Message + "\r\n" + mysql, "OdbcFactory");
+                            MessageBox.Show(exx.Message + "\r\n" + sql, "OdbcFactory");
                         }
                     }
                 }
                 else{
-                    using (OleDbCommand aCmd = new OleDbCommand(mysql, (OleDbConnection)mConnection)){
+                    using (OleDbCommand aCmd = new OleDbCommand(sql, (OleDbConnection)mConnection)){
                         try{
                             System.Data.OleDb.OleDbDataAdapter aAdapter = new System.Data.OleDb.OleDbDataAdapter();
                             aAdapter.SelectCommand = aCmd;
@@ -1112,13 +1112,13 @@ namespace ObteDex{
                                 aCmd.ResetCommandTimeout();
                                 System.Data.OleDb.OleDbCommandBuilder aBuilder = new System.Data.OleDb.OleDbCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));
-                                mysql = mysql + "\r\n" + aCmd.CommandText;
+                                sql = sql + "\r\n" + aCmd.CommandText;
                                 aAdapter.Fill(mDataSet, mCurrentIndex, mPageSize, SelectedTable);
 
                             }
                         }
                         catch (Exception exx){
-                            MessageBox.Show(exx.Message + "\r\n" + mysql, "OleDbDataAdapter");
+                            MessageBox.Show(exx.Message + "\r\n" + sql, "OleDbDataAdapter");
                         }
                     }
                 }
