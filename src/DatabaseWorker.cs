@@ -795,15 +795,15 @@ namespace ObteDex{
             // This is the one-based page number of the page being built, derived from the records
             // already delivered. mCurrentIndex 48 with 24 per page gives page 3. mPageSize is
             // never zero here, because the constructors and the setter keep it positive.
-            int vynechanychStranek = (mCurrentIndex / mPageSize) + 1;
+            int pageNumber = (mCurrentIndex / mPageSize) + 1;
             if (pProxyElement.Kontrola.SequenceIncreasingDirection){
                 // diff + 1 is the number of values from Start to Stop inclusive; Start 1 and Stop
                 // 10 give 10. The start is moved one step back because the loop below steps before
                 // it stores. Decreasing sequences use step -1 and move one step up instead.
-                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), 1, vynechanychStranek) - 1;
+                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), 1, pageNumber) - 1;
             }
             else{
-                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), -1, vynechanychStranek) + 1;
+                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), -1, pageNumber) + 1;
             }
             // Without a database link, a positive EndLimiter shortens a partial last page. With a
             // link, the array always holds mPageSize values.
@@ -841,7 +841,7 @@ namespace ObteDex{
         /// </summary>
         /// <returns></returns>
         public System.Data.DataTable GetDataPage4Sequence(){
-            int lDatabaseColumnsCount = 0;
+            int lPageRowCount = 0;
             try{
                 System.Data.DataTable retVal = null;
                 // There are three cases. On first use a new table is made. For a generated page,
@@ -862,12 +862,12 @@ namespace ObteDex{
                     retVal = mDataSet.Tables[0];
                 }
                 // pripravit sloupce 
-                var m_cont = ForLabDesigner.frm.LabelDesignerArea.labDes.GetDesignElementsZSorted;
+                var designElements = ForLabDesigner.frm.LabelDesignerArea.labDes.GetDesignElementsZSorted;
                 // Sequence columns come after any database columns. lColIndex marks the first
                 // sequence column, so the cell loop below writes only sequence values.
                 int lColIndex = retVal.Columns.Count;
                 int lSeqCount = 0;
-                foreach (ControlProxyBase proxyElement in m_cont){
+                foreach (ControlProxyBase proxyElement in designElements){
                     if (proxyElement.Kontrola.DatabaseColumnName.Contains(">Number Sequence<")){
                         retVal.Columns.Add(proxyElement.Kontrola.Name);
                         lSeqCount++;
@@ -877,10 +877,10 @@ namespace ObteDex{
                     // This is the last, partial page of a generated run. SequenceHighValue is the
                     // number of labels, as for the page count of the preview. Example with
                     // SequenceHighValue 100, page size 24 and mCurrentIndex 96: 120 > 100, so
-                    // endLimiter = 20 and lDatabaseColumnsCount = 4, and only 4 rows are produced.
+                    // endLimiter = 20 and lPageRowCount = 4, and only 4 rows are produced.
                     if (mCurrentIndex + mPageSize > ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue){
                         int endLimiter = Convert.ToInt32(mCurrentIndex + mPageSize - ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue);
-                        lDatabaseColumnsCount = Convert.ToInt32(ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue - mCurrentIndex);
+                        lPageRowCount = Convert.ToInt32(ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue - mCurrentIndex);
                         // endLimiter reaches mPageSize only when mCurrentIndex has reached
                         // SequenceHighValue. With the numbers above, mCurrentIndex 100 gives 24.
                         // Every value has then been produced, and null ends the run.
@@ -892,24 +892,24 @@ namespace ObteDex{
                 else{
                     // With a database link, the row count is the number of records fetched, which
                     // Fill keeps at or below mPageSize.
-                    lDatabaseColumnsCount = retVal.Rows.Count;
+                    lPageRowCount = retVal.Rows.Count;
                 }
                 float[][] seqValues = new float[lSeqCount][];
                 int lRowCount = 0;
                 int lSeqIndex = 0;
-                foreach (ControlProxyBase proxyElement in m_cont){
+                foreach (ControlProxyBase proxyElement in designElements){
                     if (proxyElement.Kontrola.DatabaseColumnName.Contains(">Number Sequence<")){
-                        seqValues[lSeqIndex] = GetSequenceArray(proxyElement, lDatabaseColumnsCount);
+                        seqValues[lSeqIndex] = GetSequenceArray(proxyElement, lPageRowCount);
                         // Without a link, zero means a full generated page. The row count is then
                         // the length of the longest sequence array, which is mPageSize. With a
                         // link it is the number of records fetched, also when that is zero.
-                        if (lDatabaseColumnsCount == 0 && !HasDatabaseLink){
+                        if (lPageRowCount == 0 && !HasDatabaseLink){
                             if (seqValues[lSeqIndex].Length > lRowCount){
                                 lRowCount = seqValues[lSeqIndex].Length;
                             }
                         }
                         else{
-                            lRowCount = lDatabaseColumnsCount;
+                            lRowCount = lPageRowCount;
                         }
                         lSeqIndex++;
                     }
@@ -952,8 +952,8 @@ namespace ObteDex{
                 // Advance by the rows actually delivered. A partial last page or a database page
                 // moves by its row count; a full generated page, or an empty database page past
                 // the last record, moves by mPageSize.
-                if (lDatabaseColumnsCount > 0){
-                    mCurrentIndex += lDatabaseColumnsCount;
+                if (lPageRowCount > 0){
+                    mCurrentIndex += lPageRowCount;
                 }
                 else{
                     mCurrentIndex += mPageSize;
