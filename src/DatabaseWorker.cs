@@ -777,8 +777,7 @@ namespace ObteDex{
             int upto = (pPageNumber - 1) * pLabelsPerPage; // pocet vynechanych ELEMENTU
             int vynechane = upto % pSeqElementsNum;
             vynechane++;
-            int start = pSeqStartNum + (vynechane-1) * pSeqStep;
-            return start;
+            return pSeqStartNum + (vynechane-1) * pSeqStep;
         }
 
         #region GetSequenceArray
@@ -1249,7 +1248,7 @@ namespace ObteDex{
         }
         #region ToString
         public override string ToString(){
-            string res = "DatabaseLink: " +
+            return "DatabaseLink: " +
                         "\r\nSelectedFilename = " + this.SelectedFilename +
                         "\r\nProviderString = " + this.ProviderString +
                         "\r\nConnString = " + this.ConnString +
@@ -1262,7 +1261,6 @@ namespace ObteDex{
                         "\r\nSelectedDatabaseType = " + this.SelectedDatabaseType.ToString() +
                         "\r\nDatabaseColumns = " + this.DatabaseColumns.Count.ToString() +
                         "\r\n";
-            return res;
         }
         #endregion
         #endregion
