@@ -102,7 +102,7 @@ namespace ObteDex
                   
                 // With no data source and no barcode or text selection, an empty collection is
                 // returned so the drop-down shows nothing.
-                return  new TypeConverter.StandardValuesCollection((String[])null);
+                return  new TypeConverter.StandardValuesCollection(null);
             }
             return new TypeConverter.StandardValuesCollection(output);
 
