@@ -20,7 +20,7 @@ namespace ObteDex
         /// Choices are written into this object on Next and on Test, not on OK, so they stay set
         /// even if the dialog is cancelled.
         /// </summary>
-        public DatabaseWorker dibcina;
+        public DatabaseWorker worker;
 
         //Flags for recognizing is loaded or not
         public bool loadCompleted;
@@ -30,9 +30,9 @@ namespace ObteDex
         private TabControl tabControl;
         private TabPage tabPageWelcome;
         private TabPage tabPageExcel;
-        internal Button btnAccessCancel;
+        internal Button btnCancel;
         internal Button btnTestConnection;
-        internal GroupBox gbxAccess4;
+        internal GroupBox gbxButtons;
         private TabPage tabPageAccess;
         private TabPage tabPageOthers;
         private DirectorySearcher directorySearcher1;
@@ -63,7 +63,7 @@ namespace ObteDex
         internal Button buttonOK;
         internal GroupBox groupBox5;
         internal TextBox textBoxDSNPassword;
-        internal TextBox textDSNUSer;
+        internal TextBox textDSNUser;
         internal Label label2;
         internal Label label5;
         internal GroupBox groupBox6;
@@ -82,10 +82,10 @@ namespace ObteDex
         //**************************************************
         //***************       LOAD      ******************
         #region Load & Init
-        public DatabaseSelector(DatabaseWorker pdibcina)
+        public DatabaseSelector(DatabaseWorker pWorker)
 		{
             loadCompleted = false;
-            dibcina = pdibcina;
+            worker = pWorker;
             InitializeComponent();
 		}
 
@@ -104,7 +104,7 @@ namespace ObteDex
                 DataTable table = new DataTable();
                 table.Columns.Add("Name");
                 table.Columns.Add("NameVal");
-                foreach (DataRow dr in dibcina.GetDataProviders.Rows)
+                foreach (DataRow dr in worker.GetDataProviders.Rows)
                 {
                     // Only Jet and ACE providers are offered for Excel and Access. The match
                     // ignores case, on the provider name in column 0.
@@ -124,8 +124,7 @@ namespace ObteDex
 
 
                 //Read list of DSN
-                DataTable tableDSN = dibcina.GetDSNList();
-                comboBoxDSNSelector.DataSource = tableDSN;
+                comboBoxDSNSelector.DataSource = worker.GetDSNList();
                 comboBoxDSNSelector.DisplayMember = "DSNNameDecription";
                 comboBoxDSNSelector.ValueMember = "DSNName";
 
@@ -170,7 +169,7 @@ namespace ObteDex
 
                 // With nothing chosen yet, the dialog opens on the welcome tab with Excel
                 // preselected.
-                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.NoDatabaseSelected)
+                if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.NoDatabaseSelected)
                 {
                     tabControl.TabPages[0].Select();
                     tabControl.SelectedIndex = 0;
@@ -179,7 +178,7 @@ namespace ObteDex
                 }
 
                 //******************* Select Excel by default *********************
-                if(dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.Excel)
+                if(worker.SelectedDatabaseType == Enums.SelectedDatabaseType.Excel)
                 {
                     try
                     {
@@ -187,26 +186,26 @@ namespace ObteDex
                         radioButtonExcel.Checked = true;
                         tabControl.TabPages[1].Select();
                         tabControl.SelectedIndex = 1;
-                        if (dibcina.ExcelVerString.Length > 0)
-                            textBoxExcelVersion.Text = dibcina.ExcelVerString;
-                        checkBoxFirstRowColumn.Checked = dibcina.ExcelFirstRowColumns;
+                        if (worker.ExcelVerString.Length > 0)
+                            textBoxExcelVersion.Text = worker.ExcelVerString;
+                        checkBoxFirstRowColumn.Checked = worker.ExcelFirstRowColumns;
                         
                         //Select Excel Provider
                         try
                         {
                             // A saved provider that is missing from the list leaves the selection
                             // unchanged. Any exception from the assignment is ignored.
-                            if (dibcina.ProviderString.Length > 0)
-                                comboBoxProvidersExcel.SelectedValue = dibcina.ProviderString;
+                            if (worker.ProviderString.Length > 0)
+                                comboBoxProvidersExcel.SelectedValue = worker.ProviderString;
                         }
                         catch (Exception) { }
 
-                        if (dibcina.SelectedFilename.Length > 0)
+                        if (worker.SelectedFilename.Length > 0)
                         {
-                            txtExcelDBname.Text = dibcina.SelectedFilename;
-                            if (!System.IO.File.Exists(dibcina.SelectedFilename))
+                            txtExcelDBname.Text = worker.SelectedFilename;
+                            if (!System.IO.File.Exists(worker.SelectedFilename))
                             {
-                                MessageBox.Show("Excel file not found! " + dibcina.SelectedFilename, "Error",
+                                MessageBox.Show("Excel file not found! " + worker.SelectedFilename, "Error",
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 buttonOK.Enabled = false;
                             }
@@ -214,7 +213,7 @@ namespace ObteDex
                             {
                                 // For Excel, OK also needs a version string and a provider, not
                                 // just an existing file.
-                                if (dibcina.ExcelVerString.Length > 0 
+                                if (worker.ExcelVerString.Length > 0 
                                     && comboBoxProvidersExcel.SelectedValue != null)
                                     buttonOK.Enabled = true;
                             }
@@ -227,7 +226,7 @@ namespace ObteDex
                 }
 
                 //******************* Select Access by default *********************
-                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.Access)
+                if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.Access)
                 {
                     radioButtonAccess.Checked = true;
                     tabControl.TabPages[2].Select();
@@ -237,23 +236,23 @@ namespace ObteDex
                         //Select Provider
                         try
                         {
-                            if (dibcina.ProviderString.Length > 0)
-                                comboBoxProvidersAccess.SelectedValue = dibcina.ProviderString;
+                            if (worker.ProviderString.Length > 0)
+                                comboBoxProvidersAccess.SelectedValue = worker.ProviderString;
                         }
                         catch (Exception) { }
 
-                        if (dibcina.Username != null && dibcina.Username.Length > 0)
-                            txtAccessUserID.Text = dibcina.Username;
+                        if (worker.Username != null && worker.Username.Length > 0)
+                            txtAccessUserID.Text = worker.Username;
 
-                        if (dibcina.Password != null && dibcina.Password.Length > 0)
-                            txtAccessPassword.Text = dibcina.Password;
+                        if (worker.Password != null && worker.Password.Length > 0)
+                            txtAccessPassword.Text = worker.Password;
 
-                        if (dibcina.SelectedFilename.Length > 0)
+                        if (worker.SelectedFilename.Length > 0)
                         {
-                            txtAccessDBname.Text = dibcina.SelectedFilename;
-                            if (!System.IO.File.Exists(dibcina.SelectedFilename))
+                            txtAccessDBname.Text = worker.SelectedFilename;
+                            if (!System.IO.File.Exists(worker.SelectedFilename))
                             {
-                                MessageBox.Show("Access file not found! " + dibcina.SelectedFilename, "Error",
+                                MessageBox.Show("Access file not found! " + worker.SelectedFilename, "Error",
                                     MessageBoxButtons.OK,MessageBoxIcon.Error);
                                 buttonOK.Enabled = false;
                             }
@@ -270,7 +269,7 @@ namespace ObteDex
                 }
 
                 //******************* Select ODBC DSN by default *********************
-                if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.ODBCDSN)
+                if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.ODBCDSN)
                 {
                     // ODBC and typed strings share tab 3. Here only the radio button and the tab
                     // are restored.
@@ -278,7 +277,7 @@ namespace ObteDex
                     tabControl.TabPages[3].Select();
                     tabControl.SelectedIndex = 3;
                 }
-                else if (dibcina.SelectedDatabaseType == Enums.SelectedDatabaseType.ManualyEnteredString)
+                else if (worker.SelectedDatabaseType == Enums.SelectedDatabaseType.ManualyEnteredString)
                 {
                     radioButtonManualConnString.Checked = true;
                     tabControl.TabPages[3].Select();
@@ -308,14 +307,14 @@ namespace ObteDex
             {
                 tabControl.TabPages[1].Select();
                 tabControl.SelectedIndex = 1;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
                 return;
             }
             if (radioButtonAccess.Checked)
             {
                 tabControl.TabPages[2].Select();
                 tabControl.SelectedIndex = 2;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
                 return;
             }
 
@@ -323,7 +322,7 @@ namespace ObteDex
             {
                 tabControl.TabPages[3].Select();
                 tabControl.SelectedIndex = 3;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
                 // ODBC shows the DSN list. The fallthrough case below is the typed string, which
                 // shows the OLE DB provider list instead.
                 SetupDSNProviders(false);
@@ -332,7 +331,7 @@ namespace ObteDex
 
             tabControl.TabPages[3].Select();
             tabControl.SelectedIndex = 3;
-            dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
+            worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
             SetupDSNProviders(true);
             textBoxDSNConnString.Focus();
         }
@@ -391,7 +390,7 @@ namespace ObteDex
             if (tabControl.SelectedIndex == 1) //Excel
             {
                 radioButtonExcel.Checked = true;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Excel;
 
                 // A name shorter than 4 characters counts as no file selected.
                 if (txtExcelDBname.Text.Length < 4)
@@ -406,24 +405,24 @@ namespace ObteDex
                 {
                     // SelectedValue is the NameVal string. If reading it fails, the fallback takes
                     // column 1 of the row, which is the same NameVal column.
-                    dibcina.ProviderString = comboBoxProvidersExcel.GetItemText(comboBoxProvidersExcel.SelectedValue);
+                    worker.ProviderString = comboBoxProvidersExcel.GetItemText(comboBoxProvidersExcel.SelectedValue);
                 }
                 catch (Exception)
                 {
                     var dr = (DataRowView)comboBoxProvidersExcel.SelectedItem;
-                    dibcina.ProviderString = dr[1].ToString();
+                    worker.ProviderString = dr[1].ToString();
                 }
 
                 // Excel never logs on, and the Excel tab has no credential fields.
-                dibcina.RequireLogon = false;
-                dibcina.SelectedFilename = txtExcelDBname.Text.Trim();
+                worker.RequireLogon = false;
+                worker.SelectedFilename = txtExcelDBname.Text.Trim();
 
-                dibcina.ExcelFirstRowColumns = checkBoxFirstRowColumn.Checked;
-                dibcina.ExcelVerString = textBoxExcelVersion.Text;
+                worker.ExcelFirstRowColumns = checkBoxFirstRowColumn.Checked;
+                worker.ExcelVerString = textBoxExcelVersion.Text;
 
                 try
                 {
-                    dibcina.TestDatabaseConnection();
+                    worker.TestDatabaseConnection();
                     buttonOK.Enabled = true;
 
                 }
@@ -441,7 +440,7 @@ namespace ObteDex
             } else if(tabControl.SelectedIndex == 2) //Access
             {
                 radioButtonAccess.Checked = true;
-                dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
+                worker.SelectedDatabaseType = Enums.SelectedDatabaseType.Access;
 
                 if (txtAccessDBname.Text.Length < 4)
                 {
@@ -451,28 +450,28 @@ namespace ObteDex
                     return;
                 }
 
-                dibcina.SelectedFilename = txtAccessDBname.Text.Trim();
+                worker.SelectedFilename = txtAccessDBname.Text.Trim();
                 try
                 {
-                    dibcina.ProviderString = comboBoxProvidersAccess.GetItemText(comboBoxProvidersAccess.SelectedValue);
+                    worker.ProviderString = comboBoxProvidersAccess.GetItemText(comboBoxProvidersAccess.SelectedValue);
                 } catch (Exception)
                 {
                     var dr = (DataRowView)comboBoxProvidersAccess.SelectedItem;
-                    dibcina.ProviderString = dr[1].ToString();
+                    worker.ProviderString = dr[1].ToString();
                 }
 
-                dibcina.Username = txtAccessUserID.Text;
-                dibcina.Password = txtAccessPassword.Text;
+                worker.Username = txtAccessUserID.Text;
+                worker.Password = txtAccessPassword.Text;
 
                 // Entering either a user name or a password alone is enough to require logon.
-                if (dibcina.Username.Length > 0 || dibcina.Password.Length > 0)
-                    dibcina.RequireLogon = true;
+                if (worker.Username.Length > 0 || worker.Password.Length > 0)
+                    worker.RequireLogon = true;
                 else
-                    dibcina.RequireLogon = false;
+                    worker.RequireLogon = false;
 
                 try
                 {
-                    dibcina.TestDatabaseConnection();
+                    worker.TestDatabaseConnection();
                     buttonOK.Enabled = true;
                 }
                 catch (Exception ex)
@@ -488,13 +487,13 @@ namespace ObteDex
             //************** otherwise ODBC ***************
             else if (tabControl.SelectedIndex == 3)
             {
-                dibcina.Username = textDSNUSer.Text;
-                dibcina.Password = textBoxDSNPassword.Text;
+                worker.Username = textDSNUser.Text;
+                worker.Password = textBoxDSNPassword.Text;
 
-                if (dibcina.Username.Length > 0 || dibcina.Password.Length > 0)
-                    dibcina.RequireLogon = true;
+                if (worker.Username.Length > 0 || worker.Password.Length > 0)
+                    worker.RequireLogon = true;
                 else
-                    dibcina.RequireLogon = false;
+                    worker.RequireLogon = false;
 
                 string dbprefix = "";
                 // The list mode is read back from the button caption set in SetupDSNProviders.
@@ -504,26 +503,26 @@ namespace ObteDex
                 if(!buttonDataProviders.Text.Contains("Show Data"))
                 {
                     dbprefix = "Connect String ";
-                    dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
+                    worker.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
                     // The connect string is stored exactly as typed, including any
                     // #USERNAME#/#PASSWORD# markers. User name and password are stored separately
                     // above.
-                    dibcina.ConnString = this.textBoxDSNConnString.Text;
-                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
+                    worker.ConnString = this.textBoxDSNConnString.Text;
+                    worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ManualyEnteredString;
                     radioButtonManualConnString.Checked = true;
                 }
                 else
                 {
                     dbprefix = "OLEDB/ODBC ";
-                    dibcina.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
-                    dibcina.ConnString = this.textBoxDSNConnString.Text;
-                    dibcina.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
+                    worker.ProviderString = Convert.ToString(comboBoxDSNSelector.SelectedValue);
+                    worker.ConnString = this.textBoxDSNConnString.Text;
+                    worker.SelectedDatabaseType = Enums.SelectedDatabaseType.ODBCDSN;
                     radioButtonODBC.Checked = true;
                 }
                 
                 try
                 {
-                    dibcina.TestDatabaseConnection();
+                    worker.TestDatabaseConnection();
                     buttonOK.Enabled = true;
                 }
                 catch (Exception ex)
@@ -545,7 +544,7 @@ namespace ObteDex
 
         }
 
-        private void gbxAccess4_Enter(object sender, EventArgs e)
+        private void gbxButtons_Enter(object sender, EventArgs e)
         {
 
         }
@@ -679,7 +678,7 @@ namespace ObteDex
             {
                 this.DSNLabel.Text = "Data Providers:";
                 this.buttonDataProviders.Text = "Show ODBC DSN-s";
-                comboBoxDSNSelector.DataSource = dibcina.GetDataProviders;
+                comboBoxDSNSelector.DataSource = worker.GetDataProviders;
                 comboBoxDSNSelector.DisplayMember = "Description";
                 comboBoxDSNSelector.ValueMember = "Name";
                 // The radio button follows the list mode: providers mean a typed connection
@@ -691,8 +690,7 @@ namespace ObteDex
                 this.DSNLabel.Text = "ODBC DSN:";
                 this.buttonDataProviders.Text = "Show Data Providers";
 
-                DataTable dt = dibcina.GetDSNList();
-                comboBoxDSNSelector.DataSource = dt;
+                comboBoxDSNSelector.DataSource = worker.GetDSNList();
                 comboBoxDSNSelector.DisplayMember = "DSNNameDecription";
                 comboBoxDSNSelector.ValueMember = "DSNName";
                 // DSN list mode checks the ODBC radio button.
@@ -763,7 +761,7 @@ namespace ObteDex
             this.tabPageOthers = new System.Windows.Forms.TabPage();
             this.groupBox5 = new System.Windows.Forms.GroupBox();
             this.textBoxDSNPassword = new System.Windows.Forms.TextBox();
-            this.textDSNUSer = new System.Windows.Forms.TextBox();
+            this.textDSNUser = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
@@ -772,9 +770,9 @@ namespace ObteDex
             this.label7 = new System.Windows.Forms.Label();
             this.comboBoxDSNSelector = new System.Windows.Forms.ComboBox();
             this.DSNLabel = new System.Windows.Forms.Label();
-            this.btnAccessCancel = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.btnTestConnection = new System.Windows.Forms.Button();
-            this.gbxAccess4 = new System.Windows.Forms.GroupBox();
+            this.gbxButtons = new System.Windows.Forms.GroupBox();
             this.buttonHelp = new System.Windows.Forms.Button();
             this.buttonOK = new System.Windows.Forms.Button();
             this.directorySearcher1 = new System.DirectoryServices.DirectorySearcher();
@@ -792,7 +790,7 @@ namespace ObteDex
             this.tabPageOthers.SuspendLayout();
             this.groupBox5.SuspendLayout();
             this.groupBox6.SuspendLayout();
-            this.gbxAccess4.SuspendLayout();
+            this.gbxButtons.SuspendLayout();
             this.SuspendLayout();
             // 
             // tabControl
@@ -1153,7 +1151,7 @@ namespace ObteDex
             // groupBox5
             // 
             this.groupBox5.Controls.Add(this.textBoxDSNPassword);
-            this.groupBox5.Controls.Add(this.textDSNUSer);
+            this.groupBox5.Controls.Add(this.textDSNUser);
             this.groupBox5.Controls.Add(this.label2);
             this.groupBox5.Controls.Add(this.label5);
             this.groupBox5.Location = new System.Drawing.Point(18, 212);
@@ -1171,12 +1169,12 @@ namespace ObteDex
             this.textBoxDSNPassword.Size = new System.Drawing.Size(200, 20);
             this.textBoxDSNPassword.TabIndex = 3;
             // 
-            // textDSNUSer
+            // textDSNUser
             // 
-            this.textDSNUSer.Location = new System.Drawing.Point(88, 24);
-            this.textDSNUSer.Name = "textDSNUSer";
-            this.textDSNUSer.Size = new System.Drawing.Size(200, 20);
-            this.textDSNUSer.TabIndex = 2;
+            this.textDSNUser.Location = new System.Drawing.Point(88, 24);
+            this.textDSNUser.Name = "textDSNUser";
+            this.textDSNUser.Size = new System.Drawing.Size(200, 20);
+            this.textDSNUser.TabIndex = 2;
             // 
             // label2
             // 
@@ -1254,14 +1252,14 @@ namespace ObteDex
             this.DSNLabel.TabIndex = 4;
             this.DSNLabel.Text = "DSN: ";
             // 
-            // btnAccessCancel
+            // btnCancel
             // 
-            this.btnAccessCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnAccessCancel.Location = new System.Drawing.Point(105, 19);
-            this.btnAccessCancel.Name = "btnAccessCancel";
-            this.btnAccessCancel.Size = new System.Drawing.Size(80, 23);
-            this.btnAccessCancel.TabIndex = 2;
-            this.btnAccessCancel.Text = "Cancel";
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(105, 19);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(80, 23);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Text = "Cancel";
             // 
             // btnTestConnection
             // 
@@ -1273,19 +1271,19 @@ namespace ObteDex
             this.btnTestConnection.Text = "Test";
             this.btnTestConnection.Click += new System.EventHandler(this.btnTestConnection_Click);
             // 
-            // gbxAccess4
+            // gbxButtons
             // 
-            this.gbxAccess4.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.gbxAccess4.Controls.Add(this.buttonHelp);
-            this.gbxAccess4.Controls.Add(this.buttonOK);
-            this.gbxAccess4.Controls.Add(this.btnAccessCancel);
-            this.gbxAccess4.Controls.Add(this.btnTestConnection);
-            this.gbxAccess4.Location = new System.Drawing.Point(12, 368);
-            this.gbxAccess4.Name = "gbxAccess4";
-            this.gbxAccess4.Size = new System.Drawing.Size(532, 48);
-            this.gbxAccess4.TabIndex = 21;
-            this.gbxAccess4.TabStop = false;
-            this.gbxAccess4.Enter += new System.EventHandler(this.gbxAccess4_Enter);
+            this.gbxButtons.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.gbxButtons.Controls.Add(this.buttonHelp);
+            this.gbxButtons.Controls.Add(this.buttonOK);
+            this.gbxButtons.Controls.Add(this.btnCancel);
+            this.gbxButtons.Controls.Add(this.btnTestConnection);
+            this.gbxButtons.Location = new System.Drawing.Point(12, 368);
+            this.gbxButtons.Name = "gbxButtons";
+            this.gbxButtons.Size = new System.Drawing.Size(532, 48);
+            this.gbxButtons.TabIndex = 21;
+            this.gbxButtons.TabStop = false;
+            this.gbxButtons.Enter += new System.EventHandler(this.gbxButtons_Enter);
             // 
             // buttonHelp
             // 
@@ -1318,7 +1316,7 @@ namespace ObteDex
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(560, 422);
-            this.Controls.Add(this.gbxAccess4);
+            this.Controls.Add(this.gbxButtons);
             this.Controls.Add(this.tabControl);
             this.Name = "DatabaseSelector";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -1346,7 +1344,7 @@ namespace ObteDex
             this.groupBox5.PerformLayout();
             this.groupBox6.ResumeLayout(false);
             this.groupBox6.PerformLayout();
-            this.gbxAccess4.ResumeLayout(false);
+            this.gbxButtons.ResumeLayout(false);
             this.ResumeLayout(false);
         }
         #endregion

@@ -89,10 +89,10 @@ namespace ObteDex{
         #endregion
 
         #region ConnStringLocal
-        string mConnStringLocalLocal = "";
+        string mConnStringLocal = "";
         public string ConnStringLocal{
-            get { return mConnStringLocalLocal; }
-            set { mConnStringLocalLocal = value; }
+            get { return mConnStringLocal; }
+            set { mConnStringLocal = value; }
         }
         #endregion
         #region OrderByColumn
@@ -370,22 +370,22 @@ namespace ObteDex{
         #region showDatabaseTableSelector
         public DialogResult showDatabaseTableSelector(){
             if (disposed){ return DialogResult.Cancel; }
-            DatabaseTableSelector frm1 = new DatabaseTableSelector(this);
-            return frm1.ShowDialog();
+            DatabaseTableSelector dialog = new DatabaseTableSelector(this);
+            return dialog.ShowDialog();
         }
         #endregion
         #region showDatabaseSelector
         public DialogResult showDatabaseSelector(){
             if (disposed){ return DialogResult.Cancel;}
-            DatabaseSelector frm1 = new DatabaseSelector(this);
-            return frm1.ShowDialog();
+            DatabaseSelector dialog = new DatabaseSelector(this);
+            return dialog.ShowDialog();
         }
         #endregion
         #region showDatabaseLogonDlg
         public DialogResult showDatabaseLogonDlg(){
             if (disposed){ return DialogResult.Cancel; }
-            DatabaseLogon frm1 = new DatabaseLogon(this);
-            return frm1.ShowDialog();
+            DatabaseLogon dialog = new DatabaseLogon(this);
+            return dialog.ShowDialog();
         }
         #endregion
         #region Ordinary parameterless methods
@@ -396,20 +396,20 @@ namespace ObteDex{
             {
                 if (disposed){ return null; }
                 try{
-                    OleDbDataReader aR1 = System.Data.OleDb.OleDbEnumerator.GetRootEnumerator();
+                    OleDbDataReader aReader = System.Data.OleDb.OleDbEnumerator.GetRootEnumerator();
                     System.Data.DataTable aRetval = new System.Data.DataTable();
                     aRetval.Columns.Add("Name");
                     aRetval.Columns.Add("Description");
-                    while (aR1.Read()){
+                    while (aReader.Read()){
                         // Column 0 of the OLE DB root enumerator is the source name, and column 2
                         // is its description.
                         object[] aRow ={
-                                          aR1[0],
-                                          aR1[0] + " | " + aR1[2]
+                                          aReader[0],
+                                          aReader[0] + " | " + aReader[2]
                                       };
                         aRetval.Rows.Add(aRow);
                     }
-                    aR1.Close();
+                    aReader.Close();
                     aRetval.AcceptChanges();
                     return aRetval;
                 }
@@ -428,7 +428,7 @@ namespace ObteDex{
                     aRetval.Columns.Add("Owner");
                     aRetval.Columns.Add("TableName");
                     aRetval.Columns.Add("OwnerTable");
-                    System.Data.DataTable aTemp1;
+                    System.Data.DataTable aSchemaTable;
                     using (DbConnection aConn = factory.CreateConnection()){
                         aConn.ConnectionString = this.ConnStringLocal;
                         // The fourth restriction limits the result to the table type. Providers
@@ -440,10 +440,10 @@ namespace ObteDex{
                                              "Table"};
                         aConn.Open();
                         try{
-                            aTemp1 = aConn.GetSchema("Tables", aRestriction);
+                            aSchemaTable = aConn.GetSchema("Tables", aRestriction);
                         }
                         catch (Exception){
-                            aTemp1 = aConn.GetSchema("Tables");
+                            aSchemaTable = aConn.GetSchema("Tables");
                         }
                         // This marker means no catalog column was found.
                         string aCatalogName = "--CATALOG--";
@@ -453,29 +453,29 @@ namespace ObteDex{
                         // matched by substring. The else-if order matters: a name containing both
                         // TABLE and SCHEM is taken as the schema before the NAME test runs. The
                         // defaults above apply when nothing matches.
-                        foreach (System.Data.DataColumn aColl in aTemp1.Columns){
-                            if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("SCHEM")){
-                                aSchemaName = aColl.ColumnName;
+                        foreach (System.Data.DataColumn aColumn in aSchemaTable.Columns){
+                            if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("SCHEM")){
+                                aSchemaName = aColumn.ColumnName;
                             }
-                            else if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("NAME")){
-                                aTableName = aColl.ColumnName;
+                            else if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("NAME")){
+                                aTableName = aColumn.ColumnName;
                             }
-                            else if (aColl.ColumnName.ToUpper().Contains("CATALOG")){
-                                aCatalogName = aColl.ColumnName;
+                            else if (aColumn.ColumnName.ToUpper().Contains("CATALOG")){
+                                aCatalogName = aColumn.ColumnName;
                             }
                         }
                         string aTempCatalog = "";
-                        for (int i = 0; i < aTemp1.Rows.Count; i++){
+                        for (int i = 0; i < aSchemaTable.Rows.Count; i++){
                             object[] aRow ={
-                                               aTemp1.Rows[i][aSchemaName],
-                                               aTemp1.Rows[i][aTableName],
+                                               aSchemaTable.Rows[i][aSchemaName],
+                                               aSchemaTable.Rows[i][aTableName],
                                                null
                                            };
                             aTempCatalog = "";
                             // DBNull is not null, but its text is empty, so no catalog prefix or
                             // dot is added.
-                            if (!aCatalogName.Contains("--CATALOG--") && aTemp1.Rows[i][aCatalogName] != null){
-                                aTempCatalog = aTemp1.Rows[i][aCatalogName].ToString().Trim();
+                            if (!aCatalogName.Contains("--CATALOG--") && aSchemaTable.Rows[i][aCatalogName] != null){
+                                aTempCatalog = aSchemaTable.Rows[i][aCatalogName].ToString().Trim();
                                 if (aTempCatalog.Length > 0){
                                     aTempCatalog += ".";
                                 }
@@ -484,10 +484,10 @@ namespace ObteDex{
                             // dbo and table Orders give Sales.dbo.Orders; with no schema the
                             // result is Sales.Orders.
                             if (aRow[0].ToString().Length > 1){
-                                aRow[2] = aTempCatalog + aTemp1.Rows[i][aSchemaName] + "." + aTemp1.Rows[i][aTableName];
+                                aRow[2] = aTempCatalog + aSchemaTable.Rows[i][aSchemaName] + "." + aSchemaTable.Rows[i][aTableName];
                             }
                             else{
-                                aRow[2] = aTempCatalog + aTemp1.Rows[i][aTableName];
+                                aRow[2] = aTempCatalog + aSchemaTable.Rows[i][aTableName];
                             }
                             aRetval.Rows.Add(aRow);
 
@@ -510,7 +510,7 @@ namespace ObteDex{
                 aRetval.Columns.Add("Owner");
                 aRetval.Columns.Add("ViewName");
                 aRetval.Columns.Add("OwnerView");
-                System.Data.DataTable aTemp1;
+                System.Data.DataTable aSchemaTable;
                 // ODBC lists views through GetSchema. OLE DB uses the Tables schema rowset
                 // restricted to type VIEW; its restrictions are catalog, schema, name and type.
                 if (factory is System.Data.Odbc.OdbcFactory){
@@ -522,32 +522,32 @@ namespace ObteDex{
                                              "View"};
                         aConn.Open();
                         try{
-                            aTemp1 = aConn.GetSchema("Views", aRestriction);
+                            aSchemaTable = aConn.GetSchema("Views", aRestriction);
                         }
                         catch (Exception){
-                            aTemp1 = aConn.GetSchema(System.Data.Odbc.OdbcMetaDataCollectionNames.Views);
+                            aSchemaTable = aConn.GetSchema(System.Data.Odbc.OdbcMetaDataCollectionNames.Views);
                         }
                         string aSchemaName = "TABLE_SCHEMA";
                         string aTableName = "TABLE_NAME";
-                        foreach (System.Data.DataColumn aColl in aTemp1.Columns){
-                            if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("SCHEM")){
-                                aSchemaName = aColl.ColumnName;
+                        foreach (System.Data.DataColumn aColumn in aSchemaTable.Columns){
+                            if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("SCHEM")){
+                                aSchemaName = aColumn.ColumnName;
                             }
-                            if (aColl.ColumnName.ToUpper().Contains("TABLE") && aColl.ColumnName.ToUpper().Contains("NAME")){
-                                aTableName = aColl.ColumnName;
+                            if (aColumn.ColumnName.ToUpper().Contains("TABLE") && aColumn.ColumnName.ToUpper().Contains("NAME")){
+                                aTableName = aColumn.ColumnName;
                             }
                         }
-                        for (int i = 0; i < aTemp1.Rows.Count; i++){
+                        for (int i = 0; i < aSchemaTable.Rows.Count; i++){
                             object[] aRow ={
-                                               aTemp1.Rows[i][aSchemaName],
-                                               aTemp1.Rows[i][aTableName],
+                                               aSchemaTable.Rows[i][aSchemaName],
+                                               aSchemaTable.Rows[i][aTableName],
                                                null
                                            };
                             if (aRow[0].ToString().Length > 1){
-                                aRow[2] = aTemp1.Rows[i][aSchemaName] + "." + aTemp1.Rows[i][aTableName];
+                                aRow[2] = aSchemaTable.Rows[i][aSchemaName] + "." + aSchemaTable.Rows[i][aTableName];
                             }
                             else{
-                                aRow[2] = aTemp1.Rows[i][aTableName];
+                                aRow[2] = aSchemaTable.Rows[i][aTableName];
                             }
                             aRetval.Rows.Add(aRow);
 
@@ -558,23 +558,23 @@ namespace ObteDex{
                 else{
                     using (OleDbConnection aConn = new OleDbConnection(ConnStringLocal)){
                         aConn.Open();
-                        aTemp1 = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[]{ null, 
+                        aSchemaTable = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[]{ null, 
                                                                                                             null, 
                                                                                                             null, 
                                                                                                             "VIEW"
                                                                                                           }
                         );
-                        for (int i = 0; i < aTemp1.Rows.Count; i++){
+                        for (int i = 0; i < aSchemaTable.Rows.Count; i++){
                             object[] aRow ={
-                                               aTemp1.Rows[i]["TABLE_SCHEMA"],
-                                               aTemp1.Rows[i]["TABLE_NAME"],
+                                               aSchemaTable.Rows[i]["TABLE_SCHEMA"],
+                                               aSchemaTable.Rows[i]["TABLE_NAME"],
                                                null
                                            };
                             if (aRow[0].ToString().Length > 1){
-                                aRow[2] = aTemp1.Rows[i]["TABLE_SCHEMA"] + "." + aTemp1.Rows[i]["TABLE_NAME"];
+                                aRow[2] = aSchemaTable.Rows[i]["TABLE_SCHEMA"] + "." + aSchemaTable.Rows[i]["TABLE_NAME"];
                             }
                             else{
-                                aRow[2] = aTemp1.Rows[i]["TABLE_NAME"];
+                                aRow[2] = aSchemaTable.Rows[i]["TABLE_NAME"];
                             }
                             aRetval.Rows.Add(aRow);
 
@@ -658,13 +658,13 @@ namespace ObteDex{
                         // The restrictions are catalog, schema and table name. A name that matches
                         // nothing, such as one with a schema prefix, yields no rows and falls back
                         // to reading the layout of a SELECT.
-                        System.Data.DataTable aTemp1 = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Columns, new object[]{ null, 
+                        System.Data.DataTable aSchemaTable = aConn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Columns, new object[]{ null, 
                                                                                                                                     null, 
                                                                                                                                     tblName
                                                                                                                                   }
                         );
-                        if (aTemp1.Rows.Count > 0){
-                            foreach (System.Data.DataRow r1 in aTemp1.Rows){
+                        if (aSchemaTable.Rows.Count > 0){
+                            foreach (System.Data.DataRow r1 in aSchemaTable.Rows){
                                 object[] aRow ={ r1["COLUMN_NAME"], 
                                                  r1["COLUMN_NAME"]
                                              };
@@ -720,9 +720,9 @@ namespace ObteDex{
                         if (aKey != null){
                             using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
-                                foreach (string aA in aKey.GetValueNames()){
-                                    object[] aRow ={ aA, 
-                                                 aA + " (System DSN)"
+                                foreach (string aDsnName in aKey.GetValueNames()){
+                                    object[] aRow ={ aDsnName, 
+                                                 aDsnName + " (System DSN)"
                                              };
                                     aRetval.Rows.Add(aRow);
                                 }
@@ -744,9 +744,9 @@ namespace ObteDex{
                         if (aKey != null){
                             using (RegistryKey aParent = aKey) aKey = aParent.OpenSubKey("ODBC Data Sources");
                             if (aKey != null){
-                                foreach (string aA in aKey.GetValueNames()){
-                                    object[] aRow ={ aA, 
-                                                 aA + " (User DSN)"
+                                foreach (string aDsnName in aKey.GetValueNames()){
+                                    object[] aRow ={ aDsnName, 
+                                                 aDsnName + " (User DSN)"
                                              };
                                     aRetval.Rows.Add(aRow);
                                 }
@@ -777,8 +777,7 @@ namespace ObteDex{
             int upto = (pPageNumber - 1) * pLabelsPerPage; // pocet vynechanych ELEMENTU
             int vynechane = upto % pSeqElementsNum;
             vynechane++;
-            int start = pSeqStartNum + (vynechane-1) * pSeqStep;
-            return start;
+            return pSeqStartNum + (vynechane-1) * pSeqStep;
         }
 
         #region GetSequenceArray
@@ -795,15 +794,15 @@ namespace ObteDex{
             // This is the one-based page number of the page being built, derived from the records
             // already delivered. mCurrentIndex 48 with 24 per page gives page 3. mPageSize is
             // never zero here, because the constructors and the setter keep it positive.
-            int vynechanychStranek = (mCurrentIndex / mPageSize) + 1;
+            int pageNumber = (mCurrentIndex / mPageSize) + 1;
             if (pProxyElement.Kontrola.SequenceIncreasingDirection){
                 // diff + 1 is the number of values from Start to Stop inclusive; Start 1 and Stop
                 // 10 give 10. The start is moved one step back because the loop below steps before
                 // it stores. Decreasing sequences use step -1 and move one step up instead.
-                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), 1, vynechanychStranek) - 1;
+                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), 1, pageNumber) - 1;
             }
             else{
-                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), -1, vynechanychStranek) + 1;
+                pProxyElement.Kontrola.CurrentSequenceValue = GetPageStart(mPageSize, Convert.ToInt32(pProxyElement.Start), Convert.ToInt32(diff + 1), -1, pageNumber) + 1;
             }
             // Without a database link, a positive EndLimiter shortens a partial last page. With a
             // link, the array always holds mPageSize values.
@@ -841,7 +840,7 @@ namespace ObteDex{
         /// </summary>
         /// <returns></returns>
         public System.Data.DataTable GetDataPage4Sequence(){
-            int lDatabaseColumnsCount = 0;
+            int lPageRowCount = 0;
             try{
                 System.Data.DataTable retVal = null;
                 // There are three cases. On first use a new table is made. For a generated page,
@@ -862,12 +861,12 @@ namespace ObteDex{
                     retVal = mDataSet.Tables[0];
                 }
                 // pripravit sloupce 
-                var m_cont = ForLabDesigner.frm.LabelDesignerArea.labDes.GetDesignElementsZSorted;
+                var designElements = ForLabDesigner.frm.LabelDesignerArea.labDes.GetDesignElementsZSorted;
                 // Sequence columns come after any database columns. lColIndex marks the first
                 // sequence column, so the cell loop below writes only sequence values.
                 int lColIndex = retVal.Columns.Count;
                 int lSeqCount = 0;
-                foreach (ControlProxyBase proxyElement in m_cont){
+                foreach (ControlProxyBase proxyElement in designElements){
                     if (proxyElement.Kontrola.DatabaseColumnName.Contains(">Number Sequence<")){
                         retVal.Columns.Add(proxyElement.Kontrola.Name);
                         lSeqCount++;
@@ -877,10 +876,10 @@ namespace ObteDex{
                     // This is the last, partial page of a generated run. SequenceHighValue is the
                     // number of labels, as for the page count of the preview. Example with
                     // SequenceHighValue 100, page size 24 and mCurrentIndex 96: 120 > 100, so
-                    // endLimiter = 20 and lDatabaseColumnsCount = 4, and only 4 rows are produced.
+                    // endLimiter = 20 and lPageRowCount = 4, and only 4 rows are produced.
                     if (mCurrentIndex + mPageSize > ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue){
                         int endLimiter = Convert.ToInt32(mCurrentIndex + mPageSize - ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue);
-                        lDatabaseColumnsCount = Convert.ToInt32(ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue - mCurrentIndex);
+                        lPageRowCount = Convert.ToInt32(ForLabDesigner.frm.LabelDesignerArea.labDes.SequenceHighValue - mCurrentIndex);
                         // endLimiter reaches mPageSize only when mCurrentIndex has reached
                         // SequenceHighValue. With the numbers above, mCurrentIndex 100 gives 24.
                         // Every value has then been produced, and null ends the run.
@@ -892,24 +891,24 @@ namespace ObteDex{
                 else{
                     // With a database link, the row count is the number of records fetched, which
                     // Fill keeps at or below mPageSize.
-                    lDatabaseColumnsCount = retVal.Rows.Count;
+                    lPageRowCount = retVal.Rows.Count;
                 }
                 float[][] seqValues = new float[lSeqCount][];
                 int lRowCount = 0;
                 int lSeqIndex = 0;
-                foreach (ControlProxyBase proxyElement in m_cont){
+                foreach (ControlProxyBase proxyElement in designElements){
                     if (proxyElement.Kontrola.DatabaseColumnName.Contains(">Number Sequence<")){
-                        seqValues[lSeqIndex] = GetSequenceArray(proxyElement, lDatabaseColumnsCount);
+                        seqValues[lSeqIndex] = GetSequenceArray(proxyElement, lPageRowCount);
                         // Without a link, zero means a full generated page. The row count is then
                         // the length of the longest sequence array, which is mPageSize. With a
                         // link it is the number of records fetched, also when that is zero.
-                        if (lDatabaseColumnsCount == 0 && !HasDatabaseLink){
+                        if (lPageRowCount == 0 && !HasDatabaseLink){
                             if (seqValues[lSeqIndex].Length > lRowCount){
                                 lRowCount = seqValues[lSeqIndex].Length;
                             }
                         }
                         else{
-                            lRowCount = lDatabaseColumnsCount;
+                            lRowCount = lPageRowCount;
                         }
                         lSeqIndex++;
                     }
@@ -952,8 +951,8 @@ namespace ObteDex{
                 // Advance by the rows actually delivered. A partial last page or a database page
                 // moves by its row count; a full generated page, or an empty database page past
                 // the last record, moves by mPageSize.
-                if (lDatabaseColumnsCount > 0){
-                    mCurrentIndex += lDatabaseColumnsCount;
+                if (lPageRowCount > 0){
+                    mCurrentIndex += lPageRowCount;
                 }
                 else{
                     mCurrentIndex += mPageSize;
@@ -1059,9 +1058,9 @@ namespace ObteDex{
                     anotherSelectFormat = anotherSelectFormat + " order by " + OrderByColumn.Trim();
                 }
 
-                string mysql = string.Format(selectFormat, SelectedTable);
+                string sql = string.Format(selectFormat, SelectedTable);
                 if (factory is System.Data.Odbc.OdbcFactory){
-                    using (System.Data.Odbc.OdbcCommand aCmd = new System.Data.Odbc.OdbcCommand(mysql, (System.Data.Odbc.OdbcConnection)mConnection)){
+                    using (System.Data.Odbc.OdbcCommand aCmd = new System.Data.Odbc.OdbcCommand(sql, (System.Data.Odbc.OdbcConnection)mConnection)){
                         try{
                             System.Data.Odbc.OdbcDataAdapter aAdapter = new System.Data.Odbc.OdbcDataAdapter();
                             aAdapter.SelectCommand = aCmd;
@@ -1076,7 +1075,7 @@ namespace ObteDex{
                             catch (Exception){
                                 // The first SELECT failed. Retry with the table name quoted by the
                                 // command builder and with the ORDER BY form that has no brackets.
-                                // mysql collects both statements so the message below shows
+                                // sql collects both statements so the message below shows
                                 // everything that was tried.
                                 aCmd.Cancel();
                                 // The retry is a SELECT statement, and ODBC takes no TableDirect.
@@ -1084,18 +1083,18 @@ namespace ObteDex{
                                 aCmd.ResetCommandTimeout();
                                 System.Data.Odbc.OdbcCommandBuilder aBuilder = new System.Data.Odbc.OdbcCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));
-                                mysql = mysql + "\r\n" + aCmd.CommandText;
+                                sql = sql + "\r\n" + aCmd.CommandText;
                                 aAdapter.Fill(mDataSet, mCurrentIndex, mPageSize, SelectedTable);
 
                             }
                         }
                         catch (Exception exx){
-                            MessageBox.Show(exx.Message + "\r\n" + mysql, "OdbcFactory");
+                            MessageBox.Show(exx.Message + "\r\n" + sql, "OdbcFactory");
                         }
                     }
                 }
                 else{
-                    using (OleDbCommand aCmd = new OleDbCommand(mysql, (OleDbConnection)mConnection)){
+                    using (OleDbCommand aCmd = new OleDbCommand(sql, (OleDbConnection)mConnection)){
                         try{
                             System.Data.OleDb.OleDbDataAdapter aAdapter = new System.Data.OleDb.OleDbDataAdapter();
                             aAdapter.SelectCommand = aCmd;
@@ -1112,13 +1111,13 @@ namespace ObteDex{
                                 aCmd.ResetCommandTimeout();
                                 System.Data.OleDb.OleDbCommandBuilder aBuilder = new System.Data.OleDb.OleDbCommandBuilder(aAdapter);
                                 aCmd.CommandText = string.Format(anotherSelectFormat, aBuilder.QuoteIdentifier(SelectedTable));
-                                mysql = mysql + "\r\n" + aCmd.CommandText;
+                                sql = sql + "\r\n" + aCmd.CommandText;
                                 aAdapter.Fill(mDataSet, mCurrentIndex, mPageSize, SelectedTable);
 
                             }
                         }
                         catch (Exception exx){
-                            MessageBox.Show(exx.Message + "\r\n" + mysql, "OleDbDataAdapter");
+                            MessageBox.Show(exx.Message + "\r\n" + sql, "OleDbDataAdapter");
                         }
                     }
                 }
@@ -1249,7 +1248,7 @@ namespace ObteDex{
         }
         #region ToString
         public override string ToString(){
-            string res = "DatabaseLink: " +
+            return "DatabaseLink: " +
                         "\r\nSelectedFilename = " + this.SelectedFilename +
                         "\r\nProviderString = " + this.ProviderString +
                         "\r\nConnString = " + this.ConnString +
@@ -1262,7 +1261,6 @@ namespace ObteDex{
                         "\r\nSelectedDatabaseType = " + this.SelectedDatabaseType.ToString() +
                         "\r\nDatabaseColumns = " + this.DatabaseColumns.Count.ToString() +
                         "\r\n";
-            return res;
         }
         #endregion
         #endregion
