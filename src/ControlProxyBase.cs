@@ -72,7 +72,7 @@ namespace ObteDex
                 // The document is marked changed and the cached image cleared before the new size
                 // is applied.
                 this.SignalPropertyChanged();
-                Kontrola.SizeInUnit = (SizeF)value;
+                Kontrola.SizeInUnit = value;
                 // SizeSetPropertyBox stays true while the pixel size and handles are updated, and
                 // is reset at the end.
                 ForLabDesigner.SizeSetPropertyBox = true;

@@ -117,7 +117,7 @@ namespace ObteDex
 
                 if (value > lDrawStepLimit)
                 {
-                    Kontrola.ArcSweepAngle = (int) lDrawStepLimit;
+                    Kontrola.ArcSweepAngle = lDrawStepLimit;
                 }
                 else
                 {
