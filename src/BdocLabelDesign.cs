@@ -41,7 +41,7 @@ namespace ObteDex
         [XmlIgnore]
         GUIDesigner LabelDesignerArea;
 
-        static int statsCnt = 0;
+        static int elementCounter = 0;
         ToolTip buttonToolTip;
         public static System.Drawing.Point LastUsedLoc = new Point(0, 0);
         public static int Posmak = 0;
@@ -75,51 +75,51 @@ namespace ObteDex
                 proxyElements.Clear();
                 foreach (Control x in LabelDesignerArea.Controls)
                 {
-                    ControlProxyBase pxele = null;
+                    ControlProxyBase proxyElement = null;
 
                     if (x.GetType().Equals(typeof(DrawingElementBarcode)))
                     {
-                        pxele = new ControlProxyBarcode((ControlOsnova)x);
-                        proxyElements.Add(pxele);
+                        proxyElement = new ControlProxyBarcode((ControlOsnova)x);
+                        proxyElements.Add(proxyElement);
                     }
 
                     else
                     if (x.GetType().Equals(typeof(DrawingElementImage)))
                     {
-                        pxele = new ControlProxyImage((ControlOsnova)x);
-                        proxyElements.Add(pxele);
+                        proxyElement = new ControlProxyImage((ControlOsnova)x);
+                        proxyElements.Add(proxyElement);
                     }
 
                     else
                     if (x.GetType().Equals(typeof(DrawingElementText)))
                     {
-                        pxele = new ControlProxyText((ControlOsnova)x);
-                        proxyElements.Add(pxele);
+                        proxyElement = new ControlProxyText((ControlOsnova)x);
+                        proxyElements.Add(proxyElement);
                     }
 
                     else
                     if (x.GetType().Equals(typeof(DrawingElementGeometryShape)))
                     {
                         ControlOsnova ctr = (ControlOsnova)x;
-                        pxele = null;
-                        if (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeRoundRectangle) { pxele = new ControlProxyGeometryShapeRoundRect(ctr); }
-                        if ((ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeArc) || (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapePie)) { pxele = new ControlProxyGeometryShapeArcPie(ctr); }
-                        if (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeLine) { pxele = new ControlProxyGeometryShape(ctr); }
-                        if (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeStar) { pxele = new ControlProxyGeometryShapeStar(ctr); }
+                        proxyElement = null;
+                        if (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeRoundRectangle) { proxyElement = new ControlProxyGeometryShapeRoundRect(ctr); }
+                        if ((ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeArc) || (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapePie)) { proxyElement = new ControlProxyGeometryShapeArcPie(ctr); }
+                        if (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeLine) { proxyElement = new ControlProxyGeometryShape(ctr); }
+                        if (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeStar) { proxyElement = new ControlProxyGeometryShapeStar(ctr); }
                        else if (
                             (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeRectangle) ||
                             (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeEllipse) ||
                             (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeTriangle) ||
                             (ctr.GeometryShapeType == Enums.GeometryShape.GeometryShapeHeagon)
-                            ) { pxele = new ControlProxyGeometryShapeEx(ctr); }
+                            ) { proxyElement = new ControlProxyGeometryShapeEx(ctr); }
 
-                        if (pxele != null)
+                        if (proxyElement != null)
                         {
-                            proxyElements.Add(pxele);
+                            proxyElements.Add(proxyElement);
                         }
                     }
 
-                    pxele = null;
+                    proxyElement = null;
                 }
                 return proxyElements;
             }
@@ -326,12 +326,12 @@ namespace ObteDex
                 }
             }
 
-            // statsCnt is static and shared by every design. Together with the control count it
-            // keeps names distinct after deletions; for example, 3 controls and statsCnt 7 give
+            // elementCounter is static and shared by every design. Together with the control count it
+            // keeps names distinct after deletions; for example, 3 controls and elementCounter 7 give
             // "ForlabDesignElement37".
-            statsCnt++;
-            ctrl.Name = "ForlabDesignElement" + LabelDesignerArea.Controls.Count + "" + statsCnt;           
-            ctrl.TabIndex = LabelDesignerArea.Controls.Count + statsCnt;
+            elementCounter++;
+            ctrl.Name = "ForlabDesignElement" + LabelDesignerArea.Controls.Count + "" + elementCounter;           
+            ctrl.TabIndex = LabelDesignerArea.Controls.Count + elementCounter;
             ctrl.AutoSize = false;            
             ctrl.BackColor = Color.Transparent;
 
@@ -349,7 +349,7 @@ namespace ObteDex
             }
             // The index can be past the end of the collection. BringToFront below is what finally
             // puts the control on top.
-            LabelDesignerArea.Controls.SetChildIndex(ctrl, (100) + LabelDesignerArea.Controls.Count + statsCnt);
+            LabelDesignerArea.Controls.SetChildIndex(ctrl, (100) + LabelDesignerArea.Controls.Count + elementCounter);
 
             ctrl.designer = LabelDesignerArea;
 
@@ -373,8 +373,8 @@ namespace ObteDex
 
             ControlOsnova lbx = null;
             Graphics g = null;
-            SizeF ss = new SizeF();
-            string textt = "";
+            SizeF pixelSize = new SizeF();
+            string elementText = "";
 
 
             if (elementType == Enums.LabelElement.Text)
@@ -390,17 +390,17 @@ namespace ObteDex
                 }
 
                 lbx = new DrawingElementText();
-                textt = "Enter Text";
+                elementText = "Enter Text";
                 lbx.Font = new System.Drawing.Font("Arial", 12.0F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
 
                 if (g != null)
                 {
-                    ss = g.MeasureString(textt, lbx.Font, LabelDesignerArea.Width, StringFormat.GenericDefault);
+                    pixelSize = g.MeasureString(elementText, lbx.Font, LabelDesignerArea.Width, StringFormat.GenericDefault);
                     g.Dispose();
                 }
                 else
                 {
-                    ss.Width = LabelDesignerArea.Width / 4;
+                    pixelSize.Width = LabelDesignerArea.Width / 4;
                 }
                 cp_text = null;
             }
@@ -423,13 +423,13 @@ namespace ObteDex
                 int decimalplaces = 4;
                 lbx.XDimension = (float)Math.Round(factor * brc.XDimension, decimalplaces);
 
-                textt = brc.DefaultData;
+                elementText = brc.DefaultData;
                 lbx.Font = brc.DefaultFont;
                 lbx.AdjustBarcodeSize = true;
 
                 // A new barcode starts at 2 by 0.8 inches, converted to pixels.
-                ss.Width = ConversionLib.Inch2HorizontalPixel((2.0f), ForLabDesigner.mGraphich);
-                ss.Height = ConversionLib.Inch2VerticalPixel((0.8f), ForLabDesigner.mGraphich);
+                pixelSize.Width = ConversionLib.Inch2HorizontalPixel((2.0f), ForLabDesigner.mGraphich);
+                pixelSize.Height = ConversionLib.Inch2VerticalPixel((0.8f), ForLabDesigner.mGraphich);
 
                 cp_barcode = null;
             }
@@ -437,30 +437,30 @@ namespace ObteDex
             {
                 lbx = new DrawingElementImage();
                 lbx.Text = "Select File";
-                textt = "Select File";
-                ss.Width = 92; ss.Height = 58;
+                elementText = "Select File";
+                pixelSize.Width = 92; pixelSize.Height = 58;
                 cp_image = null;
             }
             else if (elementType == Enums.LabelElement.GeometryShape)
             {
                 lbx = new DrawingElementGeometryShape();
                 lbx.Text = "N/A";
-                textt = "";
-                ss.Width = 100; ss.Height = 100;
+                elementText = "";
+                pixelSize.Width = 100; pixelSize.Height = 100;
                 cp_geometryShape = null;
                 lbx.ArcStartAngle = 7; lbx.ArcSweepAngle = 3;
             }
 
-            statsCnt++;
-            lbx.Name = "DWElement" + LabelDesignerArea.Controls.Count + "W" + statsCnt;
+            elementCounter++;
+            lbx.Name = "DWElement" + LabelDesignerArea.Controls.Count + "W" + elementCounter;
             Console.Out.WriteLine("lbx.Name = " + lbx.Name);
-            lbx.Text = textt;
+            lbx.Text = elementText;
             // The on-screen size follows the zoom. At ZoomFactor 200, a 100-pixel measure gives a
             // 200-pixel control.
-            lbx.Width = System.Convert.ToInt32((ss.Width) * (ForLabDesigner.ZoomFactor / 100));
-            lbx.Height = System.Convert.ToInt32((ss.Height) * (ForLabDesigner.ZoomFactor / 100));
-            lbx.Left = (LabelDesignerArea.Width - (int)(ss.Width)) / 2;
-            lbx.Top = (LabelDesignerArea.Height - (int)(ss.Height)) / 2;
+            lbx.Width = System.Convert.ToInt32((pixelSize.Width) * (ForLabDesigner.ZoomFactor / 100));
+            lbx.Height = System.Convert.ToInt32((pixelSize.Height) * (ForLabDesigner.ZoomFactor / 100));
+            lbx.Left = (LabelDesignerArea.Width - (int)(pixelSize.Width)) / 2;
+            lbx.Top = (LabelDesignerArea.Height - (int)(pixelSize.Height)) / 2;
             // Centring a control larger than the surface gives a negative offset, so it is clamped
             // to 0.
             if (lbx.Left < 0) { lbx.Left = 0; }
@@ -468,21 +468,21 @@ namespace ObteDex
 
             // The stored size is divided back by the zoom, so the unit values do not depend on the
             // current zoom.
-            SizeF sssss = ConversionLib.ConvertElementPixels2Unit(lbx.Width, lbx.Height, documentSettings.MeasurementUnit);
-            sssss.Width = sssss.Width / (ForLabDesigner.ZoomFactor / 100);
-            sssss.Height = sssss.Height / (ForLabDesigner.ZoomFactor / 100);
+            SizeF sizeInUnit = ConversionLib.ConvertElementPixels2Unit(lbx.Width, lbx.Height, documentSettings.MeasurementUnit);
+            sizeInUnit.Width = sizeInUnit.Width / (ForLabDesigner.ZoomFactor / 100);
+            sizeInUnit.Height = sizeInUnit.Height / (ForLabDesigner.ZoomFactor / 100);
 
             // The cascade placement runs before the position is converted, so the stored
             // LeftPosition and TopPosition match where the control actually sits.
             FixControlPosition(ref lbx);
 
-            SizeF ttt = ConversionLib.ConvertElementPixels2Unit(lbx.Left, lbx.Top, documentSettings.MeasurementUnit);
-            ttt.Width = ttt.Width / (ForLabDesigner.ZoomFactor / 100);
-            ttt.Height = ttt.Height / (ForLabDesigner.ZoomFactor / 100);
+            SizeF positionInUnit = ConversionLib.ConvertElementPixels2Unit(lbx.Left, lbx.Top, documentSettings.MeasurementUnit);
+            positionInUnit.Width = positionInUnit.Width / (ForLabDesigner.ZoomFactor / 100);
+            positionInUnit.Height = positionInUnit.Height / (ForLabDesigner.ZoomFactor / 100);
 
-            lbx.SizeInUnit = sssss;
-            lbx.LeftPosition = ttt.Width;
-            lbx.TopPosition = ttt.Height;
+            lbx.SizeInUnit = sizeInUnit;
+            lbx.LeftPosition = positionInUnit.Width;
+            lbx.TopPosition = positionInUnit.Height;
 
             lbx.TabIndex = 100 + LabelDesignerArea.Controls.Count;
             lbx.AutoSize = false;
@@ -496,8 +496,8 @@ namespace ObteDex
             LabelDesignerArea.Invalidate();
             LabelDesignerArea.Refresh();
 
-            LabelDesignerArea.Controls.SetChildIndex(lbx, LabelDesignerArea.Controls.Count + statsCnt);
-            lbx.TabIndex = LabelDesignerArea.Controls.Count + statsCnt;
+            LabelDesignerArea.Controls.SetChildIndex(lbx, LabelDesignerArea.Controls.Count + elementCounter);
+            lbx.TabIndex = LabelDesignerArea.Controls.Count + elementCounter;
 
             lbx.designer = LabelDesignerArea;
 
@@ -539,7 +539,7 @@ namespace ObteDex
   
 
             ContextMenu cm = new ContextMenu();
-            InitContextMeny(lbx, cm);
+            InitContextMenu(lbx, cm);
             lbx.ContextMenu = cm;
         }
 
@@ -551,7 +551,7 @@ namespace ObteDex
         /// The menu items call the main form's handlers through the static frm, so that form must
         /// exist before elements are created.
         /// </summary>
-        private void InitContextMeny(object sender, ContextMenu contextMenu1)
+        private void InitContextMenu(object sender, ContextMenu contextMenu1)
         {            
             MenuItem mc = new MenuItem("&Copy");
             mc.Click += new EventHandler(ForLabDesigner.frm.copyToolStripButton_Click);
