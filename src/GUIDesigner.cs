@@ -162,7 +162,7 @@ namespace ObteDex
             this.frm = ForLabDesigner.frm;
 
             contextMenu1 = new System.Windows.Forms.ContextMenu();
-            this.InitContextMeny();          
+            this.InitContextMenu();          
 
             //cpm kontrol link on designer area
             this.ContextMenu = contextMenu1;
@@ -172,7 +172,7 @@ namespace ObteDex
 
         #endregion
         #region private
-        private void InitContextMeny()
+        private void InitContextMenu()
         {
             MenuItem pasteMenuItem = new MenuItem("&Paste");
             pasteMenuItem.Name = "Paste";
@@ -183,8 +183,8 @@ namespace ObteDex
             MenuItem printMenuItem = new MenuItem("&Print");
             printMenuItem.Click += new EventHandler(ForLabDesigner.frm.tsPrint_Click);
                  
-            MenuItem printPreviev = new MenuItem("Print Preview");
-            printPreviev.Click += new EventHandler(ForLabDesigner.frm.tsPrintPreview_Click);
+            MenuItem printPreviewMenuItem = new MenuItem("Print Preview");
+            printPreviewMenuItem.Click += new EventHandler(ForLabDesigner.frm.tsPrintPreview_Click);
 
 
             contextMenu1.Popup += new EventHandler(contextMenu1_Popup);
@@ -198,7 +198,7 @@ namespace ObteDex
             //Add the MenuItem to the ContextMenu's MenuItem collection.
             contextMenu1.MenuItems.Add(pasteMenuItem);
             contextMenu1.MenuItems.Add(printMenuItem);
-            contextMenu1.MenuItems.Add(printPreviev);
+            contextMenu1.MenuItems.Add(printPreviewMenuItem);
         }
 
         void contextMenu1_Popup(object sender, EventArgs e)
@@ -263,11 +263,11 @@ namespace ObteDex
                         // Shrinks the size by the full pen width, plus one for an odd width since
                         // DrawRectangle covers one extra pixel on the right and bottom; e.g. width
                         // 5 gives offset 2 and shrink 5, width 4 gives offset 2 and shrink 4.
-                        int padd = (int)(Math.Floor(bw / 2d) * 2);
+                        int pad = (int)(Math.Floor(bw / 2d) * 2);
                         if (bw % 2 != 0)
-                            padd++;
-                        rect.Width = rect.Width - padd;
-                        rect.Height = rect.Height - padd;
+                            pad++;
+                        rect.Width = rect.Width - pad;
+                        rect.Height = rect.Height - pad;
 
                         // Any failure while drawing the border is swallowed so the background
                         // still paints.
@@ -298,36 +298,36 @@ namespace ObteDex
             if (key==Keys.Up)
             {
                 // At 96 DPI this gives ceil(96/25) = 4 pixels per press.
-                double yTrick = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiY / step);
+                double yPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiY / step);
 
                 // Up and Left clamp at 0 so the element never leaves the top or left edge; Down
                 // and Right have no upper limit.
-                if (ctrl.Top > (int)yTrick)
-                    ctrl.Top = ctrl.Top - (int)yTrick;
+                if (ctrl.Top > (int)yPixels)
+                    ctrl.Top = ctrl.Top - (int)yPixels;
                 else
                     ctrl.Top = 0;
             }
 
             else if (key == Keys.Down)
             {
-                double yTrick = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiY / step);
-                ctrl.Top = ctrl.Top + (int)yTrick;
+                double yPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiY / step);
+                ctrl.Top = ctrl.Top + (int)yPixels;
             }
 
             
             else if (key == Keys.Left)
             {
-                double xTrick = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiX / step);
+                double xPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiX / step);
 
-                if (ctrl.Left > (int)xTrick)
-                    ctrl.Left = ctrl.Left - (int)xTrick;
+                if (ctrl.Left > (int)xPixels)
+                    ctrl.Left = ctrl.Left - (int)xPixels;
                 else
                     ctrl.Left = 0;
             }
             else if (key == Keys.Right)
             {
-                double xTrick = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiX / step);
-                ctrl.Left = ctrl.Left + (int)xTrick;
+                double xPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiX / step);
+                ctrl.Left = ctrl.Left + (int)xPixels;
             }
 
             // After moving, the element is selected again so the selection display follows its new
