@@ -146,8 +146,7 @@ namespace ObteDex
                 if (IgnoreChangedEvent == false)
                     if (DocumentChangedEvent != null)
                     {
-                        UserSelectionEventArgs e = new UserSelectionEventArgs();
-                        DocumentChangedEvent(this, e);
+                        DocumentChangedEvent(this, new UserSelectionEventArgs());
                     }
             }
         }//Changed

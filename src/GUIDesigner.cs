@@ -336,8 +336,7 @@ namespace ObteDex
             {
                 if (ForLabDesigner.frm.LabelDesignerArea.labDes != null)
                 {
-                    EventArgs e = new EventArgs();
-                    ForLabDesigner.frm.LabelDesignerArea.labDes.pb.SelectControl(ctrl, e);
+                    ForLabDesigner.frm.LabelDesignerArea.labDes.pb.SelectControl(ctrl, new EventArgs());
                 }
             }
         }
