@@ -106,8 +106,7 @@ namespace ObteDex
         {
             // Inverse of Millimeter2HorizontalPixel: at 96 DPI, 48 pixels gives 0.5 inch, which is
             // 12.7 mm.
-            float retVal = inVal / g.DpiX * millimetersPerInch;
-            return retVal;
+            return inVal / g.DpiX * millimetersPerInch;
         }
 
         /// <summary>
@@ -118,8 +117,7 @@ namespace ObteDex
         public static float HorizontalPixel2Inch(float inVal, Graphics g)
         {
             // At 96 DPI, 48 pixels gives 0.5 inch.
-            float retVal = inVal / g.DpiX;
-            return retVal;
+            return inVal / g.DpiX;
         }
 
         /// <summary>
@@ -130,8 +128,7 @@ namespace ObteDex
         public static float VerticalPixel2Millimeter(float inVal, Graphics g)
         {
             // Uses DpiY, so it should only be used for heights and y positions.
-            float retVal = inVal / g.DpiY * millimetersPerInch;
-            return retVal;
+            return inVal / g.DpiY * millimetersPerInch;
         }
 
         /// <summary>
@@ -142,8 +139,7 @@ namespace ObteDex
         public static float VerticalPixel2Inch(float inVal, Graphics g)
         {
             // Vertical counterpart of HorizontalPixel2Inch, using DpiY.
-            float retVal = inVal / g.DpiY;
-            return retVal;
+            return inVal / g.DpiY;
         }
 
         /// <summary>
