@@ -42,34 +42,34 @@ namespace ObteDex
             String sLayout = "%d [%t] %method %-5p %c.%method >%m%n";
             PatternLayout oPatternLayout = new PatternLayout(sLayout);
 
-            RollingFileAppender RMApender = new RollingFileAppender();
-            RMApender.Name = "FileAppnder";
-            RMApender.Layout = oPatternLayout;
-            RMApender.File = LogFilename;
-            RMApender.AppendToFile = true;
+            RollingFileAppender oFileAppender = new RollingFileAppender();
+            oFileAppender.Name = "FileAppnder";
+            oFileAppender.Layout = oPatternLayout;
+            oFileAppender.File = LogFilename;
+            oFileAppender.AppendToFile = true;
             // With MaxSizeRollBackups at 0 no backups are kept: when the file reaches 10MB it is
             // truncated instead of being renamed to a backup.
-            RMApender.MaximumFileSize = "10MB";
-            RMApender.MaxSizeRollBackups = 0;
-            RMApender.Threshold = FileLogLevel;
-            RMApender.RollingStyle = RollingFileAppender.RollingMode.Size;
+            oFileAppender.MaximumFileSize = "10MB";
+            oFileAppender.MaxSizeRollBackups = 0;
+            oFileAppender.Threshold = FileLogLevel;
+            oFileAppender.RollingStyle = RollingFileAppender.RollingMode.Size;
 
             // ActivateOptions must run after all properties are set; log4net applies File, layout
             // and rolling settings only then.
-            RMApender.ActivateOptions();
+            oFileAppender.ActivateOptions();
 
             // BasicConfigurator attaches the appender to the root logger; calling it for both file
             // and console adds both appenders.
-            BasicConfigurator.Configure(RMApender);
+            BasicConfigurator.Configure(oFileAppender);
             mConfigured = true;
         }
 
         private void ConfigureColorConsoleLogging()
         { 
             String sLayout = "%d [%t] %method %-5p %c.%method >%m%n";
-            ColoredConsoleAppender oConsoleAppeder = new ColoredConsoleAppender();
-            oConsoleAppeder.Threshold = ConsoleLogLevel;
-            oConsoleAppeder.Layout = new PatternLayout(sLayout);
+            ColoredConsoleAppender oConsoleAppender = new ColoredConsoleAppender();
+            oConsoleAppender.Threshold = ConsoleLogLevel;
+            oConsoleAppender.Layout = new PatternLayout(sLayout);
 
 
             // Each level gets its own colour mapping; levels without a mapping print in the
@@ -77,22 +77,22 @@ namespace ObteDex
             ColoredConsoleAppender.LevelColors debugColor = new ColoredConsoleAppender.LevelColors();
             debugColor.Level = Level.Debug;
             debugColor.ForeColor = ColoredConsoleAppender.Colors.Cyan | ColoredConsoleAppender.Colors.HighIntensity;
-            oConsoleAppeder.AddMapping(debugColor);
+            oConsoleAppender.AddMapping(debugColor);
 
             ColoredConsoleAppender.LevelColors infoColor = new ColoredConsoleAppender.LevelColors();
             infoColor.Level = Level.Info;
             infoColor.ForeColor = ColoredConsoleAppender.Colors.Green | ColoredConsoleAppender.Colors.HighIntensity;
-            oConsoleAppeder.AddMapping(infoColor);
+            oConsoleAppender.AddMapping(infoColor);
 
             ColoredConsoleAppender.LevelColors warnColor = new ColoredConsoleAppender.LevelColors();
             warnColor.Level = Level.Warn;
             warnColor.ForeColor = ColoredConsoleAppender.Colors.Purple | ColoredConsoleAppender.Colors.HighIntensity;
-            oConsoleAppeder.AddMapping(warnColor);
+            oConsoleAppender.AddMapping(warnColor);
 
             ColoredConsoleAppender.LevelColors errColor = new ColoredConsoleAppender.LevelColors();
             errColor.Level = Level.Error;
             errColor.ForeColor = ColoredConsoleAppender.Colors.Red | ColoredConsoleAppender.Colors.HighIntensity;
-            oConsoleAppeder.AddMapping(errColor);
+            oConsoleAppender.AddMapping(errColor);
 
             ColoredConsoleAppender.LevelColors fatalColor = new ColoredConsoleAppender.LevelColors();
             fatalColor.Level = Level.Fatal;
@@ -100,10 +100,10 @@ namespace ObteDex
             // the same red foreground.
             fatalColor.BackColor = ColoredConsoleAppender.Colors.Red;
             fatalColor.ForeColor = ColoredConsoleAppender.Colors.White | ColoredConsoleAppender.Colors.HighIntensity;
-            oConsoleAppeder.AddMapping(fatalColor);
+            oConsoleAppender.AddMapping(fatalColor);
 
-            oConsoleAppeder.ActivateOptions();
-            BasicConfigurator.Configure(oConsoleAppeder);
+            oConsoleAppender.ActivateOptions();
+            BasicConfigurator.Configure(oConsoleAppender);
             mConfigured = true;
 
         }
