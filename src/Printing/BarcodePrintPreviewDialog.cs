@@ -640,7 +640,7 @@ namespace ObteDex.Printing
             }
             else
             {
-                if (this.LabelDesign.SequenceHighValue > (float)0)
+                if (this.LabelDesign.SequenceHighValue > 0)
                 {
                     float tmpNumPerPage = this.SelectedDocumentSettings.LabelColumns * this.SelectedDocumentSettings.LabelRows;
                     // Number of pages is the ceiling of the sequence length divided by the labels
@@ -751,7 +751,7 @@ namespace ObteDex.Printing
         {
             bool bindE = IsDatabaseBound();
             // Without data or a sequence the preview always shows page 1.
-            if (!bindE && !(this.LabelDesign.SequenceHighValue > (float)0))
+            if (!bindE && !(this.LabelDesign.SequenceHighValue > 0))
                 mPrintingPage = 1;
 
             try
@@ -777,7 +777,7 @@ namespace ObteDex.Printing
             if (LabelDesign.databaseLink != null && LabelDesign.databaseLink.HasDatabaseLink)
                 return true;
 
-            if (LabelDesign.SequenceHighValue > (float)0)
+            if (LabelDesign.SequenceHighValue > 0)
                 return true;
 
             return false;
@@ -1144,7 +1144,7 @@ namespace ObteDex.Printing
             }
             else
             {
-                if (this.LabelDesign.SequenceHighValue > (float)0)
+                if (this.LabelDesign.SequenceHighValue > 0)
                 {
                     if (!DoesPageExists((int)pageNumberUpDown.Value))
                     {
@@ -1193,7 +1193,7 @@ namespace ObteDex.Printing
                 {
                     tmpRetVal = true;
                 }
-                else if (this.LabelDesign.SequenceHighValue > (float)0)
+                else if (this.LabelDesign.SequenceHighValue > 0)
                 {
                     float tmpNumPerPage = this.SelectedDocumentSettings.LabelColumns * this.SelectedDocumentSettings.
                                                                                            LabelRows;
@@ -1309,7 +1309,7 @@ namespace ObteDex.Printing
                     pG.Transform = transform;
                     // Restores the transform before drawing the message, so it is placed with the
                     // label's coordinates.
-                    string message = mLanguageTranslator.Translate("error.1201", (string[])null);
+                    string message = mLanguageTranslator.Translate("error.1201", null);
                     DrawError(pG, pProxyElement, pDestination, message);
                     return;
                 }
@@ -1509,7 +1509,7 @@ namespace ObteDex.Printing
             // Null or very short paths are reported as error.1101 instead of being opened.
             if (imageLocation == null || imageLocation.Length < 2)
             {
-                string message = mLanguageTranslator.Translate("error.1101", (string[])null);
+                string message = mLanguageTranslator.Translate("error.1101", null);
                 DrawError(pG, pProxyElement, pDestination, message);
                 return;
             }
@@ -1569,7 +1569,7 @@ namespace ObteDex.Printing
             string imageLocation = pProxyElement.ImageLocation;
             if (imageLocation == null || imageLocation.Length < 2)
             {
-                string message = mLanguageTranslator.Translate("error.1101", (string[])null);
+                string message = mLanguageTranslator.Translate("error.1101", null);
                 DrawError(pG, pProxyElement, pDestination, message);
                 return;
             }
@@ -1616,9 +1616,9 @@ namespace ObteDex.Printing
 
             ControlOsnova kontrola = pProxyElement.Kontrola;
 
-            float sizeFactor1 = (float)kontrola.DisplayRectangle.Width /
+            float sizeFactor1 = kontrola.DisplayRectangle.Width /
                                (drawingRect.Width / 100.0F);
-            float sizeFactor2 = (float)kontrola.DisplayRectangle.Height /
+            float sizeFactor2 = kontrola.DisplayRectangle.Height /
                                (drawingRect.Height / 100.0F);
 
             // DpiX cancels out here, so the scale equals sizeFactor1 / 100. For example, a 192 px
@@ -1687,7 +1687,7 @@ namespace ObteDex.Printing
                 if (pRow == null)
                 {
                     //show error if data row is missing
-                    string message = mLanguageTranslator.Translate("error.1201", (string[])null);
+                    string message = mLanguageTranslator.Translate("error.1201", null);
                     DrawError(pG, pProxyElement, pDestination, message);
                     return;
                 }
@@ -1806,7 +1806,7 @@ namespace ObteDex.Printing
                 if (pRow == null)
                 {
                     //show error if data row is missing
-                    string message = mLanguageTranslator.Translate("error.1201", (string[])null);
+                    string message = mLanguageTranslator.Translate("error.1201", null);
                     DrawError(pG, pProxyElement, pDestination, message);
                     return;
                 }
@@ -1821,7 +1821,7 @@ namespace ObteDex.Printing
             // Empty barcode data is shown as error.920 instead of being encoded.
             if ((text == null) || (text.Length == 0))
             {
-                string message = mLanguageTranslator.Translate("error.920", (string[])null);
+                string message = mLanguageTranslator.Translate("error.920", null);
                 DrawError(pG, pProxyElement, pDestination, message);
                 return;
             }
@@ -2083,9 +2083,9 @@ namespace ObteDex.Printing
             Rectangle rect = new Rectangle(topLeft, printSize);
 
             //calculate scale factors
-            float scaleFactorx = (float)pSize.Width / (float)measuredTextSize.Width;
+            float scaleFactorx = pSize.Width / measuredTextSize.Width;
             // Scale factors that stretch the measured text to fill the requested size.
-            float scaleFactory = (float)pSize.Height / (float)measuredTextSize.Height;
+            float scaleFactory = pSize.Height / measuredTextSize.Height;
 
             Matrix matrix = pG.Transform;
             if (pStretchText)
@@ -2112,8 +2112,7 @@ namespace ObteDex.Printing
         public void PopulateBarcodeMap()
         {
             mBarcodesUsedMap.Clear();
-            IEnumerable<ControlProxyBase> elements = LabelDesign.GetDesignElementsZSorted;
-            foreach (ControlProxyBase element in elements)
+            foreach (ControlProxyBase element in LabelDesign.GetDesignElementsZSorted)
             {
                 // Exact type match, so subclasses of ControlProxyBarcode are not added.
                 if (element.GetType().Equals(typeof(ControlProxyBarcode)))
@@ -2378,7 +2377,7 @@ namespace ObteDex.Printing
             {
                 if (pRow == null)
                 {
-                    string message = LanguageTranslator.Instance.Translate("error.1201", (string[])null);
+                    string message = LanguageTranslator.Instance.Translate("error.1201", null);
                     log.Warn(message);
                     // Without a row the text is only logged and nothing is drawn.
                     return;
@@ -2525,7 +2524,7 @@ namespace ObteDex.Printing
             string imageLocation = pProxyElement.ImageLocation;
             if (imageLocation == null || imageLocation.Length < 2)
             {
-                string message = LanguageTranslator.Instance.Translate("error.1101", (string[])null);
+                string message = LanguageTranslator.Instance.Translate("error.1101", null);
                 log.Warn(message);
                 return;
             }
