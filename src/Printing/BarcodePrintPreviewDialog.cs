@@ -1603,9 +1603,9 @@ namespace ObteDex.Printing
         {
             Matrix transform = pG.Transform;
 
-            bool fl1 = ObteDex.DocumentSettings.ActiveMeasurementUnit ==
+            bool isInch = ObteDex.DocumentSettings.ActiveMeasurementUnit ==
                       Enums.MeasurementUnit.Inch;
-            float faktorKonverzije = fl1 ? 1.0F : 0.03937008F;
+            float faktorKonverzije = isInch ? 1.0F : 0.03937008F;
 
             float prvaPozicija = pProxyElement.LeftPosition * 100.0f * faktorKonverzije;
             float drugaPozicija = pProxyElement.TopPosition * 100.0f * faktorKonverzije;
@@ -1616,34 +1616,34 @@ namespace ObteDex.Printing
 
             ControlOsnova kontrola = pProxyElement.Kontrola;
 
-            float sizeFactor1 = kontrola.DisplayRectangle.Width /
+            float sizeFactorX = kontrola.DisplayRectangle.Width /
                                (drawingRect.Width / 100.0F);
-            float sizeFactor2 = kontrola.DisplayRectangle.Height /
+            float sizeFactorY = kontrola.DisplayRectangle.Height /
                                (drawingRect.Height / 100.0F);
 
-            // DpiX cancels out here, so the scale equals sizeFactor1 / 100. For example, a 192 px
+            // DpiX cancels out here, so the scale equals sizeFactorX / 100. For example, a 192 px
             // wide control for a 2 in element gives 96 / 100 = 0.96.
-            float newDPItoDPIXIndex = sizeFactor1 / pG.DpiX;
-            float newDPItoDPIYIndex = sizeFactor2 / pG.DpiY;
+            float newDPItoDPIXIndex = sizeFactorX / pG.DpiX;
+            float newDPItoDPIYIndex = sizeFactorY / pG.DpiY;
 
             float koeficijentX = pG.DpiX / 100;
             koeficijentX = koeficijentX * newDPItoDPIXIndex;
             float koeficijentY = pG.DpiY / 100;
             koeficijentY = koeficijentY * newDPItoDPIYIndex;
 
-            using (Matrix kokpit = new Matrix())
+            using (Matrix scaleMatrix = new Matrix())
             {
-                kokpit.Scale(koeficijentX, koeficijentY);
+                scaleMatrix.Scale(koeficijentX, koeficijentY);
                 // This replaces the whole transform instead of adding to the label transform.
-                pG.Transform = kokpit;
+                pG.Transform = scaleMatrix;
             }
 
-            Bitmap krmaca = null;
+            Bitmap rotatedImage = null;
             string imageLocation = pProxyElement.ImageLocation;
             float rotacija = pProxyElement.Rotation;
 
             Graphics tempGrph = pG;
-            if (krmaca == null)
+            if (rotatedImage == null)
             {
                 // The placeholder resource is used when the form's Text ends with "Select File" or
                 // is empty.
@@ -1651,14 +1651,14 @@ namespace ObteDex.Printing
                                   Resources.placeholder : new Bitmap(imageLocation))
                 {
                     if (rotacija > 0)
-                        krmaca = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, rotacija, true);
+                        rotatedImage = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, rotacija, true);
                     else
-                        krmaca = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, 0F, false);
+                        rotatedImage = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, 0F, false);
                 }
             }
 
-            tempGrph.DrawImage(krmaca, Rectangle.Truncate(drawingRect), 0, 0, krmaca.Width,
-                               krmaca.Height,
+            tempGrph.DrawImage(rotatedImage, Rectangle.Truncate(drawingRect), 0, 0, rotatedImage.Width,
+                               rotatedImage.Height,
                                GraphicsUnit.Pixel);
 
             pG.Transform = transform;
