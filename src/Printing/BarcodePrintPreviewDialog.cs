@@ -1642,7 +1642,6 @@ namespace ObteDex.Printing
             string imageLocation = pProxyElement.ImageLocation;
             float rotacija = pProxyElement.Rotation;
 
-            Graphics tempGrph = pG;
             if (rotatedImage == null)
             {
                 // The placeholder resource is used when the form's Text ends with "Select File" or
@@ -1657,7 +1656,7 @@ namespace ObteDex.Printing
                 }
             }
 
-            tempGrph.DrawImage(rotatedImage, Rectangle.Truncate(drawingRect), 0, 0, rotatedImage.Width,
+            pG.DrawImage(rotatedImage, Rectangle.Truncate(drawingRect), 0, 0, rotatedImage.Width,
                                rotatedImage.Height,
                                GraphicsUnit.Pixel);
 
