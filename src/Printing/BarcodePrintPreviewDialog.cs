@@ -514,8 +514,8 @@ namespace ObteDex.Printing
             //Explanation:  (PhysicalOffsetX & PHYSICALOFFSETY)
             //http://msdn.microsoft.com/en-us/library/system.drawing.printing.printdocument.originatzero.aspx
             //http://msdn2.microsoft.com/en-us/library/ms534632(VS.85).aspx
-            int pOffsetX = 0;
-            int pOffsetY = 0;
+            int physicalOffsetX = 0;
+            int physicalOffsetY = 0;
             // Measures the printer chosen in PrinterSettings, so this must run after the print
             // dialog has set the printer.
             using (Graphics g = printDocument1.PrinterSettings.CreateMeasurementGraphics())
@@ -523,8 +523,8 @@ namespace ObteDex.Printing
                 IntPtr hdc = g.GetHdc();
                 try
                 {
-                    pOffsetX = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetX);
-                    pOffsetY = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetY);
+                    physicalOffsetX = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetX);
+                    physicalOffsetY = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetY);
                 }
                 finally
                 {
@@ -537,8 +537,8 @@ namespace ObteDex.Printing
                 int dpiY = (int)g.DpiY;
                 // Converts the device-pixel offset to inches, rounded to 4 places. For example,
                 // 100 px at 600 dpi gives 0.1667 in.
-                float offsetXInInches = (float)Math.Round((decimal)((float)pOffsetX / dpiX), 4);
-                float offsetYInInches = (float)Math.Round((decimal)((float)pOffsetY / dpiY), 4);
+                float offsetXInInches = (float)Math.Round((decimal)((float)physicalOffsetX / dpiX), 4);
+                float offsetYInInches = (float)Math.Round((decimal)((float)physicalOffsetY / dpiY), 4);
                 this.mPrinterOffsetX = offsetXInInches;
                 this.mPrinterOffsetY = offsetYInInches;
             }
@@ -584,14 +584,14 @@ namespace ObteDex.Printing
             using (Matrix transform = new Matrix())
             {
                 transform.Scale(scaleFX, scaleFY);
-                float mPrinterOffsetXinPix = this.mPrinterOffsetX * 100f;
-                float mPrinterOffsetYinPix = this.mPrinterOffsetY * 100f;
+                float offsetXInHundredths = this.mPrinterOffsetX * 100f;
+                float offsetYInHundredths = this.mPrinterOffsetY * 100f;
                 if (pDestination == "Printer")
                 {
                     // The PrintPage Graphics starts at the printable area's corner, so moving back
                     // by the physical offset puts the origin at the paper's corner. For example,
                     // an offset of 0.25 in becomes -25 units, the same coordinates the panel uses.
-                    transform.Translate(-mPrinterOffsetXinPix, -mPrinterOffsetYinPix);
+                    transform.Translate(-offsetXInHundredths, -offsetYInHundredths);
                 }
 
                 pG.Transform = transform;
