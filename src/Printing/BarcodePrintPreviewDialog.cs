@@ -749,9 +749,9 @@ namespace ObteDex.Printing
         /// </summary>
         private void paperPanel_Paint(object sender, PaintEventArgs e)
         {
-            bool bindE = IsDatabaseBound();
+            bool isBound = IsDatabaseBound();
             // Without data or a sequence the preview always shows page 1.
-            if (!bindE && !(this.LabelDesign.SequenceHighValue > 0))
+            if (!isBound && !(this.LabelDesign.SequenceHighValue > 0))
                 mPrintingPage = 1;
 
             try
@@ -1119,8 +1119,8 @@ namespace ObteDex.Printing
             }
 
             //if page text box is connected to the DB
-            bool bindE = IsDatabaseBound();
-            if (bindE)
+            bool isBound = IsDatabaseBound();
+            if (isBound)
             {
                 // Existence is checked by querying that page of the source.
                 if (!DoesPageExists((int)pageNumberUpDown.Value))
@@ -1186,8 +1186,8 @@ namespace ObteDex.Printing
             // divided by the labels per page, and a bound source exists when its data page has
             // rows.
             bool tmpRetVal = false;
-            bool bindE = IsDatabaseBound();
-            if (!bindE)
+            bool isBound = IsDatabaseBound();
+            if (!isBound)
             {
                 if (pPageNumber == 1)
                 {
@@ -2082,21 +2082,21 @@ namespace ObteDex.Printing
             Rectangle rect = new Rectangle(topLeft, printSize);
 
             //calculate scale factors
-            float scaleFactorx = pSize.Width / measuredTextSize.Width;
+            float scaleFactorX = pSize.Width / measuredTextSize.Width;
             // Scale factors that stretch the measured text to fill the requested size.
-            float scaleFactory = pSize.Height / measuredTextSize.Height;
+            float scaleFactorY = pSize.Height / measuredTextSize.Height;
 
             Matrix matrix = pG.Transform;
             if (pStretchText)
             {
-                if ((scaleFactorx != 0) && (scaleFactory != 0))
+                if ((scaleFactorX != 0) && (scaleFactorY != 0))
                 {
                     // ScaleTransform is prepended and also scales the position, so the position is
                     // divided by the same factor. For example, X 100 at scale 2 is drawn at 50,
                     // which maps back to 100.
-                    pG.ScaleTransform(scaleFactorx, scaleFactory);
-                    rect.X = (int)(rect.X / scaleFactorx);
-                    rect.Y = (int)(rect.Y / scaleFactory);
+                    pG.ScaleTransform(scaleFactorX, scaleFactorY);
+                    rect.X = (int)(rect.X / scaleFactorX);
+                    rect.Y = (int)(rect.Y / scaleFactorY);
                 }
             }
 
