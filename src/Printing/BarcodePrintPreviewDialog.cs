@@ -2116,12 +2116,12 @@ namespace ObteDex.Printing
                 // Exact type match, so subclasses of ControlProxyBarcode are not added.
                 if (element.GetType().Equals(typeof(ControlProxyBarcode)))
                 {
-                    Enums.BarcodeStyle simbology = ((ControlProxyBarcode)element).BarcodeSimbology;
+                    Enums.BarcodeStyle symbology = ((ControlProxyBarcode)element).BarcodeSimbology;
                     // One shared barcode object per symbology, however many elements use it.
-                    if (!mBarcodesUsedMap.ContainsKey(simbology))
+                    if (!mBarcodesUsedMap.ContainsKey(symbology))
                     {
-                        BarCode barcode = BarCodeFactory.CreateDefaultBarCode(simbology, false);
-                        mBarcodesUsedMap.Add(simbology, barcode);
+                        BarCode barcode = BarCodeFactory.CreateDefaultBarCode(symbology, false);
+                        mBarcodesUsedMap.Add(symbology, barcode);
                     }
                 }
             }
@@ -2130,10 +2130,10 @@ namespace ObteDex.Printing
         /// <summary>
         /// DESCRIPTION: creates bar code object for given symbology
         /// </summary>
-        private BarCode CreateBarCode(Enums.BarcodeStyle pSimbology)
+        private BarCode CreateBarCode(Enums.BarcodeStyle pSymbology)
         {
             BarCode barcode = null;
-            switch (pSimbology)
+            switch (pSymbology)
             {
                 case Enums.BarcodeStyle.CODE39:
                     barcode = new Code39();
