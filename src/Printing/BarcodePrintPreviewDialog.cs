@@ -1449,12 +1449,12 @@ namespace ObteDex.Printing
             double newWidth = Math.Abs(size.Width * Math.Cos(rotation)) + Math.Abs(size.Height * Math.Sin(rotation));
             double newHeight = Math.Abs(size.Height * Math.Cos(rotation)) + Math.Abs(size.Width * Math.Sin(rotation));
 
-            double newDiminution = Math.Abs(newWidth / newHeight);
-            double notChangedDiminution = size.Width / size.Height;
+            double newAspectRatio = Math.Abs(newWidth / newHeight);
+            double originalAspectRatio = size.Width / size.Height;
             double scale = 0;
             // The scale is chosen so the rotated image fits inside the element. In the example,
             // 1.196 is not greater than 2, so the scale is 100 / 186.6 = 0.536.
-            if (newDiminution > notChangedDiminution)
+            if (newAspectRatio > originalAspectRatio)
             {
                 scale = size.Width / Math.Abs(newWidth);
             }
@@ -2473,10 +2473,10 @@ namespace ObteDex.Printing
             double newWidth = Math.Abs(size.Width * Math.Cos(rotation)) + Math.Abs(size.Height * Math.Sin(rotation));
             double newHeight = Math.Abs(size.Height * Math.Cos(rotation)) + Math.Abs(size.Width * Math.Sin(rotation));
 
-            double newDiminution = Math.Abs(newWidth / newHeight);
-            double notChangedDiminution = size.Width / size.Height;
+            double newAspectRatio = Math.Abs(newWidth / newHeight);
+            double originalAspectRatio = size.Width / size.Height;
             double scale = 0;
-            if (newDiminution > notChangedDiminution)
+            if (newAspectRatio > originalAspectRatio)
             {
                 scale = size.Width / Math.Abs(newWidth);
             }
