@@ -2302,17 +2302,17 @@ namespace ObteDex.Printing
                     pG.DrawString(tekstSz.ToString(), printFont, Brushes.Black, new PointF(0f, 50f));
 
                     {
-                        Rectangle xxx = new Rectangle(new Point(0, 0), tekstSz.ToSize());
+                        Rectangle textRect = new Rectangle(new Point(0, 0), tekstSz.ToSize());
                         using (Pen p = new Pen(Brushes.Black, 0f))
                         {
-                            pG.DrawRectangle(p, xxx);
-                            Rectangle yyy = new Rectangle(2000, 2000, 1500, 2000);
-                            yyy = RecalculateToInches(yyy);
-                            pG.DrawRectangle(p, yyy);
+                            pG.DrawRectangle(p, textRect);
+                            Rectangle testRect = new Rectangle(2000, 2000, 1500, 2000);
+                            testRect = RecalculateToInches(testRect);
+                            pG.DrawRectangle(p, testRect);
 
-                            xxx = new Rectangle(new Point(0, 20),
+                            textRect = new Rectangle(new Point(0, 20),
                                                 new SizeF(192.9409f, 13.25f).ToSize());
-                            pG.DrawRectangle(p, xxx);
+                            pG.DrawRectangle(p, textRect);
                         }
                     }
 
