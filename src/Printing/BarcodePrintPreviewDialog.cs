@@ -2197,15 +2197,15 @@ namespace ObteDex.Printing
         {
             //make text component
             Button parent = new Button();
-            ControlProxyText text = new ControlProxyText(new ControlOsnova() { Parent = parent });
-            text.CurrentFont = new Font("Arial", 8);
-            text.FontColor = Color.Black;
-            text.TopPosition = pProxyElement.TopPosition;
-            text.LeftPosition = pProxyElement.LeftPosition;
-            text.ElementSize = pProxyElement.ElementSize;
-            text.Opacity = 0;
-            text.StrechText = false;
-            text.Text = pErrorMessage;
+            ControlProxyText textElement = new ControlProxyText(new ControlOsnova() { Parent = parent });
+            textElement.CurrentFont = new Font("Arial", 8);
+            textElement.FontColor = Color.Black;
+            textElement.TopPosition = pProxyElement.TopPosition;
+            textElement.LeftPosition = pProxyElement.LeftPosition;
+            textElement.ElementSize = pProxyElement.ElementSize;
+            textElement.Opacity = 0;
+            textElement.StrechText = false;
+            textElement.Text = pErrorMessage;
             //draw text instead of barcode
             PointF location;
             SizeF size;
@@ -2221,11 +2221,11 @@ namespace ObteDex.Printing
                 // off.
                 using (StringFormat stringAlignment = new StringFormat(StringFormatFlags.NoClip))
                 {
-                    pG.DrawString(pErrorMessage, text.CurrentFont, Brushes.Black, rect, stringAlignment);
+                    pG.DrawString(pErrorMessage, textElement.CurrentFont, Brushes.Black, rect, stringAlignment);
                 }
             }
             // The element, its parent and its font serve this one message only.
-            Font font = text.CurrentFont;
+            Font font = textElement.CurrentFont;
             parent.Dispose();
             font.Dispose();
         }
@@ -2284,18 +2284,18 @@ namespace ObteDex.Printing
                 transLabel.Rotate(30);
                 pG.Transform = transLabel;
 
-                float eSizeInch = 8f;
+                float emSize = 8f;
 
                 if (pDestination == "Panel")
                 {
                     // Same font correction as for panel text, so the test text keeps its printed
                     // size.
-                    eSizeInch = eSizeInch / (pG.DpiY / 100);
+                    emSize = emSize / (pG.DpiY / 100);
                 }
 
                 string text = "0123456789 0123456789 0123456789 0123456789 0123456789 0123456789";
 
-                using (Font printFont = new Font("Arial", eSizeInch))
+                using (Font printFont = new Font("Arial", emSize))
                 {
                     SizeF tekstSz = pG.MeasureString(text, printFont);
                     pG.DrawString(text, printFont, Brushes.Black, new PointF(0f, 0f));
