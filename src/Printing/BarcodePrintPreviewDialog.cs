@@ -514,8 +514,8 @@ namespace ObteDex.Printing
             //Explanation:  (PhysicalOffsetX & PHYSICALOFFSETY)
             //http://msdn.microsoft.com/en-us/library/system.drawing.printing.printdocument.originatzero.aspx
             //http://msdn2.microsoft.com/en-us/library/ms534632(VS.85).aspx
-            int pOffsetX = 0;
-            int pOffsetY = 0;
+            int physicalOffsetX = 0;
+            int physicalOffsetY = 0;
             // Measures the printer chosen in PrinterSettings, so this must run after the print
             // dialog has set the printer.
             using (Graphics g = printDocument1.PrinterSettings.CreateMeasurementGraphics())
@@ -523,8 +523,8 @@ namespace ObteDex.Printing
                 IntPtr hdc = g.GetHdc();
                 try
                 {
-                    pOffsetX = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetX);
-                    pOffsetY = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetY);
+                    physicalOffsetX = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetX);
+                    physicalOffsetY = GetDeviceCaps(hdc, DeviceCapsIndex.PhysicalOffsetY);
                 }
                 finally
                 {
@@ -537,8 +537,8 @@ namespace ObteDex.Printing
                 int dpiY = (int)g.DpiY;
                 // Converts the device-pixel offset to inches, rounded to 4 places. For example,
                 // 100 px at 600 dpi gives 0.1667 in.
-                float offsetXInInches = (float)Math.Round((decimal)((float)pOffsetX / dpiX), 4);
-                float offsetYInInches = (float)Math.Round((decimal)((float)pOffsetY / dpiY), 4);
+                float offsetXInInches = (float)Math.Round((decimal)((float)physicalOffsetX / dpiX), 4);
+                float offsetYInInches = (float)Math.Round((decimal)((float)physicalOffsetY / dpiY), 4);
                 this.mPrinterOffsetX = offsetXInInches;
                 this.mPrinterOffsetY = offsetYInInches;
             }
@@ -584,14 +584,14 @@ namespace ObteDex.Printing
             using (Matrix transform = new Matrix())
             {
                 transform.Scale(scaleFX, scaleFY);
-                float mPrinterOffsetXinPix = this.mPrinterOffsetX * 100f;
-                float mPrinterOffsetYinPix = this.mPrinterOffsetY * 100f;
+                float offsetXInHundredths = this.mPrinterOffsetX * 100f;
+                float offsetYInHundredths = this.mPrinterOffsetY * 100f;
                 if (pDestination == "Printer")
                 {
                     // The PrintPage Graphics starts at the printable area's corner, so moving back
                     // by the physical offset puts the origin at the paper's corner. For example,
                     // an offset of 0.25 in becomes -25 units, the same coordinates the panel uses.
-                    transform.Translate(-mPrinterOffsetXinPix, -mPrinterOffsetYinPix);
+                    transform.Translate(-offsetXInHundredths, -offsetYInHundredths);
                 }
 
                 pG.Transform = transform;
@@ -640,7 +640,7 @@ namespace ObteDex.Printing
             }
             else
             {
-                if (this.LabelDesign.SequenceHighValue > (float)0)
+                if (this.LabelDesign.SequenceHighValue > 0)
                 {
                     float tmpNumPerPage = this.SelectedDocumentSettings.LabelColumns * this.SelectedDocumentSettings.LabelRows;
                     // Number of pages is the ceiling of the sequence length divided by the labels
@@ -749,9 +749,9 @@ namespace ObteDex.Printing
         /// </summary>
         private void paperPanel_Paint(object sender, PaintEventArgs e)
         {
-            bool bindE = IsDatabaseBound();
+            bool isBound = IsDatabaseBound();
             // Without data or a sequence the preview always shows page 1.
-            if (!bindE && !(this.LabelDesign.SequenceHighValue > (float)0))
+            if (!isBound && !(this.LabelDesign.SequenceHighValue > 0))
                 mPrintingPage = 1;
 
             try
@@ -777,7 +777,7 @@ namespace ObteDex.Printing
             if (LabelDesign.databaseLink != null && LabelDesign.databaseLink.HasDatabaseLink)
                 return true;
 
-            if (LabelDesign.SequenceHighValue > (float)0)
+            if (LabelDesign.SequenceHighValue > 0)
                 return true;
 
             return false;
@@ -1119,8 +1119,8 @@ namespace ObteDex.Printing
             }
 
             //if page text box is connected to the DB
-            bool bindE = IsDatabaseBound();
-            if (bindE)
+            bool isBound = IsDatabaseBound();
+            if (isBound)
             {
                 // Existence is checked by querying that page of the source.
                 if (!DoesPageExists((int)pageNumberUpDown.Value))
@@ -1144,7 +1144,7 @@ namespace ObteDex.Printing
             }
             else
             {
-                if (this.LabelDesign.SequenceHighValue > (float)0)
+                if (this.LabelDesign.SequenceHighValue > 0)
                 {
                     if (!DoesPageExists((int)pageNumberUpDown.Value))
                     {
@@ -1186,14 +1186,14 @@ namespace ObteDex.Printing
             // divided by the labels per page, and a bound source exists when its data page has
             // rows.
             bool tmpRetVal = false;
-            bool bindE = IsDatabaseBound();
-            if (!bindE)
+            bool isBound = IsDatabaseBound();
+            if (!isBound)
             {
                 if (pPageNumber == 1)
                 {
                     tmpRetVal = true;
                 }
-                else if (this.LabelDesign.SequenceHighValue > (float)0)
+                else if (this.LabelDesign.SequenceHighValue > 0)
                 {
                     float tmpNumPerPage = this.SelectedDocumentSettings.LabelColumns * this.SelectedDocumentSettings.
                                                                                            LabelRows;
@@ -1309,7 +1309,7 @@ namespace ObteDex.Printing
                     pG.Transform = transform;
                     // Restores the transform before drawing the message, so it is placed with the
                     // label's coordinates.
-                    string message = mLanguageTranslator.Translate("error.1201", (string[])null);
+                    string message = mLanguageTranslator.Translate("error.1201", null);
                     DrawError(pG, pProxyElement, pDestination, message);
                     return;
                 }
@@ -1449,12 +1449,12 @@ namespace ObteDex.Printing
             double newWidth = Math.Abs(size.Width * Math.Cos(rotation)) + Math.Abs(size.Height * Math.Sin(rotation));
             double newHeight = Math.Abs(size.Height * Math.Cos(rotation)) + Math.Abs(size.Width * Math.Sin(rotation));
 
-            double newDiminution = Math.Abs(newWidth / newHeight);
-            double notChangedDiminution = size.Width / size.Height;
+            double newAspectRatio = Math.Abs(newWidth / newHeight);
+            double originalAspectRatio = size.Width / size.Height;
             double scale = 0;
             // The scale is chosen so the rotated image fits inside the element. In the example,
             // 1.196 is not greater than 2, so the scale is 100 / 186.6 = 0.536.
-            if (newDiminution > notChangedDiminution)
+            if (newAspectRatio > originalAspectRatio)
             {
                 scale = size.Width / Math.Abs(newWidth);
             }
@@ -1509,7 +1509,7 @@ namespace ObteDex.Printing
             // Null or very short paths are reported as error.1101 instead of being opened.
             if (imageLocation == null || imageLocation.Length < 2)
             {
-                string message = mLanguageTranslator.Translate("error.1101", (string[])null);
+                string message = mLanguageTranslator.Translate("error.1101", null);
                 DrawError(pG, pProxyElement, pDestination, message);
                 return;
             }
@@ -1569,7 +1569,7 @@ namespace ObteDex.Printing
             string imageLocation = pProxyElement.ImageLocation;
             if (imageLocation == null || imageLocation.Length < 2)
             {
-                string message = mLanguageTranslator.Translate("error.1101", (string[])null);
+                string message = mLanguageTranslator.Translate("error.1101", null);
                 DrawError(pG, pProxyElement, pDestination, message);
                 return;
             }
@@ -1603,9 +1603,9 @@ namespace ObteDex.Printing
         {
             Matrix transform = pG.Transform;
 
-            bool fl1 = ObteDex.DocumentSettings.ActiveMeasurementUnit ==
+            bool isInch = ObteDex.DocumentSettings.ActiveMeasurementUnit ==
                       Enums.MeasurementUnit.Inch;
-            float faktorKonverzije = fl1 ? 1.0F : 0.03937008F;
+            float faktorKonverzije = isInch ? 1.0F : 0.03937008F;
 
             float prvaPozicija = pProxyElement.LeftPosition * 100.0f * faktorKonverzije;
             float drugaPozicija = pProxyElement.TopPosition * 100.0f * faktorKonverzije;
@@ -1616,34 +1616,33 @@ namespace ObteDex.Printing
 
             ControlOsnova kontrola = pProxyElement.Kontrola;
 
-            float sizeFactor1 = (float)kontrola.DisplayRectangle.Width /
+            float sizeFactorX = kontrola.DisplayRectangle.Width /
                                (drawingRect.Width / 100.0F);
-            float sizeFactor2 = (float)kontrola.DisplayRectangle.Height /
+            float sizeFactorY = kontrola.DisplayRectangle.Height /
                                (drawingRect.Height / 100.0F);
 
-            // DpiX cancels out here, so the scale equals sizeFactor1 / 100. For example, a 192 px
+            // DpiX cancels out here, so the scale equals sizeFactorX / 100. For example, a 192 px
             // wide control for a 2 in element gives 96 / 100 = 0.96.
-            float newDPItoDPIXIndex = sizeFactor1 / pG.DpiX;
-            float newDPItoDPIYIndex = sizeFactor2 / pG.DpiY;
+            float newDPItoDPIXIndex = sizeFactorX / pG.DpiX;
+            float newDPItoDPIYIndex = sizeFactorY / pG.DpiY;
 
             float koeficijentX = pG.DpiX / 100;
             koeficijentX = koeficijentX * newDPItoDPIXIndex;
             float koeficijentY = pG.DpiY / 100;
             koeficijentY = koeficijentY * newDPItoDPIYIndex;
 
-            using (Matrix kokpit = new Matrix())
+            using (Matrix scaleMatrix = new Matrix())
             {
-                kokpit.Scale(koeficijentX, koeficijentY);
+                scaleMatrix.Scale(koeficijentX, koeficijentY);
                 // This replaces the whole transform instead of adding to the label transform.
-                pG.Transform = kokpit;
+                pG.Transform = scaleMatrix;
             }
 
-            Bitmap krmaca = null;
+            Bitmap rotatedImage = null;
             string imageLocation = pProxyElement.ImageLocation;
             float rotacija = pProxyElement.Rotation;
 
-            Graphics tempGrph = pG;
-            if (krmaca == null)
+            if (rotatedImage == null)
             {
                 // The placeholder resource is used when the form's Text ends with "Select File" or
                 // is empty.
@@ -1651,14 +1650,14 @@ namespace ObteDex.Printing
                                   Resources.placeholder : new Bitmap(imageLocation))
                 {
                     if (rotacija > 0)
-                        krmaca = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, rotacija, true);
+                        rotatedImage = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, rotacija, true);
                     else
-                        krmaca = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, 0F, false);
+                        rotatedImage = ControlOsnova.RotateImage(image2, image2.Width / 2, image2.Height / 2, 0F, false);
                 }
             }
 
-            tempGrph.DrawImage(krmaca, Rectangle.Truncate(drawingRect), 0, 0, krmaca.Width,
-                               krmaca.Height,
+            pG.DrawImage(rotatedImage, Rectangle.Truncate(drawingRect), 0, 0, rotatedImage.Width,
+                               rotatedImage.Height,
                                GraphicsUnit.Pixel);
 
             pG.Transform = transform;
@@ -1687,7 +1686,7 @@ namespace ObteDex.Printing
                 if (pRow == null)
                 {
                     //show error if data row is missing
-                    string message = mLanguageTranslator.Translate("error.1201", (string[])null);
+                    string message = mLanguageTranslator.Translate("error.1201", null);
                     DrawError(pG, pProxyElement, pDestination, message);
                     return;
                 }
@@ -1806,7 +1805,7 @@ namespace ObteDex.Printing
                 if (pRow == null)
                 {
                     //show error if data row is missing
-                    string message = mLanguageTranslator.Translate("error.1201", (string[])null);
+                    string message = mLanguageTranslator.Translate("error.1201", null);
                     DrawError(pG, pProxyElement, pDestination, message);
                     return;
                 }
@@ -1821,7 +1820,7 @@ namespace ObteDex.Printing
             // Empty barcode data is shown as error.920 instead of being encoded.
             if ((text == null) || (text.Length == 0))
             {
-                string message = mLanguageTranslator.Translate("error.920", (string[])null);
+                string message = mLanguageTranslator.Translate("error.920", null);
                 DrawError(pG, pProxyElement, pDestination, message);
                 return;
             }
@@ -2083,21 +2082,21 @@ namespace ObteDex.Printing
             Rectangle rect = new Rectangle(topLeft, printSize);
 
             //calculate scale factors
-            float scaleFactorx = (float)pSize.Width / (float)measuredTextSize.Width;
+            float scaleFactorX = pSize.Width / measuredTextSize.Width;
             // Scale factors that stretch the measured text to fill the requested size.
-            float scaleFactory = (float)pSize.Height / (float)measuredTextSize.Height;
+            float scaleFactorY = pSize.Height / measuredTextSize.Height;
 
             Matrix matrix = pG.Transform;
             if (pStretchText)
             {
-                if ((scaleFactorx != 0) && (scaleFactory != 0))
+                if ((scaleFactorX != 0) && (scaleFactorY != 0))
                 {
                     // ScaleTransform is prepended and also scales the position, so the position is
                     // divided by the same factor. For example, X 100 at scale 2 is drawn at 50,
                     // which maps back to 100.
-                    pG.ScaleTransform(scaleFactorx, scaleFactory);
-                    rect.X = (int)(rect.X / scaleFactorx);
-                    rect.Y = (int)(rect.Y / scaleFactory);
+                    pG.ScaleTransform(scaleFactorX, scaleFactorY);
+                    rect.X = (int)(rect.X / scaleFactorX);
+                    rect.Y = (int)(rect.Y / scaleFactorY);
                 }
             }
 
@@ -2112,18 +2111,17 @@ namespace ObteDex.Printing
         public void PopulateBarcodeMap()
         {
             mBarcodesUsedMap.Clear();
-            IEnumerable<ControlProxyBase> elements = LabelDesign.GetDesignElementsZSorted;
-            foreach (ControlProxyBase element in elements)
+            foreach (ControlProxyBase element in LabelDesign.GetDesignElementsZSorted)
             {
                 // Exact type match, so subclasses of ControlProxyBarcode are not added.
                 if (element.GetType().Equals(typeof(ControlProxyBarcode)))
                 {
-                    Enums.BarcodeStyle simbology = ((ControlProxyBarcode)element).BarcodeSimbology;
+                    Enums.BarcodeStyle symbology = ((ControlProxyBarcode)element).BarcodeSimbology;
                     // One shared barcode object per symbology, however many elements use it.
-                    if (!mBarcodesUsedMap.ContainsKey(simbology))
+                    if (!mBarcodesUsedMap.ContainsKey(symbology))
                     {
-                        BarCode barcode = BarCodeFactory.CreateDefaultBarCode(simbology, false);
-                        mBarcodesUsedMap.Add(simbology, barcode);
+                        BarCode barcode = BarCodeFactory.CreateDefaultBarCode(symbology, false);
+                        mBarcodesUsedMap.Add(symbology, barcode);
                     }
                 }
             }
@@ -2132,10 +2130,10 @@ namespace ObteDex.Printing
         /// <summary>
         /// DESCRIPTION: creates bar code object for given symbology
         /// </summary>
-        private BarCode CreateBarCode(Enums.BarcodeStyle pSimbology)
+        private BarCode CreateBarCode(Enums.BarcodeStyle pSymbology)
         {
             BarCode barcode = null;
-            switch (pSimbology)
+            switch (pSymbology)
             {
                 case Enums.BarcodeStyle.CODE39:
                     barcode = new Code39();
@@ -2199,15 +2197,15 @@ namespace ObteDex.Printing
         {
             //make text component
             Button parent = new Button();
-            ControlProxyText text = new ControlProxyText(new ControlOsnova() { Parent = parent });
-            text.CurrentFont = new Font("Arial", 8);
-            text.FontColor = Color.Black;
-            text.TopPosition = pProxyElement.TopPosition;
-            text.LeftPosition = pProxyElement.LeftPosition;
-            text.ElementSize = pProxyElement.ElementSize;
-            text.Opacity = 0;
-            text.StrechText = false;
-            text.Text = pErrorMessage;
+            ControlProxyText textElement = new ControlProxyText(new ControlOsnova() { Parent = parent });
+            textElement.CurrentFont = new Font("Arial", 8);
+            textElement.FontColor = Color.Black;
+            textElement.TopPosition = pProxyElement.TopPosition;
+            textElement.LeftPosition = pProxyElement.LeftPosition;
+            textElement.ElementSize = pProxyElement.ElementSize;
+            textElement.Opacity = 0;
+            textElement.StrechText = false;
+            textElement.Text = pErrorMessage;
             //draw text instead of barcode
             PointF location;
             SizeF size;
@@ -2223,11 +2221,11 @@ namespace ObteDex.Printing
                 // off.
                 using (StringFormat stringAlignment = new StringFormat(StringFormatFlags.NoClip))
                 {
-                    pG.DrawString(pErrorMessage, text.CurrentFont, Brushes.Black, rect, stringAlignment);
+                    pG.DrawString(pErrorMessage, textElement.CurrentFont, Brushes.Black, rect, stringAlignment);
                 }
             }
             // The element, its parent and its font serve this one message only.
-            Font font = text.CurrentFont;
+            Font font = textElement.CurrentFont;
             parent.Dispose();
             font.Dispose();
         }
@@ -2286,35 +2284,35 @@ namespace ObteDex.Printing
                 transLabel.Rotate(30);
                 pG.Transform = transLabel;
 
-                float eSizeInch = 8f;
+                float emSize = 8f;
 
                 if (pDestination == "Panel")
                 {
                     // Same font correction as for panel text, so the test text keeps its printed
                     // size.
-                    eSizeInch = eSizeInch / (pG.DpiY / 100);
+                    emSize = emSize / (pG.DpiY / 100);
                 }
 
                 string text = "0123456789 0123456789 0123456789 0123456789 0123456789 0123456789";
 
-                using (Font printFont = new Font("Arial", eSizeInch))
+                using (Font printFont = new Font("Arial", emSize))
                 {
                     SizeF tekstSz = pG.MeasureString(text, printFont);
                     pG.DrawString(text, printFont, Brushes.Black, new PointF(0f, 0f));
                     pG.DrawString(tekstSz.ToString(), printFont, Brushes.Black, new PointF(0f, 50f));
 
                     {
-                        Rectangle xxx = new Rectangle(new Point(0, 0), tekstSz.ToSize());
+                        Rectangle textRect = new Rectangle(new Point(0, 0), tekstSz.ToSize());
                         using (Pen p = new Pen(Brushes.Black, 0f))
                         {
-                            pG.DrawRectangle(p, xxx);
-                            Rectangle yyy = new Rectangle(2000, 2000, 1500, 2000);
-                            yyy = RecalculateToInches(yyy);
-                            pG.DrawRectangle(p, yyy);
+                            pG.DrawRectangle(p, textRect);
+                            Rectangle testRect = new Rectangle(2000, 2000, 1500, 2000);
+                            testRect = RecalculateToInches(testRect);
+                            pG.DrawRectangle(p, testRect);
 
-                            xxx = new Rectangle(new Point(0, 20),
+                            textRect = new Rectangle(new Point(0, 20),
                                                 new SizeF(192.9409f, 13.25f).ToSize());
-                            pG.DrawRectangle(p, xxx);
+                            pG.DrawRectangle(p, textRect);
                         }
                     }
 
@@ -2378,7 +2376,7 @@ namespace ObteDex.Printing
             {
                 if (pRow == null)
                 {
-                    string message = LanguageTranslator.Instance.Translate("error.1201", (string[])null);
+                    string message = LanguageTranslator.Instance.Translate("error.1201", null);
                     log.Warn(message);
                     // Without a row the text is only logged and nothing is drawn.
                     return;
@@ -2475,10 +2473,10 @@ namespace ObteDex.Printing
             double newWidth = Math.Abs(size.Width * Math.Cos(rotation)) + Math.Abs(size.Height * Math.Sin(rotation));
             double newHeight = Math.Abs(size.Height * Math.Cos(rotation)) + Math.Abs(size.Width * Math.Sin(rotation));
 
-            double newDiminution = Math.Abs(newWidth / newHeight);
-            double notChangedDiminution = size.Width / size.Height;
+            double newAspectRatio = Math.Abs(newWidth / newHeight);
+            double originalAspectRatio = size.Width / size.Height;
             double scale = 0;
-            if (newDiminution > notChangedDiminution)
+            if (newAspectRatio > originalAspectRatio)
             {
                 scale = size.Width / Math.Abs(newWidth);
             }
@@ -2525,7 +2523,7 @@ namespace ObteDex.Printing
             string imageLocation = pProxyElement.ImageLocation;
             if (imageLocation == null || imageLocation.Length < 2)
             {
-                string message = LanguageTranslator.Instance.Translate("error.1101", (string[])null);
+                string message = LanguageTranslator.Instance.Translate("error.1101", null);
                 log.Warn(message);
                 return;
             }
