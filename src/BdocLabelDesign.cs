@@ -34,7 +34,7 @@ namespace ObteDex
         public float SequenceHighValue = 0.0f;
     
         [XmlIgnore]
-        public ControlGripResizer pb;
+        public ControlGripResizer gripResizer;
      
         [XmlIgnore]
         ForLabDesigner mainFrm;
@@ -187,9 +187,9 @@ namespace ObteDex
         public void AddGripHandles()
         {
             // Replaces any previous resizer; controls wired to the old one are not rewired here.
-            pb = null;
-            pb = new ControlGripResizer(mainFrm);
-            pb.designer = LabelDesignerArea;
+            gripResizer = null;
+            gripResizer = new ControlGripResizer(mainFrm);
+            gripResizer.designer = LabelDesignerArea;
         }
 
         [OnDeserialized]
@@ -298,19 +298,19 @@ namespace ObteDex
             if (documentSettings.MeasurementUnit == Enums.MeasurementUnit.Inch)
             {
                 ctrl.Bounds = new Rectangle(
-                (int)ConversionLib.Inch2HorizontalPixel(restoreElement.LeftPosition, ForLabDesigner.mGraphich),
-                (int)ConversionLib.Inch2VerticalPixel(restoreElement.TopPosition, ForLabDesigner.mGraphich),
-                (int)ConversionLib.Inch2HorizontalPixel(restoreElement.ElementSize.Width, ForLabDesigner.mGraphich),
-                (int)ConversionLib.Inch2VerticalPixel(restoreElement.ElementSize.Height, ForLabDesigner.mGraphich)
+                (int)ConversionLib.Inch2HorizontalPixel(restoreElement.LeftPosition, ForLabDesigner.mGraphics),
+                (int)ConversionLib.Inch2VerticalPixel(restoreElement.TopPosition, ForLabDesigner.mGraphics),
+                (int)ConversionLib.Inch2HorizontalPixel(restoreElement.ElementSize.Width, ForLabDesigner.mGraphics),
+                (int)ConversionLib.Inch2VerticalPixel(restoreElement.ElementSize.Height, ForLabDesigner.mGraphics)
                 );
             }
             else
             {
                 ctrl.Bounds = new Rectangle(
-                (int)ConversionLib.Millimeter2HorizontalPixel(restoreElement.LeftPosition, ForLabDesigner.mGraphich),
-                (int)ConversionLib.Millimeter2VerticalPixel(restoreElement.TopPosition, ForLabDesigner.mGraphich),
-                (int)ConversionLib.Millimeter2HorizontalPixel(restoreElement.ElementSize.Width, ForLabDesigner.mGraphich),
-                (int)ConversionLib.Millimeter2VerticalPixel(restoreElement.ElementSize.Height, ForLabDesigner.mGraphich)
+                (int)ConversionLib.Millimeter2HorizontalPixel(restoreElement.LeftPosition, ForLabDesigner.mGraphics),
+                (int)ConversionLib.Millimeter2VerticalPixel(restoreElement.TopPosition, ForLabDesigner.mGraphics),
+                (int)ConversionLib.Millimeter2HorizontalPixel(restoreElement.ElementSize.Width, ForLabDesigner.mGraphics),
+                (int)ConversionLib.Millimeter2VerticalPixel(restoreElement.ElementSize.Height, ForLabDesigner.mGraphics)
                 );
             }
 
@@ -341,10 +341,10 @@ namespace ObteDex
             LabelDesignerArea.Controls.Add(ctrl);
 
 
-            if (pb != null)
+            if (gripResizer != null)
             {
-                pb.WireControl(ctrl);
-                pb.SelectControl(ctrl, null);
+                gripResizer.WireControl(ctrl);
+                gripResizer.SelectControl(ctrl, null);
             }
             // The index can be past the end of the collection. BringToFront below is what finally
             // puts the control on top.
@@ -427,8 +427,8 @@ namespace ObteDex
                 lbx.AdjustBarcodeSize = true;
 
                 // A new barcode starts at 2 by 0.8 inches, converted to pixels.
-                pixelSize.Width = ConversionLib.Inch2HorizontalPixel((2.0f), ForLabDesigner.mGraphich);
-                pixelSize.Height = ConversionLib.Inch2VerticalPixel((0.8f), ForLabDesigner.mGraphich);
+                pixelSize.Width = ConversionLib.Inch2HorizontalPixel((2.0f), ForLabDesigner.mGraphics);
+                pixelSize.Height = ConversionLib.Inch2VerticalPixel((0.8f), ForLabDesigner.mGraphics);
 
                 cp_barcode = null;
             }
@@ -511,10 +511,10 @@ namespace ObteDex
 
         public void SelectControl(ControlOsnova lbx)
         {
-            if (pb != null)
+            if (gripResizer != null)
             {
-                pb.WireControl(lbx);
-                pb.SelectControl(lbx, null);
+                gripResizer.WireControl(lbx);
+                gripResizer.SelectControl(lbx, null);
             }
         }
 

@@ -89,7 +89,7 @@ namespace ObteDex
         {
             if (!ForLabDesigner.SizeSetPropertyBox)
             {
-                PointF p = GetControlDPIlocation(this);
+                PointF p = GetControlDPILocation(this);
                 SizeF u = Pixels2Unit(Left, Top);
                 if (Math.Abs(p.X - Left) >= 1) { LeftPosition = u.Width; }
                 if (Math.Abs(p.Y - Top) >= 1) { TopPosition = u.Height; }
@@ -126,7 +126,7 @@ namespace ObteDex
             return new SizeF(p.X, p.Y);
         }
 
-        public static PointF GetControlDPIlocation(ControlOsnova pCtrl)
+        public static PointF GetControlDPILocation(ControlOsnova pCtrl)
         {
             return Unit2Pixels(pCtrl.LeftPosition, pCtrl.TopPosition);
         }
@@ -137,11 +137,11 @@ namespace ObteDex
             float zoom = ForLabDesigner.ZoomFactor / 100;
             if (DocumentSettings.ActiveMeasurementUnit == Enums.MeasurementUnit.Inch)
             {
-                return new PointF(ConversionLib.Inch2HorizontalPixel(pX, ForLabDesigner.mGraphich) * zoom,
-                                  ConversionLib.Inch2VerticalPixel(pY, ForLabDesigner.mGraphich) * zoom);
+                return new PointF(ConversionLib.Inch2HorizontalPixel(pX, ForLabDesigner.mGraphics) * zoom,
+                                  ConversionLib.Inch2VerticalPixel(pY, ForLabDesigner.mGraphics) * zoom);
             }
-            return new PointF(ConversionLib.Millimeter2HorizontalPixel(pX, ForLabDesigner.mGraphich) * zoom,
-                              ConversionLib.Millimeter2VerticalPixel(pY, ForLabDesigner.mGraphich) * zoom);
+            return new PointF(ConversionLib.Millimeter2HorizontalPixel(pX, ForLabDesigner.mGraphics) * zoom,
+                              ConversionLib.Millimeter2VerticalPixel(pY, ForLabDesigner.mGraphics) * zoom);
         }
 
         private static SizeF Pixels2Unit(float pX, float pY)

@@ -83,7 +83,7 @@ namespace ObteDex
                 // The selection handles are moved only when a designer area and its labDes exist.
                 if (ForLabDesigner.frm.LabelDesignerArea != null && ForLabDesigner.frm.LabelDesignerArea.labDes != null)
                 {
-                    ForLabDesigner.frm.LabelDesignerArea.labDes.pb.MoveHandles(Kontrola);
+                    ForLabDesigner.frm.LabelDesignerArea.labDes.gripResizer.MoveHandles(Kontrola);
                 }
 
                
@@ -109,11 +109,11 @@ namespace ObteDex
                     this.SignalPropertyChanged();
 
                     ForLabDesigner.SizeSetPropertyBox = true;
-                    Kontrola.Location = Point.Round(ControlOsnova.GetControlDPIlocation(Kontrola));
+                    Kontrola.Location = Point.Round(ControlOsnova.GetControlDPILocation(Kontrola));
                     
                     if (ForLabDesigner.frm.LabelDesignerArea != null && ForLabDesigner.frm.LabelDesignerArea.labDes!=null)
                     {
-                        ForLabDesigner.frm.LabelDesignerArea.labDes.pb.MoveHandles(Kontrola);
+                        ForLabDesigner.frm.LabelDesignerArea.labDes.gripResizer.MoveHandles(Kontrola);
                     }
 
                     ForLabDesigner.SizeSetPropertyBox = false;
@@ -135,12 +135,12 @@ namespace ObteDex
                     Kontrola.TopPosition = value;
                     this.SignalPropertyChanged();
                     ForLabDesigner.SizeSetPropertyBox = true;
-                    Kontrola.Location = Point.Round(ControlOsnova.GetControlDPIlocation(Kontrola));
+                    Kontrola.Location = Point.Round(ControlOsnova.GetControlDPILocation(Kontrola));
 
 
                     if (ForLabDesigner.frm.LabelDesignerArea != null && ForLabDesigner.frm.LabelDesignerArea.labDes != null)
                     {
-                        ForLabDesigner.frm.LabelDesignerArea.labDes.pb.MoveHandles(Kontrola);
+                        ForLabDesigner.frm.LabelDesignerArea.labDes.gripResizer.MoveHandles(Kontrola);
                     }
 
                     ForLabDesigner.SizeSetPropertyBox = false;
@@ -174,7 +174,7 @@ namespace ObteDex
         }
 
         [Browsable(false)]
-        public bool SequenceIncrisingDirection
+        public bool SequenceIncreasingDirection
         {
             get { return _control.SequenceIncreasingDirection; }
             set { _control.SequenceIncreasingDirection = value; }

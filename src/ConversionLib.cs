@@ -23,7 +23,7 @@ namespace ObteDex
         /// <summary>
         /// A millimeter in inches.
         /// </summary>
-        private const float InchesPerMillimeter = 0.03937008F;
+        public const float InchesPerMillimeter = 0.03937008F;
 
         #region Pixel, Millimeter, Inch conversion
         /// <summary>
@@ -152,15 +152,15 @@ namespace ObteDex
             // Any unit other than Inch is treated as millimetres.
             if (pMeasurementUnit == Enums.MeasurementUnit.Inch)
             {
-                // Uses the shared ForLabDesigner.mGraphich, so it must be set before this is
+                // Uses the shared ForLabDesigner.mGraphics, so it must be set before this is
                 // called. At 96 DPI, x = 100 gives 1.04166… inches, which rounds to 1.042.
-                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Inch(xpos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
-                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Inch(ypos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
+                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Inch(xpos, ForLabDesigner.mGraphics), ConversionLib.RoundDecParam));
+                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Inch(ypos, ForLabDesigner.mGraphics), ConversionLib.RoundDecParam));
             }
             else
             {
-                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Millimeter(xpos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
-                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Millimeter(ypos, ForLabDesigner.mGraphich), ConversionLib.RoundDecParam));
+                retVal.Width = (float)(Math.Round(ConversionLib.HorizontalPixel2Millimeter(xpos, ForLabDesigner.mGraphics), ConversionLib.RoundDecParam));
+                retVal.Height = (float)(Math.Round(ConversionLib.VerticalPixel2Millimeter(ypos, ForLabDesigner.mGraphics), ConversionLib.RoundDecParam));
             }
 
             return retVal;

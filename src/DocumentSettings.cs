@@ -174,7 +174,7 @@ namespace ObteDex
                 "Orientation     = " + Orientation + "\r\n";
         }
 
-        public void ToggleMeasurmentUnit()
+        public void ToggleMeasurementUnit()
         {
             // 25.4 mm per inch, and its reciprocal for the other direction: 8.5 in becomes 215.9
             // mm, and 215.9 mm becomes 8.5 in.

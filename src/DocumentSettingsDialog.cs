@@ -999,7 +999,7 @@ namespace ObteDex
 		{
 			if (mTempDocSettings!=null && !mStopTextChangedEvent)
 			{
-				mTempDocSettings.ToggleMeasurmentUnit();
+				mTempDocSettings.ToggleMeasurementUnit();
 				mStopTextChangedEvent = true;
 				PopulateControls(mTempDocSettings, false);
 				mStopTextChangedEvent = false;

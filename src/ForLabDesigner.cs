@@ -14,7 +14,7 @@ namespace ObteDex
     /// <summary>
     /// The main window: the design surface of the open label design, the property grid and the
     /// commands. Elements, proxies and the printing code reach it through the statics, so frm is
-    /// set before any GUIDesigner is made and mGraphich before any element.
+    /// set before any GUIDesigner is made and mGraphics before any element.
     /// </summary>
     public class ForLabDesigner : Form
     {
@@ -28,7 +28,7 @@ namespace ObteDex
         /// <summary>
         /// Screen graphics, read for the screen's DPI.
         /// </summary>
-        public static Graphics mGraphich;
+        public static Graphics mGraphics;
         /// <summary>
         /// True while unit values are pushed into the pixel Size and Location of elements.
         /// </summary>
@@ -61,7 +61,7 @@ namespace ObteDex
 
             InitializeComponent();
             MyInitializeComponent();
-            mGraphich = this.CreateGraphics();
+            mGraphics = this.CreateGraphics();
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace ObteDex
             SizeSetPropertyBox = false;
             LayOutDesign();
 
-            labDes.pb.Remove();
+            labDes.gripResizer.Remove();
             propertyGrid.SelectedObject = new ControlProxyGUIDesigner(LabelDesignerArea);
             labDes.Changed = false;
         }
@@ -206,13 +206,13 @@ namespace ObteDex
             float zoom = ZoomFactor / 100;
             if (ds.MeasurementUnit == Enums.MeasurementUnit.Inch)
             {
-                LabelDesignerArea.Size = Size.Round(new SizeF(ConversionLib.Inch2HorizontalPixel((float)ds.LabelWidth, mGraphich) * zoom,
-                                                              ConversionLib.Inch2VerticalPixel((float)ds.LabelHeight, mGraphich) * zoom));
+                LabelDesignerArea.Size = Size.Round(new SizeF(ConversionLib.Inch2HorizontalPixel((float)ds.LabelWidth, mGraphics) * zoom,
+                                                              ConversionLib.Inch2VerticalPixel((float)ds.LabelHeight, mGraphics) * zoom));
             }
             else
             {
-                LabelDesignerArea.Size = Size.Round(new SizeF(ConversionLib.Millimeter2HorizontalPixel((float)ds.LabelWidth, mGraphich) * zoom,
-                                                              ConversionLib.Millimeter2VerticalPixel((float)ds.LabelHeight, mGraphich) * zoom));
+                LabelDesignerArea.Size = Size.Round(new SizeF(ConversionLib.Millimeter2HorizontalPixel((float)ds.LabelWidth, mGraphics) * zoom,
+                                                              ConversionLib.Millimeter2VerticalPixel((float)ds.LabelHeight, mGraphics) * zoom));
             }
 
             SizeSetPropertyBox = true;
@@ -222,15 +222,15 @@ namespace ObteDex
                 if (element != null)
                 {
                     element.Size = Size.Round(ControlOsnova.GetControlDPISize(element));
-                    element.Location = Point.Round(ControlOsnova.GetControlDPIlocation(element));
+                    element.Location = Point.Round(ControlOsnova.GetControlDPILocation(element));
                     element.ResetCacheImage();
                 }
             }
             SizeSetPropertyBox = false;
 
-            if (LabelDesignerArea.labDes.pb.Control != null)
+            if (LabelDesignerArea.labDes.gripResizer.Control != null)
             {
-                LabelDesignerArea.labDes.pb.MoveHandles(LabelDesignerArea.labDes.pb.Control);
+                LabelDesignerArea.labDes.gripResizer.MoveHandles(LabelDesignerArea.labDes.gripResizer.Control);
             }
             LabelDesignerArea.Refresh();
         }
@@ -241,7 +241,7 @@ namespace ObteDex
         /// </summary>
         private void LabelDesignerArea_MouseDown(object sender, MouseEventArgs e)
         {
-            LabelDesignerArea.labDes.pb.Remove();
+            LabelDesignerArea.labDes.gripResizer.Remove();
             propertyGrid.SelectedObject = new ControlProxyGUIDesigner(LabelDesignerArea);
         }
 
@@ -345,7 +345,7 @@ namespace ObteDex
                     // are taken in that unit too.
                     if (ds.MeasurementUnit != LabelDesignerArea.labDes.documentSettings.MeasurementUnit)
                     {
-                        ds.ToggleMeasurmentUnit();
+                        ds.ToggleMeasurementUnit();
                     }
                     LabelDesignerArea.labDes.documentSettings = ds;
                     LayOutDesign();
@@ -386,7 +386,7 @@ namespace ObteDex
             MenuItem menuItem = sender as MenuItem;
             if (menuItem != null && menuItem.GetContextMenu() != null && menuItem.GetContextMenu().SourceControl is ControlOsnova)
             {
-                LabelDesignerArea.labDes.pb.SelectControl(menuItem.GetContextMenu().SourceControl, EventArgs.Empty);
+                LabelDesignerArea.labDes.gripResizer.SelectControl(menuItem.GetContextMenu().SourceControl, EventArgs.Empty);
             }
         }
 
@@ -437,7 +437,7 @@ namespace ObteDex
             {
                 CopyElement(proxy);
             }
-            LabelDesignerArea.labDes.pb.Remove();
+            LabelDesignerArea.labDes.gripResizer.Remove();
             LabelDesignerArea.Controls.Remove(proxy.Kontrola);
             propertyGrid.SelectedObject = new ControlProxyGUIDesigner(LabelDesignerArea);
             LabelDesignerArea.labDes.Changed = true;
@@ -454,12 +454,12 @@ namespace ObteDex
             ControlProxyBase proxy;
             // Reading runs the proxy's position setters, which hand the new control to the
             // resizer; it keeps the selected element, so that SelectControl unhooks that one.
-            ControlOsnova selected = LabelDesignerArea.labDes.pb.Control;
+            ControlOsnova selected = LabelDesignerArea.labDes.gripResizer.Control;
             using (MemoryStream stream = new MemoryStream(mCopiedElement))
             {
                 proxy = (ControlProxyBase)mElementSerializer.ReadObject(stream);
             }
-            LabelDesignerArea.labDes.pb.Control = selected;
+            LabelDesignerArea.labDes.gripResizer.Control = selected;
             // RestoreElement places the element at 1:1: its unit values are kept and laid out at
             // the zoom afterwards.
             SizeSetPropertyBox = true;
@@ -467,7 +467,7 @@ namespace ObteDex
             element.Size = Size.Round(ControlOsnova.GetControlDPISize(element));
             SizeSetPropertyBox = false;
             BdocLabelDesign.FixControlPosition(ref element);
-            LabelDesignerArea.labDes.pb.SelectControl(element, EventArgs.Empty);
+            LabelDesignerArea.labDes.gripResizer.SelectControl(element, EventArgs.Empty);
             LabelDesignerArea.labDes.Changed = true;
         }
 

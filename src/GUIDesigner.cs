@@ -298,7 +298,7 @@ namespace ObteDex
             if (key==Keys.Up)
             {
                 // At 96 DPI this gives ceil(96/25) = 4 pixels per press.
-                double yPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiY / step);
+                double yPixels = Math.Ceiling((double)ForLabDesigner.mGraphics.DpiY / step);
 
                 // Up and Left clamp at 0 so the element never leaves the top or left edge; Down
                 // and Right have no upper limit.
@@ -310,14 +310,14 @@ namespace ObteDex
 
             else if (key == Keys.Down)
             {
-                double yPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiY / step);
+                double yPixels = Math.Ceiling((double)ForLabDesigner.mGraphics.DpiY / step);
                 ctrl.Top = ctrl.Top + (int)yPixels;
             }
 
             
             else if (key == Keys.Left)
             {
-                double xPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiX / step);
+                double xPixels = Math.Ceiling((double)ForLabDesigner.mGraphics.DpiX / step);
 
                 if (ctrl.Left > (int)xPixels)
                     ctrl.Left = ctrl.Left - (int)xPixels;
@@ -326,7 +326,7 @@ namespace ObteDex
             }
             else if (key == Keys.Right)
             {
-                double xPixels = Math.Ceiling((double)ForLabDesigner.mGraphich.DpiX / step);
+                double xPixels = Math.Ceiling((double)ForLabDesigner.mGraphics.DpiX / step);
                 ctrl.Left = ctrl.Left + (int)xPixels;
             }
 
@@ -336,7 +336,7 @@ namespace ObteDex
             {
                 if (ForLabDesigner.frm.LabelDesignerArea.labDes != null)
                 {
-                    ForLabDesigner.frm.LabelDesignerArea.labDes.pb.SelectControl(ctrl, new EventArgs());
+                    ForLabDesigner.frm.LabelDesignerArea.labDes.gripResizer.SelectControl(ctrl, new EventArgs());
                 }
             }
         }

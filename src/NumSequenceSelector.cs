@@ -22,8 +22,8 @@ namespace ObteDex
 
             numericUpDownStart.Value = (decimal)mProxyElement.Start;
             numericUpDownStop.Value = (decimal)mProxyElement.Stop;
-            radioButtonIncreasing.Checked = mProxyElement.SequenceIncrisingDirection;
-            radioButtonDecreasing.Checked = !mProxyElement.SequenceIncrisingDirection;
+            radioButtonIncreasing.Checked = mProxyElement.SequenceIncreasingDirection;
+            radioButtonDecreasing.Checked = !mProxyElement.SequenceIncreasingDirection;
             numericUpDownLabels.Value = (decimal)mLabelDesign.SequenceHighValue;
         }
 
@@ -31,7 +31,7 @@ namespace ObteDex
         {
             mProxyElement.Start = (float)ShownValue(numericUpDownStart);
             mProxyElement.Stop = (float)ShownValue(numericUpDownStop);
-            mProxyElement.SequenceIncrisingDirection = radioButtonIncreasing.Checked;
+            mProxyElement.SequenceIncreasingDirection = radioButtonIncreasing.Checked;
             mLabelDesign.SequenceHighValue = (float)ShownValue(numericUpDownLabels);
             mLabelDesign.Changed = true;
         }

@@ -14,7 +14,7 @@ namespace ObteDex.Tests
         // window joins it.
         static BdocLabelDesign NewDesign()
         {
-            ForLabDesigner.mGraphich = Graphics.FromImage(new Bitmap(1, 1));
+            ForLabDesigner.mGraphics = Graphics.FromImage(new Bitmap(1, 1));
             if (ForLabDesigner.frm == null) { ForLabDesigner.frm = new ForLabDesigner(); }
             ForLabDesigner.ZoomFactor = 100;
             DocumentSettings.ActiveMeasurementUnit = Enums.MeasurementUnit.Milimeter;

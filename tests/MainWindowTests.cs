@@ -35,7 +35,7 @@ namespace ObteDex.Tests
         public void NewDesignSizesTheSurfaceToTheLabel()
         {
             ForLabDesigner w = NewWindow();
-            Graphics g = ForLabDesigner.mGraphich;
+            Graphics g = ForLabDesigner.mGraphics;
             Assert.Equal(new Size((int)Math.Round(70 / 25.4 * g.DpiX), (int)Math.Round(37 / 25.4 * g.DpiY)), w.LabelDesignerArea.Size);
             Assert.Equal(Enums.MeasurementUnit.Milimeter, DocumentSettings.ActiveMeasurementUnit);
             Assert.IsType<ControlProxyGUIDesigner>(w.propertyGrid.SelectedObject);
@@ -43,7 +43,7 @@ namespace ObteDex.Tests
             w.NewDesign(new DocumentSettings(0, 0, Enums.MeasurementUnit.Inch, 8.5, 11, 0, 0, 0, 0, 2.5, 1, 10, 3, Enums.Orientation.Portrait));
             Assert.Equal(new Size((int)Math.Round(2.5 * g.DpiX), (int)Math.Round(g.DpiY)), w.LabelDesignerArea.Size);
             Assert.Equal(Enums.MeasurementUnit.Inch, DocumentSettings.ActiveMeasurementUnit);
-            Assert.Same(w.LabelDesignerArea, w.LabelDesignerArea.labDes.pb.designer);
+            Assert.Same(w.LabelDesignerArea, w.LabelDesignerArea.labDes.gripResizer.designer);
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace ObteDex.Tests
         {
             // As Program.Main does: the OLE DB stand-in, so that DatabaseWorker can be built.
             System.Type.GetType("ObteDex.Stubs.OleDbStandInFactory, OleDbStandIn")?.GetMethod("Register").Invoke(null, null);
-            ForLabDesigner.mGraphich = Graphics.FromImage(new Bitmap(1, 1));
+            ForLabDesigner.mGraphics = Graphics.FromImage(new Bitmap(1, 1));
             if (ForLabDesigner.frm == null)
                 ForLabDesigner.frm = new ForLabDesigner();
             var area = new GUIDesigner { Size = new Size(252, 96) };
@@ -128,8 +128,8 @@ namespace ObteDex.Tests
                     Assert.True(ink, "no text on label " + i);
                 }
                 // Without data or a sequence there is only page 1.
-                Assert.True(dialog.DoesPageExists(1));
-                Assert.False(dialog.DoesPageExists(2));
+                Assert.True(dialog.DoesPageExist(1));
+                Assert.False(dialog.DoesPageExist(2));
             }
         }
 
@@ -140,7 +140,7 @@ namespace ObteDex.Tests
             ControlProxyBarcode bar = AddCode39(design, ">Number Sequence<");
             bar.Start = 1;
             bar.Stop = 30;
-            bar.SequenceIncrisingDirection = true;
+            bar.SequenceIncreasingDirection = true;
             design.SequenceHighValue = 30;
 
             using (BarcodePrintPreviewDialog dialog = Open(design))
@@ -150,8 +150,8 @@ namespace ObteDex.Tests
                                           "16", "17", "18", "19", "20", "21", "22", "23", "24"), ScanLabels(dialog, page));
                 using (Bitmap page = DrawPage(dialog, 2))
                     Assert.Equal(Expected("25", "26", "27", "28", "29", "30"), ScanLabels(dialog, page));
-                Assert.True(dialog.DoesPageExists(2));
-                Assert.False(dialog.DoesPageExists(3));
+                Assert.True(dialog.DoesPageExist(2));
+                Assert.False(dialog.DoesPageExist(3));
             }
         }
 
@@ -183,7 +183,7 @@ namespace ObteDex.Tests
             {
                 using (Bitmap page = DrawPage(dialog, 1))
                     Assert.Equal(Expected("A1", "B2", "C3", "D4", "E5"), ScanLabels(dialog, page));
-                Assert.False(dialog.DoesPageExists(2));
+                Assert.False(dialog.DoesPageExist(2));
 
                 // Numbers take the separator the user has set, and the user's settings stay.
                 AppSettings settings = ForLabDesigner.frm.mAppSettings;

@@ -401,7 +401,7 @@ namespace ObteDex.Printing
             // untouched.
             DocumentSettings tmpDocumentSettings = ObjectCopier.Clone(SelectedDocumentSettings);
             if (SelectedDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter)
-                tmpDocumentSettings.ToggleMeasurmentUnit();
+                tmpDocumentSettings.ToggleMeasurementUnit();
             // Page size in inches after the centimetre conversion, which is made on the clone.
             var rawPaperSize = new SizeF((float)tmpDocumentSettings.PageWidth, (float)tmpDocumentSettings.PageHeight);
 
@@ -615,7 +615,7 @@ namespace ObteDex.Printing
             mPrintingPage++;
             // Printing stops after mMaxPage, or earlier at the first page with no data. For
             // example, a range of 2..4 prints pages 2, 3 and 4 unless page 4 has no rows.
-            e.HasMorePages = mPrintingPage <= mMaxPage && DoesPageExists(mPrintingPage);
+            e.HasMorePages = mPrintingPage <= mMaxPage && DoesPageExist(mPrintingPage);
         }
 
         /// <summary>
@@ -865,7 +865,7 @@ namespace ObteDex.Printing
                     if (element.Kontrola.DatabaseColumnName.Contains(">Number Sequence<"))
                         element.CurrentSequenceValue = LabelDesign.databaseLink.GetPageStart(
                             SelectedDocumentSettings.LabelRows * SelectedDocumentSettings.LabelColumns, Convert.ToInt32(element.Start),
-                            Convert.ToInt32(Math.Abs(element.Stop - element.Start) + 1), element.SequenceIncrisingDirection ? 1 : -1, pPrintingPage);
+                            Convert.ToInt32(Math.Abs(element.Stop - element.Start) + 1), element.SequenceIncreasingDirection ? 1 : -1, pPrintingPage);
                 for (int r = 0; r < SelectedDocumentSettings.LabelRows; r++)
                 {
                     for (int c = 0; c < SelectedDocumentSettings.LabelColumns; c++)
@@ -958,7 +958,7 @@ namespace ObteDex.Printing
             // untouched by the toggle.
             DocumentSettings tmpDocumentSettings = ObjectCopier.Clone(SelectedDocumentSettings);
             if (SelectedDocumentSettings.MeasurementUnit == Enums.MeasurementUnit.Milimeter)
-                tmpDocumentSettings.ToggleMeasurmentUnit();
+                tmpDocumentSettings.ToggleMeasurementUnit();
 
             //which label on page
             int labelOnPage = (pPrintingLabel - 1) % (tmpDocumentSettings.LabelColumns * tmpDocumentSettings.LabelRows);
@@ -1123,7 +1123,7 @@ namespace ObteDex.Printing
             if (isBound)
             {
                 // Existence is checked by querying that page of the source.
-                if (!DoesPageExists((int)pageNumberUpDown.Value))
+                if (!DoesPageExist((int)pageNumberUpDown.Value))
                 {
                     string message = mLanguageTranslator.Translate("error.1202",
                                                                    new[] { pageNumberUpDown.Value.ToString() });
@@ -1146,7 +1146,7 @@ namespace ObteDex.Printing
             {
                 if (this.LabelDesign.SequenceHighValue > 0)
                 {
-                    if (!DoesPageExists((int)pageNumberUpDown.Value))
+                    if (!DoesPageExist((int)pageNumberUpDown.Value))
                     {
                         string message = mLanguageTranslator.Translate("error.1202",
                                                                        new[] { pageNumberUpDown.Value.ToString() });
@@ -1180,7 +1180,7 @@ namespace ObteDex.Printing
         ///     DESCRIPTION: DESCRIPTION: method that check weather page with requested number
         ///     exists, works for both bind and unbinde fields
         /// </summary>
-        public bool DoesPageExists(int pPageNumber)
+        public bool DoesPageExist(int pPageNumber)
         {
             // Page 1 always exists when unbound. A sequence allows the ceiling of its length
             // divided by the labels per page, and a bound source exists when its data page has
@@ -1343,7 +1343,7 @@ namespace ObteDex.Printing
                             string dateFormat = ForLabDesigner.frm.mAppSettings.FullDateTimePattern;
                             if (hasFormatMask)
                                 dateFormat = kontrola.FormatMask;
-                            text = Painter.Date2StringFormated(Convert.ToDateTime(value), dateFormat,
+                            text = Painter.Date2StringFormatted(Convert.ToDateTime(value), dateFormat,
                                                                ForLabDesigner.frm.mAppSettings.DateSeparator,
                                                                ForLabDesigner.frm.mAppSettings.TimeSeparator);
                         }
@@ -1353,7 +1353,7 @@ namespace ObteDex.Printing
                             // element's format mask.
                             if (pProxyElement is ControlProxyBarcode)
                             {
-                                text = Painter.Number2StringFormated(Convert.ToDecimal(value), "###.##",
+                                text = Painter.Number2StringFormatted(Convert.ToDecimal(value), "###.##",
                                                                      ForLabDesigner.frm.mAppSettings.NumberGroupSeparator,
                                                                      ForLabDesigner.frm.mAppSettings.NumberDecimalSeparator);
                             }
@@ -1362,7 +1362,7 @@ namespace ObteDex.Printing
                                 string numberFormat = ForLabDesigner.frm.mAppSettings.NumberFormat;
                                 if (hasFormatMask)
                                     numberFormat = kontrola.FormatMask;
-                                text = Painter.Number2StringFormated(Convert.ToDecimal(value), numberFormat,
+                                text = Painter.Number2StringFormatted(Convert.ToDecimal(value), numberFormat,
                                                                      ForLabDesigner.frm.mAppSettings.NumberGroupSeparator,
                                                                      ForLabDesigner.frm.mAppSettings.NumberDecimalSeparator);
                             }
@@ -1390,7 +1390,7 @@ namespace ObteDex.Printing
                 if (hasFormatMask)
                     dateFormat = kontrola.FormatMask;
                 text = columnName.Replace(">Current DateTime<",
-                                          Painter.Date2StringFormated(DateTime.Now, dateFormat,
+                                          Painter.Date2StringFormatted(DateTime.Now, dateFormat,
                                                                       ForLabDesigner.frm.mAppSettings.DateSeparator,
                                                                       ForLabDesigner.frm.mAppSettings.TimeSeparator));
             }
@@ -1605,7 +1605,7 @@ namespace ObteDex.Printing
 
             bool isInch = ObteDex.DocumentSettings.ActiveMeasurementUnit ==
                       Enums.MeasurementUnit.Inch;
-            float faktorKonverzije = isInch ? 1.0F : 0.03937008F;
+            float faktorKonverzije = isInch ? 1.0F : ConversionLib.InchesPerMillimeter;
 
             float prvaPozicija = pProxyElement.LeftPosition * 100.0f * faktorKonverzije;
             float drugaPozicija = pProxyElement.TopPosition * 100.0f * faktorKonverzije;
@@ -2031,7 +2031,7 @@ namespace ObteDex.Printing
             bool iImperijal = pMeasurementUnit == Enums.MeasurementUnit.Inch;
             // Any unit other than Inch is scaled by 0.03937008, which is 1 / 25.4. For example,
             // 25.4 becomes 100 units and 1.5 in becomes 150.
-            float faktorKonverzije = iImperijal ? 1.0F : 0.03937008F;
+            float faktorKonverzije = iImperijal ? 1.0F : ConversionLib.InchesPerMillimeter;
 
             float location_x = pElement.LeftPosition * 100f * faktorKonverzije;
             float location_y = pElement.TopPosition * 100f * faktorKonverzije;
@@ -2338,7 +2338,7 @@ namespace ObteDex.Printing
             location.Y = 0;
 
             bool isInch = pMeasurementUnit == Enums.MeasurementUnit.Inch;
-            float conversionFactor = isInch ? 1.0F : 0.03937008F;
+            float conversionFactor = isInch ? 1.0F : ConversionLib.InchesPerMillimeter;
 
             float sizeWidth = pProxyElement.ElementSize.Width * 100.0f * conversionFactor;
             float sizeHeight = pProxyElement.ElementSize.Height * 100.0f * conversionFactor;
@@ -2423,7 +2423,7 @@ namespace ObteDex.Printing
                                                Graphics g)
         {
             bool isInch = pMeasurementUnit == Enums.MeasurementUnit.Inch;
-            float conversionFactor = isInch ? 1.0F : 0.03937008F;
+            float conversionFactor = isInch ? 1.0F : ConversionLib.InchesPerMillimeter;
 
             float sizeWidth = pProxyElement.ElementSize.Width * 100.0f * conversionFactor;
             float sizeHeight = pProxyElement.ElementSize.Height * 100.0f * conversionFactor;

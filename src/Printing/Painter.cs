@@ -1526,14 +1526,14 @@ namespace ObteDex.Printing
         }
         #endregion
 
-        #region Date2StringFormated
+        #region Date2StringFormatted
         /// <summary>
         /// Uses a fresh en-US culture created with useUserOverride false, so the machine's regional
         /// settings do not affect the result. In the pattern, '/' becomes strDateSeparator and ':'
         /// becomes strTimeSeparator, while month and day names stay English. The pattern is passed
         /// to ToString directly, so setting FullDateTimePattern matters only when it is "F".
         /// </summary>
-        public static string Date2StringFormated(DateTime pdatevalue, string strFullDateTimePattern, string strDateSeparator, string strTimeSeparator)
+        public static string Date2StringFormatted(DateTime pdatevalue, string strFullDateTimePattern, string strDateSeparator, string strTimeSeparator)
         {
             // A culture built with new is writable. A shared read-only culture would throw on the
             // setters below.
@@ -1547,14 +1547,14 @@ namespace ObteDex.Printing
 
         #endregion
 
-        #region Number2StringFormated
+        #region Number2StringFormatted
 
         /// <summary>
         /// Only the number group and decimal separators are replaced. Example: 1234567.891 with
         /// "N2", " " and "," gives "1 234 567,89". The currency and percent formats keep the en-US
         /// separators.
         /// </summary>
-        public static string Number2StringFormated(decimal pdvalue, string strNumberFormat, string strNumberGroupSeparator, string strNumberDecimalSeparator)
+        public static string Number2StringFormatted(decimal pdvalue, string strNumberFormat, string strNumberGroupSeparator, string strNumberDecimalSeparator)
         {
             CultureInfo customCulture = new CultureInfo("en-US", false);
             System.Globalization.NumberFormatInfo nf2 = customCulture.NumberFormat;

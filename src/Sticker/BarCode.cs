@@ -148,7 +148,7 @@ namespace ObteDex.Sticker
             return digits;
         }
 
-        public virtual void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public virtual void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             // Centers the text between the quiet zones, converted from inches by 100.
             float xCoord = barcodeArea.X + LeftQuietZone * 100;
@@ -162,7 +162,7 @@ namespace ObteDex.Sticker
             }
         }
 
-        public virtual void drawBarCodeTextAbove(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public virtual void drawBarCodeTextAbove(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             float xCoord = barcodeArea.X + (LeftQuietZone * 100);
             float yCoord = barcodeArea.Y;
@@ -354,11 +354,11 @@ namespace ObteDex.Sticker
          *  
          * @param g2d The graphics where in which area and barcode is being drawn. Is is the current printer graphics when in 'print' mode and graphic main panel when in 'paint' mode
          * @param adjustedBarcodeArea The area as specified by the user modified so that sides with quiet zone offset are adjusted.
-         * @param stickerSectionPhisicalDimension stickers section clipping rectangle
+         * @param stickerSectionPhysicalDimension stickers section clipping rectangle
          * @param leftIndent The left indent
          * @param topIndent The top indent
          */
-        public virtual void drawBarCodeAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent)
+        public virtual void drawBarCodeAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent)
         {
         }
 
@@ -1103,12 +1103,12 @@ namespace ObteDex.Sticker
         /// </summary>
         /// <param name="g2d">Graphics for printer or 'paint' mode</param>
         /// <param name="barcodeArea">Area assigned to draw barcode + ADD-ON stripes</param>
-        /// <param name="stickerSectionPhisicalDimension">Dimension of the current sticker section</param>
+        /// <param name="stickerSectionPhysicalDimension">Dimension of the current sticker section</param>
         /// <param name="pSingleLineWidth">A width of a thin line (a bar width of stripe) in points</param>
         /// <param name="leftIndent">The left indentation of the sticker section (in points)</param>
         /// <param name="topIndent">The top indentation of the sticker section (in points)</param>
         /// <param name="pAddOnBarcodeString">The add-on part of the barcode (2- or 5 digit number and a space between the barcode and the add-on)</param>
-        public virtual void drawBarCodeTextAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor, string pAddOnBarcodeString)
+        public virtual void drawBarCodeTextAddOn(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor, string pAddOnBarcodeString)
         {
 
 

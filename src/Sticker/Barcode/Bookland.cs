@@ -203,7 +203,7 @@ namespace ObteDex.Sticker.Barcode
             return "ISBN:" + barCodeString.Substring(3, 9) + "-" + (checkDigit == 10 ? "X" : checkDigit.ToString());
         }
 
-        public override void drawBarCodeTextAbove(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public override void drawBarCodeTextAbove(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             float leftValue;
             float topValue;

@@ -161,11 +161,11 @@ namespace ObteDex.Sticker.Barcode
         #endregion Info
 
         #region Barcode Text
-        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             // The main text is drawn first, and the add-on digits are then drawn separately.
-            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
-            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, addOnBarcodeString);
+            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
+            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, addOnBarcodeString);
         }
         #endregion Barcode Text
     }

@@ -362,7 +362,7 @@ namespace ObteDex.Sticker.Barcode
         /// already be built. The factor 100 is the unit scale used for XDimension and
         /// LeftQuietZone.
         /// </summary>
-        public override void drawBarCodeText(System.Drawing.Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public override void drawBarCodeText(System.Drawing.Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             String before = barCodeString.Substring(0, 1);
             String left = barCodeString.Substring(1, 6);

@@ -160,10 +160,10 @@ namespace ObteDex.Sticker.Barcode
               return "EAN13AddOn2";
         }
         
-        public override void drawBarCodeText(System.Drawing.Graphics g2d, System.Drawing.Rectangle barcodeArea, System.Drawing.Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, System.Drawing.Color pTextColor)
+        public override void drawBarCodeText(System.Drawing.Graphics g2d, System.Drawing.Rectangle barcodeArea, System.Drawing.Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, System.Drawing.Color pTextColor)
         {
-            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
-            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, addOnBarcodeString);
+            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
+            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, addOnBarcodeString);
         }
 
         #endregion Methods

@@ -138,12 +138,12 @@ namespace ObteDex.Sticker.Barcode
             return "EAN13AddOn5";
         }
 
-        public override void drawBarCodeText(Graphics g2d, System.Drawing.Rectangle barcodeArea, System.Drawing.Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, System.Drawing.Color pTextColor)
+        public override void drawBarCodeText(Graphics g2d, System.Drawing.Rectangle barcodeArea, System.Drawing.Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, System.Drawing.Color pTextColor)
         {
-            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
+            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
             // addOnBarcodeString is set by determineBarCode, so this text can only be drawn after
             // that call has run.
-            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, addOnBarcodeString);
+            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, addOnBarcodeString);
         }
     }
 }

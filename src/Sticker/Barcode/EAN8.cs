@@ -219,7 +219,7 @@ namespace ObteDex.Sticker.Barcode
         /// <summary>
         /// Two groups of four digits, each centred under its half.
         /// </summary>
-        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             String left = barCodeString.Substring(0, 4);
             String right = barCodeString.Substring(4, 4);

@@ -19,7 +19,7 @@ namespace ObteDex.Sticker.Barcode
             return "ISBN:" + barCodeString.Substring(0, 3) + "-" + barCodeString.Substring(3, 9) + "-" + barCodeString.Substring(12, 1);
         }
 
-        public override void drawBarCodeTextAbove(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public override void drawBarCodeTextAbove(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             float x = barcodeArea.X + this.LeftQuietZone * 100;
             float y = barcodeArea.Y;

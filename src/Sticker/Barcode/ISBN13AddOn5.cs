@@ -21,7 +21,7 @@ namespace ObteDex.Sticker.Barcode
             return "ISBN:" + barCodeString.Substring(0, 3) + "-" + barCodeString.Substring(3, 9) + "-" + barCodeString.Substring(12, 1);
         }
 
-        public override void drawBarCodeTextAbove(Graphics g2d, System.Drawing.Rectangle barcodeArea, System.Drawing.Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, System.Drawing.Color pTextColor)
+        public override void drawBarCodeTextAbove(Graphics g2d, System.Drawing.Rectangle barcodeArea, System.Drawing.Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, System.Drawing.Color pTextColor)
         {
             float X = barcodeArea.X + LeftQuietZone * 100;
             float Y = barcodeArea.Y;

@@ -225,7 +225,7 @@ namespace ObteDex.Sticker.Barcode
         /// The number system digit left of the bars and the check digit right of them in a smaller
         /// font, the ten digits between in two groups of five centred under their halves.
         /// </summary>
-        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             String first = barCodeString.Substring(0, 1);
             String left = barCodeString.Substring(1, 5);

@@ -150,12 +150,12 @@ namespace ObteDex.Sticker.Barcode
             return "UPCAddOn2";
         }
 
-        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth,
+        public override void drawBarCodeText(Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth,
             int leftIndent, int topIndent, Color pTextColor)
         {
-            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
+            base.drawBarCodeText(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor);
 
-            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhisicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, 
+            drawBarCodeTextAddOn(g2d, barcodeArea, stickerSectionPhysicalDimension, pSingleLineWidth, leftIndent, topIndent, pTextColor, 
                 addOnBarcodeString);
         }
 

@@ -414,7 +414,7 @@ namespace ObteDex.Sticker.Barcode
         }
         
            
-		public override void drawBarCodeText (Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhisicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
+		public override void drawBarCodeText (Graphics g2d, Rectangle barcodeArea, Rectangle stickerSectionPhysicalDimension, double pSingleLineWidth, int leftIndent, int topIndent, Color pTextColor)
         {
             //draw number char before 
             String numberSystemDigit = barCodeString.Substring (0, 1);
